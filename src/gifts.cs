@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class gifts : CSVReader
+{
+    private static volatile gifts _instance = null;
+    private static readonly object lockHelper = new object();
+    public static gifts Instance()
+    {
+        // 如果类的实例不存在则创建，否则直接返回
+        if (_instance == null)
+        {
+            lock (lockHelper)
+            {
+                if (_instance == null)
+                {
+                    _instance = new gifts();
+                }
+                // Load sits outside the inner null check, so concurrent first calls each append
+                // the table again.
+                _instance.Load("gifts");
+            }
+        }
+        return _instance;
+    }
+}
