@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
-using UdonJoinData;
-using UDNet;
 
 /// <summary>
 /// Main menu controller that shows or hides the player detail panel, red dots, gift buttons and the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UdonJoinData;
 
 //装备界面武器升级按钮
 public class MainWeaponLevelUp : MonoBehaviour, IPointerClickHandler

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UdonJoinData;
 using UnityEngine.EventSystems;
 
 public class MianWeaponSwitch : MonoBehaviour ,IPointerClickHandler

@@ -1,0 +1,54 @@
+/// <summary>The names of the game's global and target events; each holds its own name, as the literals sent beside it do.</summary>
+public static class EventName
+{
+    public const string BULLETTARGET = "BULLETTARGET";
+    public const string BUYSTATE = "BUYSTATE";
+    public const string CHANGEBUTTONTOBACK = "CHANGEBUTTONTOBACK";
+    public const string CHANGEENEMYHP = "CHANGEENEMYHP";
+    public const string CURCHAPTER = "CURCHAPTER";
+    public const string CURRENTSHOPCONTENT = "CURRENTSHOPCONTENT";
+    public const string DAMAGE = "DAMAGE";
+    public const string DROPITEM = "DROPITEM";
+    public const string ENDLESS_BOARD = "ENDLESS_BOARD";
+    public const string ENEMYDEAD = "ENEMYDEAD";
+    public const string ENEMYDEAD_SHOW = "ENEMYDEAD_SHOW";
+    public const string ENEMYHITPLAYER = "ENEMYHITPLAYER";
+    public const string ENEMYTARGET = "ENEMYTARGET";
+    public const string ENEMY_HIT_EFFECT = "ENEMY_HIT_EFFECT";
+    public const string ENEMY_NAME_CREATE = "ENEMY_NAME_CREATE";
+    public const string ENEMY_TYPE_COUNT = "ENEMY_TYPE_COUNT";
+    public const string EXITEQUIPMODEL = "EXITEQUIPMODEL";
+    public const string EXPLOSION_CREATE = "EXPLOSION_CREATE";
+    public const string FIREUP = "FIREUP";
+    public const string GAMEFAIL_MODE = "GAMEFAIL_MODE";
+    public const string GETPLAYERDATA = "GETPLAYERDATA";
+    public const string GRENADERBOOM = "GRENADERBOOM";
+    public const string GUIDE_START = "GUIDE_START";
+    public const string GUIDSKILL = "GUIDSKILL";
+    public const string HAND_ATTACK = "HAND_ATTACK";
+    public const string ISLASTENMEY = "ISLASTENMEY";
+    public const string LASTBULLET = "LASTBULLET";
+    public const string LASTBULLETEND = "LASTBULLETEND";
+    public const string LEVELUPMESSAGE = "LEVELUPMESSAGE";
+    public const string MAINMENUBACK = "MAINMENUBACK";
+    public const string MAINMENUBACKFROMMAIN = "MAINMENUBACKFROMMAIN";
+    public const string NO_REBORN = "NO_REBORN";
+    public const string PLAYERDATACHANGE = "PLAYERDATACHANGE";
+    public const string PLAYERHITENEMY = "PLAYERHITENEMY";
+    public const string PLAYER_DOWN_ACTION = "PLAYER_DOWN_ACTION";
+    public const string PLAYSKILLUPDATE = "PLAYSKILLUPDATE";
+    public const string POPFAILBOARD = "POPFAILBOARD";
+    public const string RELEASSKILL = "RELEASSKILL";
+    public const string RESURGENCE = "RESURGENCE";
+    public const string ROLESTATE = "ROLESTATE";
+    public const string RPGALERT = "RPGALERT";
+    public const string SDKPAYHANDLE = "SDKPAYHANDLE";
+    public const string SENDGUIDEAWARD = "SENDGUIDEAWARD";
+    public const string SENDPOP = "SENDPOP";
+    public const string SHOW_BIG_SKILL = "SHOW_BIG_SKILL";
+    public const string SHOW_BULLETEFFECT = "SHOW_BULLETEFFECT";
+    public const string UPDATEPROGRESS = "UPDATEPROGRESS";
+    public const string UPDATESPECIALBULLET = "UPDATESPECIALBULLET";
+    public const string WEAPONEQUIPCHANGE = "WEAPONEQUIPCHANGE";
+    public const string ZOMBIEEXPLOSION_CREATE = "ZOMBIEEXPLOSION_CREATE";
+}
