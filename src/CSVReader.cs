@@ -156,7 +156,7 @@ public class CSVReader
         {
             dic.TryGetValue(typeName, out value);
         }
-        if (value == string.Empty)
+        if (string.IsNullOrEmpty(value))
         {
             value = "-1";
         }

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves between the menu's panels: one is open at a time (m_currentMenu), the main menu
+/// (m_mainMenu) or a panel MainSceneControl makes. Sits on the menu scene's root; the back button
+/// calls OnBack.
+/// </summary>
+public class MainFunc : MonoBehaviour
+{
+    public GameObject m_mainMenuObject;
+    public GameObject m_effectMainButtonObject;
+
+    public static GameObject m_mainMenu;
+    public static GameObject m_currentMenu;
+    /// <summary>主界面按钮特效</summary>
+    public static GameObject m_effectMainButton;
+    /// <summary>The weapon panel's slot and weapon (gotoWeapon).</summary>
+    public static int m_weaponSlot;
+    public static int m_weaponIndex;
+
+    void Awake()
+    {
+        m_mainMenu = m_mainMenuObject;
+        m_currentMenu = m_mainMenu;
+        m_effectMainButton = m_effectMainButtonObject;
+    }
+
+    static GameObject Open(GameObject menu)
+    {
+        if (m_currentMenu != null && m_currentMenu != menu)
+        {
+            m_currentMenu.SetActive(false);
+        }
+        menu.SetActive(true);
+        m_currentMenu = menu;
+        return menu;
+    }
+
+    /// <summary>
+    /// The back button: the open panel gets MAINMENUBACK, the main menu MAINMENUBACKFROMMAIN.
+    /// </summary>
+    public void OnBack()
+    {
+        vp_TargetEvent.Send(m_currentMenu.transform, m_currentMenu == m_mainMenu ? EventName.MAINMENUBACKFROMMAIN : EventName.MAINMENUBACK);
+    }
+
+    public static void back()
+    {
+        Open(m_mainMenu);
+    }
+
+    public static void gotoShop(GameDefine.EN_GoodType type)
+    {
+        Open(MainSceneControl.Instance.InstantiateShop()).GetComponentInChildren<GoodScollManager>().ShowCurrentScoll(type);
+    }
+
+    public static void gotoWeapon(int slot, int index)
+    {
+        m_weaponSlot = slot;
+        m_weaponIndex = index;
+        Open(MainSceneControl.Instance.InstantiateWeapon());
+    }
+
+    public static void gotoEquip()
+    {
+        Open(MainSceneControl.Instance.InstantiateEquip());
+    }
+}

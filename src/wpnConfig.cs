@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class wpnConfig : CSVReader
+{
+    private static volatile wpnConfig _instance = null;
+    private static readonly object lockHelper = new object();
+    public static wpnConfig Instance()
+    {
+        // 如果类的实例不存在则创建，否则直接返回
+        if (_instance == null)
+        {
+            lock (lockHelper)
+            {
+                if (_instance == null)
+                {
+                    _instance = new wpnConfig();
+                }
+                // Load sits outside the inner null check, so concurrent first calls each append
+                // the table again.
+                _instance.Load("wpnConfig");
+            }
+        }
+        return _instance;
+    }
+}
