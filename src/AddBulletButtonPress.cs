@@ -1,0 +1,4 @@
+/// <summary>The reload button.</summary>
+public class AddBulletButtonPress : BattleButton
+{
+}

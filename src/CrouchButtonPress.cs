@@ -1,0 +1,4 @@
+/// <summary>The crouch button.</summary>
+public class CrouchButtonPress : BattleButton
+{
+}

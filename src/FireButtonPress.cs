@@ -1,0 +1,4 @@
+/// <summary>The fire button.</summary>
+public class FireButtonPress : BattleButton
+{
+}

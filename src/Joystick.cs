@@ -1,0 +1,4 @@
+/// <summary>The move joystick (joyStickControl).</summary>
+public class Joystick : BattleButton
+{
+}

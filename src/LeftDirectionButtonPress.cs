@@ -1,0 +1,4 @@
+/// <summary>The turn-left button.</summary>
+public class LeftDirectionButtonPress : BattleButton
+{
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// The battle's player, on the player object: the hero's data for the player's level (HP, defence), the
+/// current HP and the first weapon. It answers GETPLAYERDATA and fills up again on a revive (RESURGENCE).
+/// </summary>
+public class PlayerData : MonoBehaviour
+{
+    public HeroData HeroData1 { get; set; }
+    public float Hero_CurHP { get; set; }
+    public WeaponData WeaponData { get; set; }
+
+    void Awake()
+    {
+        PlayerDataManager manager = PlayerDataManager.GetInstance();
+        HeroData1 = manager.GetHeroDataByLevel((int)manager.P_playerData.m_level);
+        // A weapon id may be packed as id*1000+level.
+        int weaponId = manager.GetFirstWeaponIDs();
+        WeaponData = new WeaponData();
+        WeaponData.LoadDataById((weaponId > 9999 ? weaponId / 1000 : weaponId).ToString());
+        Revive();
+        vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, GetData);
+        vp_GlobalEvent.Register(EventName.RESURGENCE, Revive);
+    }
+
+    void OnDestroy()
+    {
+        vp_GlobalEventReturn<PlayerData>.Unregister(EventName.GETPLAYERDATA, GetData);
+        vp_GlobalEvent.Unregister(EventName.RESURGENCE, Revive);
+    }
+
+    PlayerData GetData()
+    {
+        return this;
+    }
+
+    void Revive()
+    {
+        Hero_CurHP = HeroData1.hero_cur_HP;
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>The turn-right button.</summary>
+public class RightDirectionButtonPress : BattleButton
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>The special bullet reload button (ReloadSpecialBullet), shown once the weapon has a special bullet.</summary>
+public class SpecialBulletButtonPress : BattleButton
+{
+    public void SetIsVisiable(bool isShow)
+    {
+        SetButtonStatus(isShow);
+    }
+}
