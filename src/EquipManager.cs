@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The equip panel's manager; Instance is set while the panel exists. Each of the five parts
+/// The equipment's manager, held by the menu scene; Instance is set while it exists. Each of the five parts
 /// (DataReportManager.EN_PART_TYPE) has a saved level from 1, levelled up for the equip_up table's
 /// gold ("up_gold", by level; none at the top level).
 /// </summary>

@@ -542,7 +542,7 @@ public class MainUiControl : MonoBehaviour
                         // Counts down to the first reward still in its Interval state; for example
                         // 125 seconds left shows "02:05".
                         m_timeValue = SaveManager.Instance.m_onlineCondition[i] - SaveManager.Instance.OnlineTime;
-                        m_onlineTimeText.text = string.Format("{0}:{1}", ((int)(m_timeValue / 60)).ToString("00"), (m_timeValue % 60).ToString("00"));
+                        m_onlineTimeText.text = string.Format("{0}:{1}", ((int)(m_timeValue / 60)).ToString("00"), ((int)(m_timeValue % 60)).ToString("00"));
                         return;
                     }
                 }
