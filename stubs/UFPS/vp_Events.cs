@@ -37,6 +37,14 @@ static class vp_EventTable
 
     internal static D Global<D>(string name) where D : Delegate { return Find<D>(global, name); }
 
+    // A global event nothing here hears goes to the game's unseen parts (the battle's controllers): it is printed.
+    internal static D Sent<D>(string name, params object[] args) where D : Delegate
+    {
+        D d = Global<D>(name);
+        if (d == null) Debug.Log("[event] " + string.Join(" ", name, string.Join(", ", args)).TrimEnd());
+        return d;
+    }
+
     // A target event with no receiver is an error unless the sender said it need not have one.
     internal static D Target<D>(object target, string name, vp_TargetEventOptions options) where D : Delegate
     {
@@ -58,21 +66,21 @@ public static class vp_GlobalEvent
 {
     public static void Register(string name, Action callback) { vp_EventTable.Add(null, name, callback); }
     public static void Unregister(string name, Action callback) { vp_EventTable.Remove(null, name, callback); }
-    public static void Send(string name) { vp_EventTable.Global<Action>(name)?.Invoke(); }
+    public static void Send(string name) { vp_EventTable.Sent<Action>(name)?.Invoke(); }
 }
 
 public static class vp_GlobalEvent<T>
 {
     public static void Register(string name, Action<T> callback) { vp_EventTable.Add(null, name, callback); }
     public static void Unregister(string name, Action<T> callback) { vp_EventTable.Remove(null, name, callback); }
-    public static void Send(string name, T arg) { vp_EventTable.Global<Action<T>>(name)?.Invoke(arg); }
+    public static void Send(string name, T arg) { vp_EventTable.Sent<Action<T>>(name, arg)?.Invoke(arg); }
 }
 
 public static class vp_GlobalEvent<T, U>
 {
     public static void Register(string name, Action<T, U> callback) { vp_EventTable.Add(null, name, callback); }
     public static void Unregister(string name, Action<T, U> callback) { vp_EventTable.Remove(null, name, callback); }
-    public static void Send(string name, T arg1, U arg2) { vp_EventTable.Global<Action<T, U>>(name)?.Invoke(arg1, arg2); }
+    public static void Send(string name, T arg1, U arg2) { vp_EventTable.Sent<Action<T, U>>(name, arg1, arg2)?.Invoke(arg1, arg2); }
 }
 
 // Send answers with the registered callback's value, or the type's default when none is registered.
