@@ -400,7 +400,7 @@ public class DataReportManager
         string item = string.Empty;
         // In the shown code, the "_levelName" suffix is added only while the next scene name
         // contains the battle scene prefix, so spending in menus has no level tag.
-        if (GlobalData.m_nextScene.IndexOf(GlobalData.PRE_BATTLESCENE_NAME) > -1)
+        if (GlobalData.m_nextScene != null && GlobalData.m_nextScene.IndexOf(GlobalData.PRE_BATTLESCENE_NAME) > -1)
         {
             item = "_" + GlobalData.GetCurrentSelectLevelName();
 

@@ -166,8 +166,7 @@ public class PopUiManager {
     }
 
     /// <summary>
-    /// Second-level dispatch for gift-pack pop-ups. Types with no case here, and e_Vip, show
-    /// nothing.
+    /// Second-level dispatch for gift-pack pop-ups. Types with no case here show nothing.
     /// </summary>
     private void ShowPresentPopUI(EN_PopType type)
     {
@@ -189,6 +188,7 @@ public class PopUiManager {
                 ShowBestPowerPresentByClick();
                 break;
             case EN_PopType.e_Vip:
+                ShowVIPPresentByClick();
                 break;
             case EN_PopType.e_Item:
                 ShowItemPresent();
@@ -415,9 +415,9 @@ public class PopUiManager {
     /// </summary>
     private void ShowNewBiePresent()
     {
-        // The branch is empty, so the newbie pack never appears.
         if (IsShowNewBie())
         {
+            CreatePopUI("common/PresentModel",BuyManager.EN_KindType.e_NewBiePre);
         }
     }
 
@@ -764,6 +764,10 @@ public class PopUiManager {
     /// </summary>
     private void ShowABigGold()
     {
+        if (IsShowABigGold())
+        {
+            CreatePopUI("common/PresentModel",BuyManager.EN_KindType.e_BigGOld);
+        }
     }
 
     /// <summary>
