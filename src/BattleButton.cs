@@ -10,7 +10,7 @@ public class BattleButton : MonoBehaviour
 {
     public bool m_isOn = true;
 
-    public void SetButtonStatus(bool isOn)
+    public virtual void SetButtonStatus(bool isOn)
     {
         m_isOn = isOn;
         for (int i = 0; i < transform.childCount; i++)

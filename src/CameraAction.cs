@@ -286,7 +286,7 @@ public class CameraAction : MonoBehaviour {
 			tmp = -1;
 		}
 		
-		// Signed rate over the whole change, e.g. 60 to 40 in 2 seconds gives -10.
+		// Signed rate per second, e.g. 60 to 40 in 2 seconds gives -10.
 		tmp *= (Max - Min)/_ChangeTime;
 		switch(_ChangeType)
 		{
@@ -318,7 +318,7 @@ public class CameraAction : MonoBehaviour {
 		while(tim > 0)
 		{
 			tim -= Time.deltaTime;
-			fov += _speed * Time.deltaTime/_time;
+			fov += _speed * Time.deltaTime;
 			// Keeps fov between the start and target values whatever the step.
 			fov = Mathf.Clamp(fov, _down, _up);
 			m_camera.fieldOfView = fov;
