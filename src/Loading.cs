@@ -43,8 +43,8 @@ public class Loading : MonoBehaviour
     {
         Text _tips = GameObject.Find("TextTip").GetComponent<Text>();
 
-        // Range with ints excludes the upper bound, so with n tips the index is 0 to n-2.
-        int _rId = UnityEngine.Random.Range(0, tips.Instance().num() - 1);
+        // Range with ints excludes the upper bound, so with n tips the index is 0 to n-1.
+        int _rId = UnityEngine.Random.Range(0, tips.Instance().num());
         _tips.text = tips.Instance().get(_rId, "tips_word");
         //异步调用，需要时间，将在新场景一直等待
         async = Application.LoadLevelAsync(GlobalData.m_nextScene);

@@ -52,8 +52,8 @@ public class StartBattle : MonoBehaviour
 			GlobalData.m_isfinishLevel = true;
 		}
 
-		// The cost is always 0 here, so UseEnergy is called with 0 whatever the table says.
-		int nNeedEnergy = -1;
+		// The level table's cost, as the button shows it; a hidden cost (-1) spends nothing.
+		int nNeedEnergy = level.Instance ().getIntById (GlobalData.levelNum.ToString (), "energy");
 		if (-1 == nNeedEnergy) {
 			nNeedEnergy = 0;
 		}

@@ -23,11 +23,13 @@ public static class Tools {
 		// Goes through decimal to avoid float noise. For example, 0.15 gives "15%" and 0.5 gives
 		// "50%". Trimming only happens if the string contains a '.', otherwise 100 would become
 		// "1".
-		return (Convert.ToDecimal(value) * 100).ToString().TrimEnd('0').TrimEnd('.') +"%";
+		string s = (Convert.ToDecimal(value) * 100).ToString();
+		return (s.Contains(".") ? s.TrimEnd('0').TrimEnd('.') : s) +"%";
 	}
 	public static  string GetTwoValueAdd(float arg0,float arg1)
 	{
-		return (Convert.ToDecimal(arg0) + Convert.ToDecimal(arg1)).ToString().TrimEnd('0').TrimEnd('.');
+		string s = (Convert.ToDecimal(arg0) + Convert.ToDecimal(arg1)).ToString();
+		return s.Contains(".") ? s.TrimEnd('0').TrimEnd('.') : s;
 	}
 
 	/// <summary>
