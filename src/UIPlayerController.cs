@@ -1,49 +1,14 @@
-using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// The menu's 3D player: answers "GetUIPlayer" with its object, and a drag (between its begin and
-/// end) turns it about the vertical axis, a degree per unit dragged.
+/// The menu's 3D player, turned by a drag on the player's area; answers "GetUIPlayer".
 /// </summary>
-public class UIPlayerController : MonoBehaviour
+public class UIPlayerController : UIDragModel
 {
-    bool m_dragging;
-
-    void Awake()
-    {
-        vp_GlobalEventReturn<GameObject>.Register("GetUIPlayer", GetSelf);
-    }
-
-    void OnDestroy()
-    {
-        vp_GlobalEventReturn<GameObject>.Unregister("GetUIPlayer", GetSelf);
-    }
-
-    GameObject GetSelf()
-    {
-        return gameObject;
-    }
-
-    public void OnBeginDrag(PointerEventData eventData)
-    {
-        m_dragging = true;
-    }
-
-    public void OnDrag(PointerEventData eventData)
-    {
-        if (m_dragging)
-        {
-            transform.eulerAngles -= new Vector3(0, eventData.delta.x, 0);
-        }
-    }
-
-    public void OnEndDrag(PointerEventData eventData)
-    {
-        m_dragging = false;
-    }
+    protected override string ModelEvent { get { return "GetUIPlayer"; } }
 
     public void OnDrop(PointerEventData eventData)
     {
-        m_dragging = false;
+        OnEndDrag(eventData);
     }
 }
