@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Follows the new-player guide from its events: GUIDE_START(id) makes id the current step and runs it,
+/// Follows the new-player guide from its events: GUIDE_START(id) makes id the current step and runs it (once),
 /// GUIDE_FINISH(id) ends the running step if it is id. The current step is kept in the save, so the
 /// buttons it unlocks stay unlocked. With the guide switched off, no step runs.
 /// Made on first use (or by a view holding it), kept across scenes.
@@ -40,7 +40,8 @@ public class GuideManager : MonoBehaviour
 
     void StartGuide(int id)
     {
-        if (!FunctionSwitch.m_isGuide)
+        // The boss and the kill count send their steps again on every frame or kill.
+        if (!FunctionSwitch.m_isGuide || PlayerPrefs.GetInt("GuideDone" + id, 0) == 1)
         {
             return;
         }
@@ -55,6 +56,7 @@ public class GuideManager : MonoBehaviour
         {
             m_isGuide = false;
             m_lastID = id;
+            PlayerPrefs.SetInt("GuideDone" + id, 1);
         }
     }
 

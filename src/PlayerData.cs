@@ -21,6 +21,8 @@ public class PlayerData : MonoBehaviour
         Revive();
         vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, GetData);
         vp_GlobalEvent.Register(EventName.RESURGENCE, Revive);
+        // The battle's guide steps (kills, the boss) are heard from its start.
+        GuideManager.Instance();
     }
 
     void OnDestroy()

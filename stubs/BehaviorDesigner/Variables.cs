@@ -61,17 +61,18 @@ namespace BehaviorDesigner.Runtime
 
     public class BehaviorTree : MonoBehaviour
     {
-        readonly VariableSet variables = new VariableSet();
+        VariableSet variables = new VariableSet();
         ExternalBehavior external;
 
-        // Setting the asset gives this tree its own copies of the asset's variables.
+        // Setting the asset gives this tree its own copies of the asset's variables, in a set of its own
+        // (trees copied by Instantiate hold the same set until then).
         public ExternalBehavior ExternalBehavior
         {
             get { return external; }
             set
             {
                 external = value;
-                variables.vars.Clear();
+                variables = new VariableSet();
                 if (value != null)
                     foreach (var p in value.Variables.vars)
                         variables.SetVariable(p.Key, p.Value.Clone());
