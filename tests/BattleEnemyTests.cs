@@ -78,7 +78,7 @@ public class BattleEnemyTests
         Assert.NotNull(sniper.BodyPoint[0].transform.Find("ef_direnyujing_hong(Clone)"));
         Assert.True(sniper.LaserOwner.transform.GetChild(0).gameObject.activeSelf);
         Assert.True(rpg.RpgGun.gameObject.activeSelf);
-        Assert.Equal(2, rpg.Rhand.transform.childCount);
+        Assert.Equal(3, rpg.Rhand.transform.childCount); // its shot effect, gun fire and RPG gun: no gun model
         rpg.PlayAlert();
         Assert.True(rpg.BodyPoint[0].transform.Find("ef_direnyujing_huang(Clone)").GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal((9999, 100), (sniper.EDropItem.itemId, sniper.EDropItem.itemCount));

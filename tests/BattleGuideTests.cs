@@ -97,6 +97,7 @@ public class BattleGuideTests
     {
         EngineLoop.Reset();
         PlayerPrefs.DeleteAll();
+        AudioMusicManager.m_loops.Clear();
         MainCamera();
         int over = 0, closed = 0;
         CountDownView view = CountDownCtrl.Instance.Create(10, new Vector3(0, 1, 14), "run");

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's script attributes (UnityEngine): markers the editor reads; nothing here reads them.
+// Stand-in for the Unity engine's script attributes (UnityEngine): SerializeField marks the fields that views set and Instantiate copies; ContextMenu is an editor marker.
 using System;
 
 namespace UnityEngine

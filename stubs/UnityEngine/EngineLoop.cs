@@ -32,7 +32,7 @@ namespace UnityEngine
             nextLevel = null;
             fixedTime = 0;
             Resources.Clear();
-            Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
+            Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
             Time.timeScale = 1;
             Time.frameCount = 0;
             Application.loadedLevelName = "";
@@ -47,7 +47,6 @@ namespace UnityEngine
             try
             {
                 Time.frameCount++;
-                Time.unscaledDeltaTime = dt;
                 Time.realtimeSinceStartup += dt;
                 float d = Time.deltaTime = dt * Time.timeScale;
                 Time.time += d;
@@ -355,7 +354,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -390,11 +388,9 @@ namespace UnityEngine
         internal string level;
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
         internal void Step()
         {
             if (progress < 0.9f) { progress = Math.Min(0.9f, progress + 0.3f); return; }
-            if (!allowSceneActivation) return;
             EngineLoop.loads.Remove(this);
             Application.Switch(level);
             progress = 1;
@@ -406,7 +402,6 @@ namespace UnityEngine
     {
         static readonly string[] levels = { "StartScene", "MenuScene", "loading" };
         public static string loadedLevelName { get; internal set; } = "";
-        public static int loadedLevel => Array.IndexOf(levels, loadedLevelName);
 
         public static void LoadLevel(int index) => LoadLevel(levels[index]);
         // Called during a frame, the switch happens at the frame's end, as in Unity.
@@ -423,7 +418,6 @@ namespace UnityEngine
             EngineLoop.loads.Add(op);
             return op;
         }
-        public static void Quit() => Console.WriteLine("[Application] Quit");
 
         // Every object goes but those kept with DontDestroyOnLoad; then the scene's view, where one ships, is opened.
         internal static void Switch(string name)

@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Clone(original, null, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, position, rotation);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, position, rotation);
 
         static Object Clone(Object o, Transform parent, Vector3? pos, Quaternion? rot)
         {
@@ -92,7 +90,6 @@ namespace UnityEngine
             self = value;
             EngineLoop.Changed(this, was);
         }
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -161,7 +158,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string tag) => go.tag == tag;
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Renderer renderer => GetComponent<Renderer>();
         public AudioSource audio => GetComponent<AudioSource>();
@@ -192,7 +188,6 @@ namespace UnityEngine
             EngineLoop.invokes.Add(new EngineLoop.Call { mb = this, name = methodName, due = Time.time + time, rate = repeatRate });
         public void CancelInvoke() => EngineLoop.invokes.RemoveAll(i => i.mb == this);
         public void CancelInvoke(string methodName) => EngineLoop.invokes.RemoveAll(i => i.mb == this && i.name == methodName);
-        public bool IsInvoking(string methodName) => EngineLoop.invokes.Exists(i => i.mb == this && i.name == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartCo(this, routine, null);
         public Coroutine StartCoroutine(string methodName, object value = null)
@@ -203,7 +198,6 @@ namespace UnityEngine
         // By name, only the coroutines started by that name stop, as in Unity.
         public void StopCoroutine(string methodName) => Stop(c => c.name == methodName);
         public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-        public void StopAllCoroutines() => Stop(c => true);
         internal void Stop(Predicate<Coroutine> p) { foreach (Coroutine c in EngineLoop.cos) if (c.mb == this && p(c)) c.done = true; }
     }
 }

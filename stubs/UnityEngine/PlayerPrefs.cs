@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -26,24 +25,20 @@ namespace UnityEngine
                     foreach (string l in File.ReadAllLines(F))
                     {
                         string[] p = l.Split('\t', 3);
-                        if (p.Length == 3) d[p[1]] = p[0] == "i" ? int.Parse(p[2]) : p[0] == "f" ? float.Parse(p[2], Inv) : JsonSerializer.Deserialize<string>(p[2]);
+                        if (p.Length == 3) d[p[1]] = p[0] == "i" ? int.Parse(p[2]) : float.Parse(p[2], Inv);
                     }
                 return d;
             }
         }
-        static string Fmt(object v) => v is float f ? f.ToString("R", Inv) : v is string s ? JsonSerializer.Serialize(s) : v.ToString();
+        static string Fmt(object v) => v is float f ? f.ToString("R", Inv) : v.ToString();
         static void Set(string key, object v) { D[key] = v; Save(); }
 
         public static int GetInt(string key, int defaultValue = 0) => D.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => D.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value);
-        public static bool HasKey(string key) => D.ContainsKey(key);
-        public static void DeleteKey(string key) { D.Remove(key); Save(); }
         public static void DeleteAll() { D.Clear(); Save(); }
-        public static void Save() => File.WriteAllLines(F, D.Select(k => (k.Value is int ? "i" : k.Value is float ? "f" : "s") + "\t" + k.Key + "\t" + Fmt(k.Value)));
+        public static void Save() => File.WriteAllLines(F, D.Select(k => (k.Value is int ? "i" : "f") + "\t" + k.Key + "\t" + Fmt(k.Value)));
         // The saved keys as sorted "key = value" lines (for the host's save/prefs).
         public static string[] Dump() => D.OrderBy(k => k.Key, StringComparer.Ordinal).Select(k => k.Key + " = " + Fmt(k.Value)).ToArray();
     }
@@ -53,7 +48,6 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine("[Log] " + message);
         public static void LogWarning(object message) => Console.WriteLine("[Warning] " + message);
         public static void LogError(object message) => Console.WriteLine("[Error] " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogException(Exception exception) => Console.WriteLine("[Error] " + exception);
     }
 }
