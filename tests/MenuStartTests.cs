@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -102,6 +103,32 @@ public class MenuStartTests
         Assert.Equal(2, m.GetPassLevelStart(2));
         Assert.Equal(2, SaveManager.Instance.GetMaxLevel());
         Assert.Equal(0, SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Infinite].LevelStates[1]);
+    }
+
+    // The game as a user runs it, twice: what the first run saved (online reward 101 claimed, level 1 cleared with
+    // 3 stars) is what the next start shows.
+    [Fact]
+    public void TheNextStartShowsWhatTheLastRunSaved()
+    {
+        NewGame();
+        Run("frames 70", "frames 10 30", "click OnlineTimeButton", "frames 1", "click MenuMain/MainMenu/OnlineInfo/Grid/Item0/UnGetButton",
+            "open battleui/TextPop", "call TextPop TextPopEffect.ShowTextContent a", "frames 120");
+        string shown = Run("frames 70", "show MainUiTop", "click Level2", "show StarCount", "click OnlineTimeButton", "frames 1",
+            "show MenuMain/MainMenu/OnlineInfo/Grid/Item0/UnGetButton", "click StartButton");
+        Assert.Contains("TextGold : Text \"600\"", shown);
+        Assert.Contains("StarCount : Text \"3/15\"", shown);
+        Assert.Contains("!UnGetButton : Button", shown);
+        Assert.Contains("LoadLevel loading", shown);
+    }
+
+    static string Run(params string[] commands)
+    {
+        var p = Process.Start(new ProcessStartInfo("dotnet", "Player.dll") { WorkingDirectory = System.AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true });
+        p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+        p.StandardInput.Close();
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return output;
     }
 
     [Fact]

@@ -14,7 +14,7 @@ namespace UnityEngine
         static string F => Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-        // One key a line: its kind (i, f, s), the key, the value (a string as JSON).
+        // One key a line: its kind (i, f), the key, the value.
         static Dictionary<string, object> D
         {
             get
@@ -25,7 +25,7 @@ namespace UnityEngine
                     foreach (string l in File.ReadAllLines(F))
                     {
                         string[] p = l.Split('\t', 3);
-                        if (p.Length == 3) d[p[1]] = p[0] == "i" ? int.Parse(p[2]) : float.Parse(p[2], Inv);
+                        if (p.Length == 3) d[p[1]] = p[0] == "i" ? (object)int.Parse(p[2]) : float.Parse(p[2], Inv);
                     }
                 return d;
             }
