@@ -2,10 +2,6 @@
 public enum AIState
 {
     Idle,
-    Move,
-    Aim,
-    Fire,
-    Reload,
     Hurt,
     Dead,
 }

@@ -25,7 +25,6 @@ public static class GameDefine
     /// <summary>道具种类, the items table's "items_type"</summary>
     public enum EN_ItemType
     {
-        ItemUse = 1,        //消耗品
         ItemComponent = 2,  //部件
     }
 

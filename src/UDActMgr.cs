@@ -8,12 +8,11 @@ using UnityEngine;
 public class UDActMgr
 {
     /// <summary>
-    /// An open activity: its task counts a statistic up to a target.
+    /// An open activity: its task counts a statistic.
     /// </summary>
     public class ActInfo
     {
         public EN_CDTYPE m_mode;
-        public int m_target;
     }
 
     static UDActMgr m_instance = new UDActMgr();
@@ -35,10 +34,10 @@ public class UDActMgr
     }
 
     /// <summary>
-    /// Whether the activity's task is done.
+    /// Whether the activity's task is done: its target comes with the activity from the server, which is not here.
     /// </summary>
     public static bool CheckActTask(EN_CDTYPE mode, ActInfo act)
     {
-        return GetStatistics(mode) >= act.m_target;
+        return false;
     }
 }

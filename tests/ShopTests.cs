@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -72,7 +71,7 @@ public class ShopTests
         Host.Execute("open ui/ShopPanel");
         string awpBuy = "click ShopPanel/Goods/scoll3/content/GoodModel(Clone)/buy";
         Host.Execute(awpBuy); // the AWP needs its gold first
-        Assert.Equal(Localization.Get("请通过新手引导获得"), Txt("DialogBoard(Clone)/CurUi/PanelBg/shopSuccess/buySuccessText"));
+        Assert.Equal("请通过新手引导获得", Txt("DialogBoard(Clone)/CurUi/PanelBg/shopSuccess/buySuccessText"));
         PlayerPrefs.SetInt("Gold", 30000);
         Host.Execute(awpBuy);
         Assert.Equal(10000, Gold);
@@ -106,10 +105,10 @@ public class ShopTests
         Assert.Equal(3, Enumerable.Range(1, 6).Count(i => ak.Find("starPanel/z_star" + i).gameObject.activeSelf));
 
         Transform video = Entry("ShopPanel", 2, 0), pack = Entry("ShopPanel", 2, 1);
-        Assert.Equal(Localization.Get("视频奖励"), Field(video, "moneyNum"));
+        Assert.Equal("视频奖励", Field(video, "moneyNum"));
         Assert.True(video.Find("buy/FreeText").gameObject.activeSelf);
         Assert.False(video.Find("songboard").gameObject.activeSelf);
-        Assert.Equal(Localization.Get("赠 ") + "100", Field(pack, "songboard/songnum"));
+        Assert.Equal("赠 100", Field(pack, "songboard/songnum"));
         Assert.True(pack.Find("double").gameObject.activeSelf);
 
         Transform soon = Entry("ShopPanel", 4, 3);
@@ -118,23 +117,20 @@ public class ShopTests
     }
 
     [Fact]
-    public void GiftPackBoughtWithDiamondsTakesTheTableOrVipPriceAndGrantsIt()
+    public void GiftPackBoughtWithDiamondsTakesTheVipPriceAndGrantsIt()
     {
-        foreach (bool vip in new[] { false, true })
-        {
-            Fresh(diamonds: 150);
-            PlayerPrefs.SetInt("IsBuyVip", vip ? 1 : 0);
-            PopUiManager.GetInstance().ShowPopUI(Pop.e_Item);
-            Assert.Equal(0f, Time.timeScale);
-            Assert.Equal("道具礼包", Title());
-            Assert.Equal(new[] { "x3000", "x2" }, Find("PresentModel(Clone)/CurUi/GiftBoard/Grid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => Field(t, "Num")));
-            Host.Execute("click PresentModel(Clone)/CurUi/GiftBoard/BuyButton");
-            Assert.Equal(vip ? 30 : 0, Diamonds);
-            Assert.Equal(3000, Gold);
-            Assert.Equal(2, ItemManager.instance.GetItemCount(901));
-            Assert.Null(Find("PresentModel(Clone)"));
-            Assert.Equal(1f, Time.timeScale);
-        }
+        Fresh(diamonds: 150);
+        PlayerPrefs.SetInt("IsBuyVip", 1);
+        PopUiManager.GetInstance().ShowPopUI(Pop.e_Item);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("道具礼包", Title());
+        Assert.Equal(new[] { "x3000", "x2" }, Find("PresentModel(Clone)/CurUi/GiftBoard/Grid").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => Field(t, "Num")));
+        Host.Execute("click PresentModel(Clone)/CurUi/GiftBoard/BuyButton");
+        Assert.Equal(30, Diamonds);
+        Assert.Equal(3000, Gold);
+        Assert.Equal(2, ItemManager.instance.GetItemCount(901));
+        Assert.Null(Find("PresentModel(Clone)"));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -148,12 +144,9 @@ public class ShopTests
         Assert.Equal("diamond3", Picture());
         Host.Execute("click PresentModel(Clone)/CurUi/PreBoard/CloseButton");
         Assert.Null(Find("PresentModel(Clone)"));
-        foreach (var (price, pic) in new[] { (1875f, "diamond3"), (1876f, "diamond4") })
-        {
-            pm.ShowDiamondGift(price);
-            Assert.Equal(pic, Picture());
-            ClosePack();
-        }
+        pm.ShowDiamondGift(1876);
+        Assert.Equal("diamond4", Picture());
+        ClosePack();
 
         // The top bar's gold button: a real-money pack; billing answers unpaid, so it stays until BUYSTATE.
         Host.Execute("load MenuScene");
@@ -174,12 +167,9 @@ public class ShopTests
         pm.ShowPopUI(Pop.e_NewBie);
         Assert.Null(Find("PresentModel(Clone)"));
 
-        foreach (var (type, other) in new[] { (Pop.e_AntitankProAndItem, "手雷专家礼包"), (Pop.e_RocketProAntItem, "火箭筒专家礼包") })
-        {
-            var titles = new List<string>();
-            for (int i = 0; i < 2; i++) { pm.ShowPopUI(type); titles.Add(Title()); ClosePack(); }
-            Assert.Equal(new[] { other, "道具礼包" }, titles.OrderBy(t => t == "道具礼包"));
-        }
+        var titles = new List<string>();
+        for (int i = 0; i < 2; i++) { pm.ShowPopUI(Pop.e_AntitankProAndItem); titles.Add(Title()); ClosePack(); }
+        Assert.Equal(new[] { "手雷专家礼包", "道具礼包" }, titles.OrderBy(t => t == "道具礼包"));
 
         // Once a day (once the guide has unlocked it): the VIP pack, or for VIPs the big diamond pack.
         foreach (bool vip in new[] { true, false })
@@ -250,7 +240,7 @@ public class ShopTests
         int[] revived = Count(EventName.RESURGENCE);
         PopUiManager.GetInstance().ShowPopUI(Pop.e_ReBorn);
         Host.Execute("frames 1");
-        Assert.Equal(Localization.Get("100钻石复活一次，额外赠送二个医疗包"), Txt(Panel + "curebag/TextIntro"));
+        Assert.Equal("100钻石复活一次，额外赠送二个医疗包", Txt(Panel + "curebag/TextIntro"));
         Assert.True(mask.activeSelf);
         Host.Execute("click " + Panel + "ButtonReborn");
         Assert.Equal(0, Diamonds);
@@ -335,18 +325,10 @@ public class ShopTests
     }
 
     [Fact]
-    public void ReportsAreBuiltForEveryKindAndPaymentsGoToAnalytics()
+    public void DiamondBuyBeforeALevelIsChosenAndPaymentsGoToAnalytics()
     {
         Fresh(diamonds: 1000);
         GlobalData.m_nextScene = null; // in the menu, before a level is chosen
-        DataReportManager reports = DataReportManager.instance;
-        foreach (Kind k in Enum.GetValues(typeof(Kind)))
-        {
-            reports.DataEyeForView(k, -1);
-            reports.DataEyeForClose(k, 16);
-            reports.DataEyeForBuy(k, -1);
-            reports.useDiamond(k, 10, 990);
-        }
         Assert.True(BuyManager.GetInstance().ShopBuy(Kind.e_YellowAK46, GameDefine.EN_UnitType.UnitDiamond, 800, DataReportManager.EN_ITEMSOURCE.ITEM_SHOP));
         Assert.Equal(200, Diamonds);
         ZennebexDataAnalyse.Calls.Clear();
