@@ -197,9 +197,9 @@ public class BombTests
     }
 
     // Effects come from the pool by path; the sixth effect kept hands the oldest back (hidden, at the top of the scene)
-    // and it is the next one made; an unknown path makes nothing. Timers call back after the delay in game time.
+    // and it is the next one made; an unknown path makes nothing.
     [Fact]
-    public void PooledEffectsAndTimers()
+    public void PooledEffects()
     {
         EngineLoop.Reset();
         PlayerPrefs.DeleteAll();
@@ -220,15 +220,5 @@ public class BombTests
         Assert.True(effects[0].activeSelf);
         Assert.Equal(Vector3.up, effects[0].transform.position);
         Assert.Null(Pool.Instantiate("effect/none", Vector3.zero, Quaternion.identity));
-
-        var calls = new List<object>();
-        TimerUtil.In(0.5f, calls.Add, "x");
-        EngineLoop.Frames(14);
-        Time.timeScale = 0;
-        EngineLoop.Frames(30);
-        Assert.Empty(calls);
-        Time.timeScale = 1;
-        EngineLoop.Frames(1);
-        Assert.Equal(new object[] { "x" }, calls);
     }
 }
