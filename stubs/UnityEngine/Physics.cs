@@ -21,14 +21,12 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public bool isKinematic;
-        // A force changes the velocity as one physics step (Unity's default 0.02 s) would; nothing moves.
+        // A force changes the velocity of a body of mass 1 as one physics step (Unity's default 0.02 s) would; nothing moves.
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            velocity += mode == ForceMode.Force ? f * (0.02f / mass) : mode == ForceMode.Acceleration ? f * 0.02f
-                : mode == ForceMode.Impulse ? f / mass : f;
+            velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? f * 0.02f : f;
         }
         // Away from the point (lifted by upwardsModifier below it), fading to nothing at the radius.
         public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
