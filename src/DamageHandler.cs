@@ -113,6 +113,11 @@ public class DamageHandler : MonoBehaviour
             m_CurrentHealth = (int)UnityEngine.Mathf.Max(m_playerData.Hero_CurHP - damage.DamageF, 0);
             m_playerData.Hero_CurHP = (int)m_CurrentHealth;
             vp_GlobalEvent<float>.Send(EventName.UPDATEPROGRESS, m_playerData.Hero_CurHP);
+            if (m_CurrentHealth <= 0)
+            {
+                // Once the blow is done: a suicide bomb sends NO_REBORN after its blast.
+                TimerUtil.In(0f, m_playerData.Fall);
+            }
             if (DamageInfo.IsEnemy(damage.AttackSource))
             {
                 EnemyModel enemy = damage.AttackSource as EnemyModel;

@@ -2,13 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// The battle's player, on the player object: the hero's data for the player's level (HP, defence), the
-/// current HP and the first weapon. It answers GETPLAYERDATA and fills up again on a revive (RESURGENCE).
+/// current HP and the first weapon. It answers GETPLAYERDATA and fills up again on a revive (RESURGENCE); its fall
+/// opens the revive window unless the blow said no revive (NO_REBORN).
 /// </summary>
 public class PlayerData : MonoBehaviour
 {
     public HeroData HeroData1 { get; set; }
     public float Hero_CurHP { get; set; }
     public WeaponData WeaponData { get; set; }
+    private bool m_noReborn;
 
     void Awake()
     {
@@ -21,6 +23,7 @@ public class PlayerData : MonoBehaviour
         Revive();
         vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, GetData);
         vp_GlobalEvent.Register(EventName.RESURGENCE, Revive);
+        vp_GlobalEvent.Register(EventName.NO_REBORN, NoReborn);
         // The battle's guide steps (kills, the boss) are heard from its start.
         GuideManager.Instance();
     }
@@ -29,6 +32,7 @@ public class PlayerData : MonoBehaviour
     {
         vp_GlobalEventReturn<PlayerData>.Unregister(EventName.GETPLAYERDATA, GetData);
         vp_GlobalEvent.Unregister(EventName.RESURGENCE, Revive);
+        vp_GlobalEvent.Unregister(EventName.NO_REBORN, NoReborn);
     }
 
     PlayerData GetData()
@@ -39,5 +43,19 @@ public class PlayerData : MonoBehaviour
     void Revive()
     {
         Hero_CurHP = HeroData1.hero_cur_HP;
+    }
+
+    void NoReborn()
+    {
+        m_noReborn = true;
+    }
+
+    /// <summary>The player has fallen (HP 0).</summary>
+    public void Fall()
+    {
+        if (!m_noReborn)
+        {
+            PopUiManager.GetInstance().ShowPopUI(PopUiManager.EN_PopType.e_ReBorn);
+        }
     }
 }

@@ -143,6 +143,24 @@ public class BattleEnemyTests
         Assert.Equal(hp - 1, p.Hero_CurHP);
     }
 
+    // The player's fall opens the revive window (once the blow is done); a suicide bomb's blast (NO_REBORN) opens none.
+    [Fact]
+    public void PlayersFallOpensTheReviveWindowUnlessNoReborn()
+    {
+        PlayerData p = NewBattle();
+        p.Hero_CurHP = 1;
+        Hit(p, "Body", Spawn("1001"), DamageInfo.DamageType.EnemyBullet);
+        EngineLoop.Frame(1f / 30);
+        GameObject window = GameObject.Find("ReBornPresent(Clone)");
+        Assert.NotNull(window);
+        PopUiManager.GetInstance().RemovePopUI(window);
+        p = NewBattle();
+        ((GameObject)Object.Instantiate(Resources.Load("bomb/suicidebomb"))).GetComponent<BombModel>().OpenExplode();
+        EngineLoop.Frame(1f / 30);
+        Assert.Equal(0, p.Hero_CurHP);
+        Assert.Null(GameObject.Find("ReBornPresent(Clone)"));
+    }
+
     // Killed by headshots: stopped, ragdoll pushed, plate hidden, kill counted (battle, save, day, activities), drop and
     // headshot item sent, guide events, off the target list, gone after 4 s.
     [Fact]
