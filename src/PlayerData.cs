@@ -22,7 +22,7 @@ public class PlayerData : MonoBehaviour
         WeaponData.LoadDataById((weaponId > 9999 ? weaponId / 1000 : weaponId).ToString());
         Revive();
         vp_GlobalEventReturn<PlayerData>.Register(EventName.GETPLAYERDATA, GetData);
-        vp_GlobalEvent.Register(EventName.RESURGENCE, Revive);
+        vp_GlobalEvent.Register(EventName.RESURGENCE, Resurgence);
         vp_GlobalEvent.Register(EventName.NO_REBORN, NoReborn);
         // The battle's guide steps (kills, the boss) are heard from its start.
         GuideManager.Instance();
@@ -31,7 +31,7 @@ public class PlayerData : MonoBehaviour
     void OnDestroy()
     {
         vp_GlobalEventReturn<PlayerData>.Unregister(EventName.GETPLAYERDATA, GetData);
-        vp_GlobalEvent.Unregister(EventName.RESURGENCE, Revive);
+        vp_GlobalEvent.Unregister(EventName.RESURGENCE, Resurgence);
         vp_GlobalEvent.Unregister(EventName.NO_REBORN, NoReborn);
     }
 
@@ -43,6 +43,13 @@ public class PlayerData : MonoBehaviour
     void Revive()
     {
         Hero_CurHP = HeroData1.hero_cur_HP;
+    }
+
+    void Resurgence()
+    {
+        Revive();
+        // The player's DamageHandler fills up on its own object's RESURGENCE.
+        vp_TargetEvent.Send(gameObject, EventName.RESURGENCE);
     }
 
     void NoReborn()

@@ -161,6 +161,19 @@ public class BattleEnemyTests
         Assert.Null(GameObject.Find("ReBornPresent(Clone)"));
     }
 
+    // A revive (the window's global RESURGENCE) fills the fallen player's health up: it is hurt again.
+    [Fact]
+    public void RevivedPlayerIsHurtAgain()
+    {
+        PlayerData p = NewBattle();
+        EnemyModel e = Spawn("1001");
+        p.Hero_CurHP = 1;
+        Hit(p, "Body", e, DamageInfo.DamageType.EnemyBullet);
+        vp_GlobalEvent.Send(EventName.RESURGENCE);
+        Hit(p, "Body", e, DamageInfo.DamageType.EnemyBullet);
+        Assert.InRange(p.Hero_CurHP, 88, 90);
+    }
+
     // Killed by headshots: stopped, ragdoll pushed, plate hidden, kill counted (battle, save, day, activities), drop and
     // headshot item sent, guide events, off the target list, gone after 4 s.
     [Fact]
