@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Follows the new-player guide from its events: GUIDE_START(id) makes id the current step and runs it (once),
 /// GUIDE_FINISH(id) ends the running step if it is id. The current step is kept in the save, so the
-/// buttons it unlocks stay unlocked. With the guide switched off, no step runs.
+/// buttons it unlocks stay unlocked; in a battle a starting step turns on the button of its unlock_UI (guide.csv).
+/// With the guide switched off, no step runs.
 /// Made on first use (or by a view holding it), kept across scenes.
 /// </summary>
 public class GuideManager : MonoBehaviour
@@ -41,13 +42,18 @@ public class GuideManager : MonoBehaviour
     void StartGuide(int id)
     {
         // The boss and the kill count send their steps again on every frame or kill.
-        if (!FunctionSwitch.m_isGuide || PlayerPrefs.GetInt("GuideDone" + id, 0) == 1)
+        if (!FunctionSwitch.m_isGuide || PlayerPrefs.GetInt("GuideDone" + id, 0) == 1 || (m_isGuide && id == m_currentID))
         {
             return;
         }
         m_currentID = id;
         m_isGuide = true;
         PlayerPrefs.SetInt(SAVE_KEY, id);
+        // The step's buttons are on the battle's button panel.
+        if (GameObject.Find("joyStickControl"))
+        {
+            LevelLockManager.Instance().unLockUIButton(guide.Instance().getIntById(id.ToString(), "unlock_UI"));
+        }
     }
 
     void FinishGuide(int id)

@@ -247,6 +247,20 @@ public class BattleGuideTests
         Assert.False(GameObject.Find("ReloadSpecialBullet").GetComponent<SpecialBulletButtonPress>().m_isOn);
     }
 
+    // On a fresh save (guide step 0) the panel starts with every button off; step 2 turns the fire button on.
+    [Fact]
+    public void ButtonPanelStartsLockedAndAGuideStepUnlocks()
+    {
+        EngineLoop.Reset();
+        PlayerPrefs.DeleteAll();
+        Host.Execute("open battleui/joyStickControl");
+        Host.Execute("frames 1");
+        Assert.All(Object.FindObjectsOfType<BattleButton>(), b => Assert.False(b.m_isOn));
+        Host.Execute("send GUIDE_START 2");
+        Assert.True(GameObject.Find("fireButton").GetComponent<BattleButton>().m_isOn);
+        Assert.False(GameObject.Find("crouchButton").GetComponent<BattleButton>().m_isOn);
+    }
+
     // Pauses nest; time runs again only when each is resumed; extra resumes don't count below zero.
     [Fact]
     public void PausesNest()
