@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class PlayerData : MonoBehaviour
 {
-    public HeroData HeroData1 { get; set; }
-    public float Hero_CurHP { get; set; }
-    public WeaponData WeaponData { get; set; }
+    public HeroData HeroData1;
+    public float Hero_CurHP;
+    public WeaponData WeaponData;
     private bool m_noReborn;
 
     void Awake()

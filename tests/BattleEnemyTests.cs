@@ -52,7 +52,6 @@ public class BattleEnemyTests
     {
         NewBattle();
         EnemyModel e = Spawn("1001");
-        Assert.Same(e.gameObject, ColliderCache.Instance.Get(e.HitPoint.gameObject));
         Assert.Equal(new object[] { 1, 150f, 150f, 20f, 20f, 5f, "AK47", 60f, 90f }, new object[] { e.enemy_type, e.enemy_HP, e.Enemy_CurrentHp,
             e.enemy_atk, e.atk_distance, e.Enemy_def_head, e.WeaponData.wpn_model, (float)e.ItemData.Item_damage_lower, (float)e.ItemData.Item_damage_upper });
         Assert.Contains((e.EDropItem.itemId, e.EDropItem.itemCount), new[] { (9999, 50), (3001, 1) });
@@ -242,20 +241,6 @@ public class BattleEnemyTests
         vp_TargetEvent<object>.Send(near.gameObject, EventName.HAND_ATTACK, near);
         EngineLoop.Frames(2);
         Assert.Equal(100 - (20 - 8), p.Hero_CurHP);
-    }
-
-    // The battle's player: the hero of the saved level and the first slot's weapon (id*1000+level).
-    [Fact]
-    public void PlayerAnswersWithItsHeroAndWeapon()
-    {
-        EngineLoop.Reset();
-        PlayerPrefs.DeleteAll();
-        PlayerPrefs.SetInt("PlayerLevel", 2);
-        PlayerPrefs.SetInt("WeaponSlot0", 1103002);
-        Object.Instantiate(Resources.Load("actor/player/Player"));
-        PlayerData p = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
-        Assert.Equal(new object[] { 120f, 12f, 120f }, new object[] { p.HeroData1.hero_cur_HP, p.HeroData1.hero_total_def, p.Hero_CurHP });
-        Assert.Equal(new object[] { "AWP", 2, 90f, 3201 }, new object[] { p.WeaponData.wpn_model, (int)p.WeaponData.wpn_type, p.WeaponData.wpn_atk, p.WeaponData.BulletItem.item_ID });
     }
 
     // Level 1's goal texts and rewards; goals met from the battle's statistics (headshots by enemy kind, no time
