@@ -2,14 +2,16 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays sound effects by id. Nothing sounds here: what plays is kept as state — the last effect
-/// started, and the looping effects still on with the source each plays from (null: the 2D channel).
+/// Plays sound effects by id through the engine's AudioSource: the clip Resources/audio/&lt;id&gt; (nothing plays where no
+/// clip ships), on the source given or, with none, on the 2D channel. It keeps the last effect started and the looping
+/// effects still on with the source each plays from (null: the 2D channel).
 /// With effects switched off (GlobalData.isCloseEffect) nothing starts.
 /// </summary>
 public static class AudioMusicManager
 {
     public static string m_lastEffect;
     public static readonly Dictionary<string, AudioSource> m_loops = new Dictionary<string, AudioSource>();
+    static AudioSource s_channel;
 
     public static void PlayEffectByID(string id, AudioSource source = null, float delay = 0f, bool loop = false)
     {
@@ -22,6 +24,22 @@ public static class AudioMusicManager
         {
             m_loops[id] = source;
         }
+        AudioClip clip = Resources.Load<AudioClip>("audio/" + id);
+        if (clip == null)
+        {
+            return;
+        }
+        AudioSource s = source ?? Channel;
+        if (loop)
+        {
+            s.clip = clip;
+            s.loop = true;
+            s.Play();
+        }
+        else
+        {
+            s.PlayOneShot(clip);
+        }
     }
 
     /// <summary>A sound placed in the world at its source.</summary>
@@ -32,6 +50,31 @@ public static class AudioMusicManager
 
     public static void StopEffectByID(string id)
     {
-        m_loops.Remove(id);
+        AudioSource s;
+        if (m_loops.TryGetValue(id, out s))
+        {
+            s = s ?? s_channel;
+            // Only a source still playing this effect stops.
+            if (s != null && s.clip != null && s.clip.name == id)
+            {
+                s.Stop();
+            }
+            m_loops.Remove(id);
+        }
+    }
+
+    /// <summary>The 2D channel: a source on an object kept across scenes, made when first needed.</summary>
+    static AudioSource Channel
+    {
+        get
+        {
+            if (s_channel == null)
+            {
+                GameObject go = new GameObject("AudioMusicManager");
+                Object.DontDestroyOnLoad(go);
+                s_channel = go.AddComponent<AudioSource>();
+            }
+            return s_channel;
+        }
     }
 }

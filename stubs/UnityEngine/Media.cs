@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's animation, particle, sound and navigation components (UnityEngine): Animator, Animation, ParticleSystem, AudioSource, NavMeshAgent, as plain state.
+// Stand-in for the Unity engine's animation, particle, sound and navigation components (UnityEngine): Animator, Animation, ParticleSystem, AudioSource, NavMeshAgent, as plain state; AudioSource prints when a sound starts or stops.
 namespace UnityEngine
 {
     public class Animator : Behaviour { }
@@ -23,7 +23,34 @@ namespace UnityEngine
         }
     }
 
-    public class AudioSource : Behaviour { }
+    // Nothing sounds: a sound that starts or stops prints a line. As in Unity, a source with no clip plays nothing and
+    // a sound stops when its object is switched off or destroyed.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            Stop();
+            isPlaying = clip != null;
+            if (isPlaying) Debug.Log("[sound] " + clip.name + (loop ? " loops" : " plays") + " on " + name);
+        }
+
+        public void PlayOneShot(AudioClip c)
+        {
+            if (c != null) Debug.Log("[sound] " + c.name + " plays on " + name);
+        }
+
+        public void Stop()
+        {
+            if (isPlaying) Debug.Log("[sound] " + clip.name + " stops on " + name);
+            isPlaying = false;
+        }
+
+        void OnDisable() { Stop(); }
+    }
 
     public class NavMeshAgent : Behaviour { }
 }
