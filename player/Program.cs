@@ -113,7 +113,7 @@ public static class Host
     {
         // A disabled component is marked "-", an image shows its sprite, a 3D object its turned angles.
         var cs = g.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => (c is Behaviour b && !b.enabled ? "-" : "") +
-            (c is Text t ? "Text \"" + t.text + "\"" : c is Image i ? "Image " + i.fillAmount.ToString(Inv) + (i.sprite != null ? " " + i.sprite.name : "") : c.GetType().Name));
+            (c is Text t ? "Text \"" + t.text + "\"" : c is Camera cam ? "Camera fov " + cam.fieldOfView.ToString(Inv) : c is Image i ? "Image " + i.fillAmount.ToString(Inv) + (i.sprite != null ? " " + i.sprite.name : "") : c.GetType().Name));
         string s = string.Join(", ", cs), r = g.transform is RectTransform || g.transform.localEulerAngles == Vector3.zero ? "" : " rot " + g.transform.localEulerAngles;
         Console.WriteLine(new string(' ', depth * 2) + (g.activeSelf ? "" : "!") + g.name + (s.Length > 0 ? " : " + s : "") + r);
         foreach (Transform k in g.transform) Show(k.gameObject, depth + 1);
