@@ -29,7 +29,7 @@ public static class Host
         string rest = a.Length > 1 ? line.Substring(a[0].Length).Trim() : "";
         try
         {
-            GameObject g = a[0] == "click" || a[0] == "drag" || a[0] == "call" || a[0] == "show" && a.Length > 1 ? Obj(a[1]) : null;
+            GameObject g = a[0] == "click" || a[0] == "drag" || a[0] == "show" && a.Length > 1 ? Obj(a[1]) : null;
             switch (a[0])
             {
                 case "frames": EngineLoop.Frames(int.Parse(a[1]), a.Length > 2 ? float.Parse(a[2], Inv) : 1f / 30); break;
@@ -37,7 +37,7 @@ public static class Host
                 case "open": if (!Resources.Open(rest)) Console.WriteLine("no view " + rest); break;
                 case "click": if (g != null) Click(g); break;
                 case "drag": if (g != null) Drag(g, float.Parse(a[2], Inv), float.Parse(a[3], Inv)); break;
-                case "call": if (g != null) Call(g, a[2], a.Skip(3).ToArray()); break;
+                case "call": Call(a[1], a[2], a.Skip(3).ToArray()); break;
                 case "send": Send(a[1], a.Length > 2 ? a[2] : null); break;
                 case "show":
                     if (a.Length == 1) { Console.WriteLine("scene " + Application.loadedLevelName); foreach (GameObject r in EngineLoop.roots) Show(r, 1); }
@@ -55,13 +55,43 @@ public static class Host
     }
 
     // An active object as GameObject.Find takes it, else a path from a root (active or not).
-    static GameObject Obj(string name)
+    static GameObject Find(string name)
     {
         GameObject g = GameObject.Find(name);
         if (g == null) foreach (GameObject r in EngineLoop.roots) if ((g = r.Path(name)) != null) break;
+        return g;
+    }
+
+    static GameObject Obj(string name)
+    {
+        GameObject g = Find(name);
         if (g == null) Console.WriteLine("no object " + name);
         return g;
     }
+
+    // A class of the game or the stand-ins by name.
+    static Type Class(string name) => new[] { typeof(GlobalData), typeof(GameObject) }.SelectMany(x => x.Assembly.GetTypes()).FirstOrDefault(x => x.Name == name);
+
+    // The object a class's Instance (property, field or method) or GetInstance() gives.
+    static object Single(Type t) => t.GetProperty("Instance")?.GetValue(null) ?? t.GetField("Instance")?.GetValue(null)
+        ?? (t.GetMethod("Instance", Type.EmptyTypes) ?? t.GetMethod("GetInstance", Type.EmptyTypes))?.Invoke(null, null);
+
+    // An argument as its parameter takes it: x,y,z for a Vector3, an object's name for a GameObject, Transform or component
+    // (for a parameter of type object, a name that finds an object gives its first component), else a constant.
+    static object Arg(string s, Type t)
+    {
+        if (t.IsEnum) return Enum.Parse(t, s);
+        if (t == typeof(Vector3)) { float[] f = s.Split(',').Select(x => float.Parse(x, Inv)).ToArray(); return new Vector3(f[0], f[1], f[2]); }
+        bool obj = t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+        GameObject g = obj ? Obj(s) : t == typeof(object) ? Find(s) : null;
+        if (obj) return g == null || t == typeof(GameObject) ? g : g.GetComponent(t);
+        if (g != null) return g.GetComponents<Component>().FirstOrDefault(c => !(c is Transform)) ?? (object)g;
+        return Convert.ChangeType(s, t, Inv);
+    }
+
+    // Parameters that take n arguments (those left out have defaults); the arguments for them.
+    static bool Fits(MethodInfo m, int n) => m.GetParameters().Count(q => !q.IsOptional) <= n && n <= m.GetParameters().Length;
+    static object[] Args(ParameterInfo[] ps, string[] args) => ps.Select((q, i) => i < args.Length ? Arg(args[i], q.ParameterType) : q.DefaultValue).ToArray();
 
     static bool Live(object h) => !(h is Behaviour b) || b.isActiveAndEnabled;
 
@@ -89,17 +119,22 @@ public static class Host
         foreach (var h in g.GetComponents<IDropHandler>().Where(Live)) h.OnDrop(e);
     }
 
-    // "Comp.Method args": a public method of a component (or of the GameObject) with constant arguments.
-    static void Call(GameObject g, string cm, string[] args)
+    // "OBJ Comp.Method args": a public method of a component (or of the GameObject); "Class Method args": the class's
+    // static method, or the method of the object its Instance or GetInstance() gives. A result is printed.
+    static void Call(string who, string cm, string[] args)
     {
-        string[] p = cm.Split('.');
-        object target = p[0] == "GameObject" ? g : g.GetComponent(p[0]);
-        if (target == null) { Console.WriteLine("no " + p[0] + " on " + g.name); return; }
-        MethodInfo m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == p[1] && x.GetParameters().Length == args.Length);
-        if (m == null) { Console.WriteLine("no method " + cm + " taking " + args.Length + " arguments"); return; }
-        object[] v = m.GetParameters().Select((q, i) => q.ParameterType.IsEnum ? Enum.Parse(q.ParameterType, args[i])
-            : Convert.ChangeType(args[i], q.ParameterType, Inv)).ToArray();
-        m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, v, null);
+        bool onObj = cm.Contains('.');
+        string[] p = onObj ? cm.Split('.') : new[] { who, cm };
+        GameObject g = onObj ? Obj(who) : null;
+        Type t = onObj ? null : Class(who);
+        if (onObj ? g == null : t == null) { if (!onObj) Console.WriteLine("no class " + who); return; }
+        object target = !onObj ? null : p[0] == "GameObject" ? g : g.GetComponent(p[0]);
+        if (onObj && target == null) { Console.WriteLine("no " + p[0] + " on " + g.name); return; }
+        MethodInfo m = (t ?? target.GetType()).GetMethods().OrderBy(x => x.GetParameters().Length).FirstOrDefault(x => x.Name == p[1] && Fits(x, args.Length));
+        if (m == null) { Console.WriteLine("no method " + p[0] + "." + p[1] + " taking " + args.Length + " arguments"); return; }
+        if (t != null && !m.IsStatic) target = Single(t);
+        object r = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, Args(m.GetParameters(), args), null);
+        if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (r ?? "null"));
     }
 
     static void Send(string name, string arg)
