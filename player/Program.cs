@@ -38,7 +38,7 @@ public static class Host
                 case "click": if (g != null) Click(g); break;
                 case "drag": if (g != null) Drag(g, float.Parse(a[2], Inv), float.Parse(a[3], Inv)); break;
                 case "call": Call(a[1], a[2], a.Skip(3).ToArray()); break;
-                case "send": Send(a[1], a.Length > 2 ? a[2] : null); break;
+                case "send": Send(a[1], a.Skip(2).ToArray()); break;
                 case "show":
                     if (a.Length == 1) { Console.WriteLine("scene " + Application.loadedLevelName); foreach (GameObject r in EngineLoop.roots) Show(r, 1); }
                     else if (g != null) Show(g, 0);
@@ -137,11 +137,25 @@ public static class Host
         if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (r ?? "null"));
     }
 
-    static void Send(string name, string arg)
+    // "EVENT [arg]": a global event with no argument or one int or string. "OBJ EVENT [args]": a target event of the object
+    // (registered on it, its transform or one of its components), its arguments taken as call takes them.
+    static void Send(string name, string[] args)
     {
-        if (arg == null) vp_GlobalEvent.Send(name);
-        else if (int.TryParse(arg, out int n)) vp_GlobalEvent<int>.Send(name, n);
-        else vp_GlobalEvent<string>.Send(name, arg);
+        GameObject g = args.Length > 0 ? Find(name) : null;
+        if (g == null)
+        {
+            if (args.Length == 0) vp_GlobalEvent.Send(name);
+            else if (int.TryParse(args[0], out int n)) vp_GlobalEvent<int>.Send(name, n);
+            else vp_GlobalEvent<string>.Send(name, args[0]);
+            return;
+        }
+        string ev = args[0];
+        args = args.Skip(1).ToArray();
+        MethodInfo m = null;
+        Delegate d = new object[] { g }.Concat(g.GetComponents<Component>()).SelectMany(o => vp_EventTable.Receivers(o, ev))
+            .FirstOrDefault(x => Fits(m = x.GetType().GetMethod("Invoke"), args.Length));
+        if (d == null) Console.WriteLine("nothing on " + g.name + " hears " + ev + " with " + args.Length + " arguments");
+        else m.Invoke(d, BindingFlags.DoNotWrapExceptions, null, Args(m.GetParameters(), args), null);
     }
 
     static void Show(GameObject g, int depth)

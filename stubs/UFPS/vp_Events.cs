@@ -3,6 +3,7 @@
 // were registered on), kept apart by their argument types, cleared when the engine loop resets.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public enum vp_TargetEventOptions { DontRequireReceiver = 1 }
@@ -52,6 +53,13 @@ static class vp_EventTable
         if (d == null && (options & vp_TargetEventOptions.DontRequireReceiver) == 0)
             Debug.LogError("Error: (vp_TargetEvent) Target object '" + target + "' has no receiver for the event '" + name + "'.");
         return d;
+    }
+
+    // The callbacks registered on a target under a name, of any argument types (for the host's send).
+    internal static IEnumerable<Delegate> Receivers(object target, string name)
+    {
+        Dictionary<KeyValuePair<string, Type>, Delegate> m;
+        return map.TryGetValue(target, out m) ? m.Where(p => p.Key.Key == name).Select(p => p.Value).ToArray() : new Delegate[0];
     }
 
     static D Find<D>(object target, string name) where D : Delegate
