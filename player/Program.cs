@@ -1,5 +1,5 @@
 // The console host: does the engine's part for the game. It opens scene 0 and runs commands read one a line from
-// its input (see README): frames, load, open, click, drag, call, send, show, save/prefs, quit.
+// its input (see README): frames, load, open, click, drag, call, send, add, hit, throw, show, save/prefs, quit.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -29,7 +29,7 @@ public static class Host
         string rest = a.Length > 1 ? line.Substring(a[0].Length).Trim() : "";
         try
         {
-            GameObject g = a[0] == "click" || a[0] == "drag" || a[0] == "show" && a.Length > 1 ? Obj(a[1]) : null;
+            GameObject g = a[0] == "click" || a[0] == "drag" || a[0] == "add" || a[0] == "hit" || a[0] == "show" && a.Length > 1 ? Obj(a[1]) : null;
             switch (a[0])
             {
                 case "frames": EngineLoop.Frames(int.Parse(a[1]), a.Length > 2 ? float.Parse(a[2], Inv) : 1f / 30); break;
@@ -39,6 +39,9 @@ public static class Host
                 case "drag": if (g != null) Drag(g, float.Parse(a[2], Inv), float.Parse(a[3], Inv)); break;
                 case "call": Call(a[1], a[2], a.Skip(3).ToArray()); break;
                 case "send": Send(a[1], a.Skip(2).ToArray()); break;
+                case "add": if (g != null) { if (Class(a[2]) is Type t) g.AddComponent(t); else Console.WriteLine("no class " + a[2]); } break;
+                case "hit": if (g != null) Hit(g, a[2], float.Parse(a[3], Inv)); break;
+                case "throw": Throw(a[1], a[2], (Vector3)Arg(a[3], typeof(Vector3))); break;
                 case "show":
                     if (a.Length == 1) { Console.WriteLine("scene " + Application.loadedLevelName); foreach (GameObject r in EngineLoop.roots) Show(r, 1); }
                     else if (g != null) Show(g, 0);
@@ -156,6 +159,37 @@ public static class Host
             .FirstOrDefault(x => Fits(m = x.GetType().GetMethod("Invoke"), args.Length));
         if (d == null) Console.WriteLine("nothing on " + g.name + " hears " + ev + " with " + args.Length + " arguments");
         else m.Invoke(d, BindingFlags.DoNotWrapExceptions, null, Args(m.GetParameters(), args), null);
+    }
+
+    // The player's bullet: DAMAGE to the body, from the battle's player, on the named part's collider.
+    static void Hit(GameObject g, string part, float damage)
+    {
+        PlayerData p = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        Collider c = g.GetComponentsInChildren<Collider>(true).FirstOrDefault(x => x.name == part);
+        if (p == null || c == null) { Console.WriteLine(p == null ? "no player" : "no part " + part + " on " + g.name); return; }
+        var bullet = new GameObject("bullet");
+        bullet.AddComponent<Renderer>();
+        vp_TargetEvent<DamageInfo>.Register(bullet.transform, EventName.SHOW_BULLETEFFECT, x => { });
+        var d = new DamageInfo(p, DamageInfo.DamageType.PlayerBullet, bullet.transform, damage) { Hit = new Hit { hit = c, hit_pos = c.transform.position } };
+        vp_TargetEvent<DamageInfo>.Send(g, EventName.DAMAGE, d);
+        UnityEngine.Object.Destroy(bullet);
+    }
+
+    // The player's throw from his hand (his camera): a grenade or fire bomb started with the item_use row and thrown at
+    // the point; a zombie bomb blows up there.
+    static void Throw(string view, string item, Vector3 at)
+    {
+        var data = new ItemUseData();
+        data.LoadDataById(item);
+        PlayerData p = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
+        GameObject hand = p == null ? null : p.GetComponentInChildren<Camera>().gameObject;
+        GameObject b = ResoucesLoading.Instance.Instantiate(view, hand == null ? at : hand.transform.position, Quaternion.identity);
+        if (b == null) { Console.WriteLine("no view " + view); return; }
+        if (b.GetComponent<ZombieBomb>())
+            vp_TargetEvent<Vector3, DamageInfo.DamageType, ItemUseData>.Send(b, EventName.ZOMBIEEXPLOSION_CREATE, at, DamageInfo.DamageType.ZombieExplosion, data);
+        else if (hand == null) Console.WriteLine("no player");
+        else if (b.GetComponent<Grenades>() is Grenades gr && gr.initGrenades(hand, DamageInfo.DamageType.PlayerExplosion, data)) gr.ThrowGrenades(at);
+        else if (b.GetComponent<FireBomb>() is FireBomb f && f.initFireBomb(hand, DamageInfo.DamageType.PlayerExplosion, data, 0.9f)) f.ThrowFireBomb(at);
     }
 
     static void Show(GameObject g, int depth)
