@@ -3,14 +3,13 @@ using UnityEngine;
 
 /// <summary>
 /// Plays sound effects by id through the engine's AudioSource: the clip Resources/audio/&lt;id&gt; (nothing plays where no
-/// clip ships), on the source given or, with none, on the 2D channel. It keeps the last effect started and the looping
-/// effects still on with the source each plays from (null: the 2D channel).
+/// clip ships), on the source given or, with none, on the 2D channel. It keeps the looping effects still on with the
+/// source each plays from (null: the 2D channel).
 /// With effects switched off (GlobalData.isCloseEffect) nothing starts.
 /// </summary>
 public static class AudioMusicManager
 {
-    public static string m_lastEffect;
-    public static readonly Dictionary<string, AudioSource> m_loops = new Dictionary<string, AudioSource>();
+    static readonly Dictionary<string, AudioSource> m_loops = new Dictionary<string, AudioSource>();
     static AudioSource s_channel;
 
     public static void PlayEffectByID(string id, AudioSource source = null, float delay = 0f, bool loop = false)
@@ -19,7 +18,6 @@ public static class AudioMusicManager
         {
             return;
         }
-        m_lastEffect = id;
         if (loop)
         {
             m_loops[id] = source;

@@ -97,7 +97,6 @@ public class BattleGuideTests
     {
         EngineLoop.Reset();
         PlayerPrefs.DeleteAll();
-        AudioMusicManager.m_loops.Clear();
         MainCamera();
         int over = 0, closed = 0;
         CountDownView view = CountDownCtrl.Instance.Create(10, new Vector3(0, 1, 14), "run");
@@ -105,12 +104,12 @@ public class BattleGuideTests
         view.m_onClose = () => closed += over;
         Assert.Equal(new Vector3(0, 1.2f, 14), view.transform.position);
         Assert.Equal(24f / 2400, view.transform.localScale.x, 5);
-        Assert.True(AudioMusicManager.m_loops.ContainsKey("countdown_slow"));
+        AudioSource sound = view.GetComponent<AudioSource>();
+        Assert.Equal(("countdown_slow", true), (sound.clip.name, sound.isPlaying));
         EngineLoop.Frames(180);
         Assert.Equal("4", TextOf("NumText").text);
         Assert.Equal(0.4f, GameObject.Find("SliderImage").GetComponent<Image>().fillAmount, 2);
-        Assert.True(AudioMusicManager.m_loops.ContainsKey("countdown_fast"));
-        Assert.False(AudioMusicManager.m_loops.ContainsKey("countdown_slow"));
+        Assert.Equal(("countdown_fast", true), (sound.clip.name, sound.isPlaying));
         EngineLoop.Frames(125);
         Assert.Equal(1, over);
         Assert.Equal(1, closed);

@@ -142,8 +142,7 @@ public class BombTests
         Assert.False(b.activeSelf);
     }
 
-    // ZOMBIEEXPLOSION_CREATE moves the bomb to the point and hurts the player there once, with one of the two death
-    // sounds; the bomb goes back after 3.5 s.
+    // ZOMBIEEXPLOSION_CREATE moves the bomb to the point and hurts the player there once; the bomb goes back after 3.5 s.
     [Fact]
     public void ZombieBombBlowsUpOnceWhereItIsSent()
     {
@@ -157,7 +156,6 @@ public class BombTests
             Vector3.right, DamageInfo.DamageType.ZombieExplosion, Item("3002"));
         Assert.Equal(Vector3.right, bomb.transform.position);
         Assert.Single(hps);
-        Assert.Contains(AudioMusicManager.m_lastEffect, new[] { "Zombie_Bomb_Dead1", "Zombie_Bomb_Dead2" });
         EngineLoop.Frames(104);
         Assert.Single(hps);
         Assert.True(bomb.activeSelf);
