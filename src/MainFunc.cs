@@ -37,10 +37,16 @@ public class MainFunc : MonoBehaviour
     }
 
     /// <summary>
-    /// The back button: the open panel gets MAINMENUBACK, the main menu MAINMENUBACKFROMMAIN.
+    /// The back button: the main menu gets MAINMENUBACKFROMMAIN, the shop MAINMENUBACK (ShopManager answers it);
+    /// the equip and weapon panels have no script that answers, so they go back to the main menu here.
     /// </summary>
     public void OnBack()
     {
+        if (m_currentMenu != m_mainMenu && m_currentMenu.GetComponent<ShopManager>() == null)
+        {
+            back();
+            return;
+        }
         vp_TargetEvent.Send(m_currentMenu.transform, m_currentMenu == m_mainMenu ? EventName.MAINMENUBACKFROMMAIN : EventName.MAINMENUBACK);
     }
 
@@ -59,6 +65,12 @@ public class MainFunc : MonoBehaviour
         m_weaponSlot = slot;
         m_weaponIndex = index;
         Open(MainSceneControl.Instance.InstantiateWeapon());
+    }
+
+    /// <summary>The equip button of the main menu's bottom bar.</summary>
+    public void OnEquip()
+    {
+        gotoEquip();
     }
 
     public static void gotoEquip()

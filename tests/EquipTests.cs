@@ -85,6 +85,26 @@ public class EquipTests
         Assert.Equal(3, exits);
     }
 
+    // The main menu's bottom bar opens the equip panel and slot 1's weapon (M4A1 on a new save); back returns from each.
+    [Fact]
+    public void BottomBarReachesEquipAndWeaponAndBackReturns()
+    {
+        EngineLoop.Reset();
+        PlayerPrefs.DeleteAll();
+        Host.Execute("load MenuScene");
+        Host.Execute("frames 1");
+        Host.Execute("click Imagefuc2");
+        Assert.Equal("EquipPanel(Clone)", MainFunc.m_currentMenu.name);
+        Host.Execute("click BackBtn");
+        Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
+        Assert.Null(GameObject.Find("EquipPanel(Clone)"));
+        Host.Execute("click Imagefuc1");
+        Assert.Equal("WeaponPanel(Clone)", MainFunc.m_currentMenu.name);
+        Assert.Equal((0, 0), (MainFunc.m_weaponSlot, MainFunc.m_weaponIndex));
+        Host.Execute("click BackBtn");
+        Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
+    }
+
     // The level-up button of an empty slot opens nothing, yet still finishes the guide step and leaves equip mode.
     [Fact]
     public void LevelUpOnAnEmptySlotOpensNothing()
