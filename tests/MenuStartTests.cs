@@ -66,6 +66,9 @@ public class MenuStartTests
         Assert.Equal("700", Text(Top + "TextGold"));
         Host.Execute("click " + Top + "Energy/BuyEnergy");
         Assert.Equal("作战行动力", Text("EnergyBuyBoard(Clone)/CurUi/TitleText"));
+        Host.Execute("click EnergyBuyBoard(Clone)/CurUi/CloseButton");
+        Assert.Null(Obj("EnergyBuyBoard(Clone)"));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
