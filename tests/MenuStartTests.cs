@@ -74,7 +74,7 @@ public class MenuStartTests
     [Fact]
     public void LevelButtonChoosesTheLevelAndItsChapter()
     {
-        NewGame();
+        NewGame(("LevelState_0_1", 1));
         Menu();
         var chapters = new List<int>();
         System.Action<int> got = chapters.Add;
@@ -107,6 +107,20 @@ public class MenuStartTests
         Assert.Equal(0, SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Infinite].LevelStates[1]);
     }
 
+    // On a new save only level 1 is open: a tap on level 2 chooses nothing, and start keeps level 1.
+    [Fact]
+    public void LockedLevelIsNotChosen()
+    {
+        NewGame(("Energy", 30));
+        Menu();
+        Host.Execute("click Canvas/LevelPanel/Level1");
+        Host.Execute("click Canvas/LevelPanel/Level2");
+        Host.Execute("click " + Start);
+        Assert.Equal("loading", Application.loadedLevelName);
+        Assert.Equal("PlayScene_1", GlobalData.m_nextScene);
+        Assert.Equal(30, PlayerPrefs.GetInt("Energy"));
+    }
+
     [Fact]
     public void StartSpendsTheShownEnergyAndLoads()
     {
@@ -124,7 +138,7 @@ public class MenuStartTests
     [Fact]
     public void TooLittleEnergyOpensTheBuyBoardAndStays()
     {
-        NewGame(("Energy", 4));
+        NewGame(("Energy", 4), ("LevelState_0_1", 1));
         Menu();
         Host.Execute("click Canvas/LevelPanel/Level2");
         Host.Execute("click " + Start);
