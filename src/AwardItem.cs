@@ -16,7 +16,10 @@ public class AwardItem : MonoBehaviour
             case GameDefine.EN_ObjectType.ObjectDiamond: iconId = 8888; break;
             case GameDefine.EN_ObjectType.ObjectEnergy: iconId = 7777; break;
         }
-        transform.Find("Icon").GetComponent<Image>().sprite = IconManager.Instance.GetSpriteOfItemByItemId(iconId);
+        // A weapon's picture is in the weapon table (wpn_config), not in items.
+        transform.Find("Icon").GetComponent<Image>().sprite = info.objectType == GameDefine.EN_ObjectType.ObjectWeapon
+            ? IconManager.Instance.GetSpriteByImgName(wpnConfig.Instance().getById(iconId.ToString(), "wpn_config"))
+            : IconManager.Instance.GetSpriteOfItemByItemId(iconId);
         transform.Find("Board").GetComponent<Image>().sprite = IconManager.Instance.GetSpriteOfBoardByTypeAndId(info.objectType, info.objectId);
         transform.Find("Num").GetComponent<Text>().text = "x" + info.objectNum;
     }

@@ -32,12 +32,13 @@ public class MainMenuTests
     static string Text(string path) => M(path).GetComponent<Text>().text;
     static string Sprite(string path) => M(path).GetComponent<Image>().sprite.name;
 
-    // Taps a gift button: the title of the pack it opens (null: none), which is then closed.
+    // Taps a gift button: the title of the pack it opens (null: none), which is then closed. Every reward has its icon.
     static string Pack(string button)
     {
         Host.Execute("click " + button);
         GameObject pack = GameObject.Find("PresentModel(Clone)");
         if (pack == null) return null;
+        Assert.All(pack.GetComponentsInChildren<AwardItem>(), a => Assert.NotNull(a.transform.Find("Icon").GetComponent<Image>().sprite));
         string title = pack.transform.Find("CurUi/GiftBoard/TitleText").GetComponent<Text>().text;
         PopUiManager.GetInstance().RemovePopUI(pack);
         return title;
