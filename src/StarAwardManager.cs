@@ -31,6 +31,14 @@ public class StarAwardManager : MonoBehaviour
 		vp_GlobalEvent<int>.Register (EventName.CURCHAPTER, SetChapter);
 	}
 
+	/// <summary>
+	/// The menu's level page opens on the level last chosen (level 1 before any), so the box starts on its chapter.
+	/// </summary>
+	void Start ()
+	{
+		SetChapter (GlobalData.levelNum > 0 ? (int)GlobalData.ChapterNum : 1);
+	}
+
 	void OnDestroy ()
 	{
 		vp_GlobalEvent<int>.Unregister (EventName.CURCHAPTER, SetChapter);

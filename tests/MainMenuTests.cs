@@ -18,6 +18,7 @@ public class MainMenuTests
         GlobalData.m_firstLogin = false;
         GlobalData.m_isNewPlayer = false;
         MainUiControl.m_beginTime = 0;
+        GlobalData.levelNum = 0;
     }
 
     static void Menu()
@@ -277,7 +278,6 @@ public class MainMenuTests
         NewGame();
         Stars(1, 15);
         Menu();
-        Host.Execute("click Level1");
         Assert.Equal("15/15", Text("StarAward/StarBox/StarCount"));
         Assert.Equal("box_close", Sprite("StarAward/StarBox/AwardImage"));
         Host.Execute("click StarBox");
