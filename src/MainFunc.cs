@@ -14,9 +14,6 @@ public class MainFunc : MonoBehaviour
     public static GameObject m_currentMenu;
     /// <summary>主界面按钮特效</summary>
     public static GameObject m_effectMainButton;
-    /// <summary>The weapon panel's slot and weapon (gotoWeapon).</summary>
-    public static int m_weaponSlot;
-    public static int m_weaponIndex;
 
     void Awake()
     {
@@ -62,8 +59,6 @@ public class MainFunc : MonoBehaviour
 
     public static void gotoWeapon(int slot, int index)
     {
-        m_weaponSlot = slot;
-        m_weaponIndex = index;
         Open(MainSceneControl.Instance.InstantiateWeapon());
     }
 

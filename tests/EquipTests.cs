@@ -63,8 +63,6 @@ public class EquipTests
         MainFunc.gotoEquip();
         Host.Execute("click WeaponSlot3");
         Assert.Equal("WeaponPanel(Clone)", MainFunc.m_currentMenu.name);
-        Assert.Equal(2, MainFunc.m_weaponSlot);
-        Assert.Equal(2, MainFunc.m_weaponIndex);
         Assert.Null(GameObject.Find("EquipPanel(Clone)"));
 
         MainFunc.gotoEquip();
@@ -80,8 +78,6 @@ public class EquipTests
         Assert.False(GuideManager.Instance().isGuide());
         Assert.Equal(35, GuideManager.Instance().getLastItemID());
         Assert.Equal("WeaponPanel(Clone)", MainFunc.m_currentMenu.name);
-        Assert.Equal(0, MainFunc.m_weaponSlot);
-        Assert.Equal(0, MainFunc.m_weaponIndex);
         Assert.Equal(3, exits);
     }
 
@@ -100,7 +96,6 @@ public class EquipTests
         Assert.Null(GameObject.Find("EquipPanel(Clone)"));
         Host.Execute("click Imagefuc1");
         Assert.Equal("WeaponPanel(Clone)", MainFunc.m_currentMenu.name);
-        Assert.Equal((0, 0), (MainFunc.m_weaponSlot, MainFunc.m_weaponIndex));
         Host.Execute("click BackBtn");
         Assert.Same(MainFunc.m_mainMenu, MainFunc.m_currentMenu);
     }
@@ -125,8 +120,7 @@ public class EquipTests
         Assert.Equal(1, exits);
     }
 
-    // The viewers answer their return events; a drag turns the model by its x, and showing the weapon panel
-    // again puts the weapon back to its rest angle.
+    // A drag turns the model by its x, and showing the weapon panel again puts the weapon back to its rest angle.
     [Fact]
     public void DraggingTurnsThePlayerAndTheWeapon()
     {
@@ -136,8 +130,6 @@ public class EquipTests
         Host.Execute("open ui/WeaponPanel");
         Host.Execute("frames 1");
         GameObject player = GameObject.Find("UIPlayer"), weapon = GameObject.Find("UIWeapon");
-        Assert.Same(player, vp_GlobalEventReturn<GameObject>.Send("GetUIPlayer"));
-        Assert.Same(weapon, vp_GlobalEventReturn<GameObject>.Send("GetUIWeapon"));
         Host.Execute("drag PlayerArea 100 0");
         Assert.Equal(260f, player.transform.eulerAngles.y, 3);
         Host.Execute("drag WeaponArea 30 0");

@@ -70,7 +70,6 @@ public class MainMenuTests
         Assert.True(M("MainMenu/SettingPanel").activeSelf);
         MainFunc.gotoWeapon(1, 2);
         Assert.Same(c.InstantiateWeapon(), MainFunc.m_currentMenu);
-        Assert.Equal((1, 2), (MainFunc.m_weaponSlot, MainFunc.m_weaponIndex));
         MainFunc.gotoEquip();
         Assert.Same(c.InstantiateEquip(), MainFunc.m_currentMenu);
         Assert.False(c.InstantiateWeapon().activeSelf);
@@ -83,11 +82,10 @@ public class MainMenuTests
     [Fact]
     public void ExitFlagsOpenTheirPanelOnce()
     {
-        NewGame(("WeaponSlot0", 1103005));
+        NewGame();
         GlobalData.m_exitToWeapon = true;
         Menu();
         Assert.Same(MainSceneControl.Instance.InstantiateWeapon(), MainFunc.m_currentMenu);
-        Assert.Equal(2, MainFunc.m_weaponIndex);
         Assert.False(GlobalData.m_exitToWeapon);
         NewGame();
         GlobalData.m_exitToEquip = true;
