@@ -57,7 +57,7 @@ public class FireBomb : MonoBehaviour
         }
         this.lobTime = flytime;
         this.m_damageType = damageType;
-        if (this.rightHand == null)
+        if (this.rightHand != _rightHand)
         {
             this.rightHand = _rightHand;
         }
@@ -219,7 +219,7 @@ public class FireBomb : MonoBehaviour
                 // The bomb root is removed before the ground. Both go through the pool.
                 OnDestroyByCustom();
                 ResoucesLoading.Instance.Remove(this.m_FireFround.transform);
-
+                this.m_FireFround = null;
             }
         }
     }

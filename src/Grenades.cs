@@ -53,7 +53,7 @@ public class Grenades : MonoBehaviour
         m_midPoint = new Vector3(0, 3, 0);
         this.m_transform = this.transform;
         this.m_IsThrow = false;
-        if (this.rightHand==null)
+        if (this.rightHand != _rightHand)
         {
             this.rightHand = _rightHand;
         }
@@ -174,9 +174,8 @@ public class Grenades : MonoBehaviour
         this.m_IsThrow =false;
         if (gameObject.activeSelf)
         {
-            // The seconds argument does not matter, because KeepOnHand takes no parameters. The
-            // loop runs until m_IsThrow is set.
-            StartCoroutine("KeepOnHand",10f);
+            // The loop runs until m_IsThrow is set.
+            StartCoroutine("KeepOnHand");
         }
     }
 

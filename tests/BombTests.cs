@@ -68,7 +68,10 @@ public class BombTests
 
         hp = enemy.Enemy_CurrentHp;
         Assert.Same(g, Pool.Instantiate("bomb/grenade", Vector3.zero, Quaternion.identity));
-        grenade.initGrenades(hand, DamageInfo.DamageType.PlayerExplosion, Item("3001"));
+        var otherHand = new GameObject("otherHand");
+        grenade.initGrenades(otherHand, DamageInfo.DamageType.PlayerExplosion, Item("3001"));
+        EngineLoop.Frames(2);
+        Assert.Equal(-0.11f * Vector3.up, g.transform.position);
         grenade.ThrowGrenades(new Vector3(-20, 0, 0));
         EngineLoop.Frames(45);
         Assert.Equal(2, booms);
@@ -140,6 +143,21 @@ public class BombTests
         Assert.InRange(1000 - player.Hero_CurHP, 150, 250);
         Assert.False(ground.activeSelf);
         Assert.False(b.activeSelf);
+
+        // Reused for another thrower: in his hand; landing, it leaves the ground that another bomb took since alone.
+        Assert.Same(b, Pool.Instantiate("bomb/firebomb", hand.transform.position, Quaternion.identity));
+        FireBomb other = Pool.Instantiate("bomb/firebomb", hand.transform.position, Quaternion.identity).GetComponent<FireBomb>();
+        other.initFireBomb(hand, DamageInfo.DamageType.EnemyFireGround, Item("3002"), 0.9f);
+        other.ThrowFireBomb(Vector3.zero);
+        EngineLoop.Frames(28);
+        Assert.True(ground.activeSelf);
+        var otherHand = new GameObject("otherHand");
+        bomb.initFireBomb(otherHand, DamageInfo.DamageType.EnemyFireGround, Item("3002"), 0.9f);
+        Assert.Same(otherHand.transform, b.transform.parent);
+        bomb.ThrowFireBomb(new Vector3(50, 0, 0));
+        EngineLoop.Frames(28);
+        Assert.True(ground.activeSelf);
+        Assert.Equal(Vector3.zero, ground.transform.position);
     }
 
     // ZOMBIEEXPLOSION_CREATE moves the bomb to the point and hurts the player there once; the bomb goes back after 3.5 s.

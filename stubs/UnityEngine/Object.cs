@@ -193,6 +193,12 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             var m = EngineLoop.Method(GetType(), methodName, -1);
+            // As Unity: a value for a coroutine that takes none is refused, and nothing starts.
+            if (value != null && m.GetParameters().Length == 0)
+            {
+                Debug.LogError("Failed to call function " + methodName + " of class " + GetType().Name + ": it takes no parameters.");
+                return null;
+            }
             return EngineLoop.StartCo(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
         }
         // By name, only the coroutines started by that name stop, as in Unity.
