@@ -40,12 +40,12 @@ public class DamageHandler : MonoBehaviour
 
     /// <summary>
     /// MaxHealth starts at 5 for any other layer. The Police branch also caches m_playerData, which
-    /// the player damage path needs.
+    /// the player damage path needs; people are hurt through their EnemyModel as enemies are.
     /// </summary>
     private void RestBlood()
     {
         m_CurrentHealth = MaxHealth;
-        if (this.gameObject.layer == Layers.Enemy)
+        if (this.gameObject.layer == Layers.Enemy || this.gameObject.layer == Layers.People)
         {
             m_enemyModel = this.GetComponent<EnemyModel>();
             MaxHealth = m_enemyModel.enemy_HP;
@@ -129,7 +129,6 @@ public class DamageHandler : MonoBehaviour
         }
         else if (layer == Layers.People)
         {
-            // The People branch uses m_enemyModel, which RestBlood only sets on the Enemy layer.
             m_enemyModel.Enemy_CurrentHp = UnityEngine.Mathf.Max(m_enemyModel.Enemy_CurrentHp - damage.DamageF, 0);
             m_enemyModel.Enemy_CurrentHp = m_enemyModel.Enemy_CurrentHp;
             m_CurrentHealth = m_enemyModel.Enemy_CurrentHp;

@@ -66,9 +66,9 @@ public class EnemyModel : MonoBehaviour
 
 	public float	Enemy_def_head{
 		get{ 
-			// The product is cached the first time it is read. It only counts as unset while it is
-			// 0 or less, so after SetData loads a new enemy_def the old product stays in use. A
-			// product that comes out at 0 or below is worked out again on every read.
+			// The product is cached the first time it is read, and SetData clears it. It only counts
+			// as unset while it is 0 or less, so a product that comes out at 0 or below is worked
+			// out again on every read.
 			if(enemy_def_head <= 0)
 			{
 				enemy_def_head =  enemy_def * def_head;
@@ -79,8 +79,7 @@ public class EnemyModel : MonoBehaviour
 	public float   Enemy_def_body
 	{
 		get{ 
-			// Same lazy cache as Enemy_def_head: enemy_def is multiplied by def_body once and not
-			// worked out again after a reload.
+			// Same lazy cache as Enemy_def_head: enemy_def is multiplied by def_body once a load.
 			if(enemy_def_body <= 0)
 			{
 				enemy_def_body =  enemy_def * def_body;
@@ -641,6 +640,7 @@ public class EnemyModel : MonoBehaviour
 		enemy_LV = enemy.Instance ().getById (enemy_ID, "enemy_LV");
 		enemy_HP = enemy.Instance().getFloatById(enemy_ID,"enemy_HP");
 		enemy_def = enemy.Instance ().getFloatById(enemy_ID, "enemy_def");
+		enemy_def_head = enemy_def_body = enemy_def_limbs = 0;
 		enemy_CurrentHp = enemy_HP;												
 		enemy_speed = enemy.Instance().getFloatById(enemy_ID,"enemy_speed");
 		enemy_atk = enemy.Instance().getFloatById(enemy_ID,"enemy_atk");		

@@ -111,6 +111,21 @@ public class BattleEnemyTests
         p.WeaponData.wpn_atk = 3;
         Hit(e, "Body", p);
         Assert.InRange(left - e.Enemy_CurrentHp, 1, 3);
+
+        // A pooled body loaded again as 1002 (def 6, head 3) after a head hit as 1003 (def 12, head 6).
+        p.WeaponData.wpn_atk = 40;
+        EnemyModel pooled = Spawn("1003");
+        Hit(pooled, "Head", p);
+        pooled.SetData("1002");
+        Hit(pooled, "Head", p);
+        Assert.InRange(100 - pooled.Enemy_CurrentHp, 37, 39);
+
+        // A person (People layer, given before the table data) is hurt as an enemy is.
+        EnemyModel person = Body();
+        foreach (Transform t in person.GetComponentsInChildren<Transform>()) t.gameObject.layer = Layers.People;
+        person.CreateEnemy("1001");
+        Hit(person, "Body", p);
+        Assert.InRange(150 - person.Enemy_CurrentHp, 30, 32);
     }
 
     // The player takes the enemy's attack less the hero's part defence: none in god mode, after game over, or from
