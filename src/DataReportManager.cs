@@ -173,10 +173,9 @@ public class DataReportManager
 
     /// <summary>
     /// Indexed directly by EN_ITEMBUY values, so entry N must describe item N. Index 0 is a blank
-    /// placeholder because the enum starts at 1. Entries 58 and 59 are what ITEM_3X_BIGDIAMOND and
-    /// ITEM_4X_BIGDIAMOND resolve to. Index 60 holds the unknown-item label, while ITEM_UNKNOW is
-    /// 57 and reads the entry at 57. Adding an enum member means inserting its label at the
-    /// matching position.
+    /// placeholder because the enum starts at 1. Entry 57 is the unknown-item label (ITEM_UNKNOW),
+    /// and entries 58 and 59 are what ITEM_3X_BIGDIAMOND and ITEM_4X_BIGDIAMOND resolve to. Adding
+    /// an enum member means inserting its label at the matching position.
     /// </summary>
     private string[] m_itemBuy =  {
                                      string.Empty,
@@ -236,10 +235,9 @@ public class DataReportManager
                                      "武器商店-RPK",
                                      "勋章补给￥0.1",
                                      "精英枪神礼包￥8",
+                                     "未知物品",
                                      "大箱黄金￥188",
                                      "大箱黄金￥488",
-
-                                     "未知物品",
                                  };
 
     /// <summary>

@@ -192,6 +192,8 @@ public class GoodModel : MonoBehaviour
         else
         {
             m_moneyNum.text = Localization.Get(BuyManager.GetInstance().GetKindsById(m_goodInfo.kindsId).goodPrice.ToString());
+            m_buyText.gameObject.SetActive(true);
+            m_buyFreeText.gameObject.SetActive(false);
         }
         if (VipManage.GetInstance().GetIsBuyVip())
         {
@@ -237,7 +239,7 @@ public class GoodModel : MonoBehaviour
         }
         if (m_goodInfo.goodLv > 0 && m_goodInfo.goodType == GameDefine.EN_GoodType.GoodWeapen)
         {
-            m_lvImg.gameObject.SetActive(false);
+            m_lvImg.gameObject.SetActive(true);
             m_lvText.text = string.Format("{0}{1}", "Lv", m_goodInfo.goodLv);
         }
         else

@@ -148,6 +148,7 @@ public class ReBornManager : MonoBehaviour
                     DataReportManager.instance.DataEyeForView(BuyManager.EN_KindType.e_ReBornPre, 16);
                     PlayerDataManager.GetInstance().m_IsGameOver = false;
                     m_button.enabled = false;
+                    m_firstButton.enabled = false;
                     BattleUIManager.Instance.HideEventMask(true, BattleUIManager.HideMaskType.E_commom);
                     BuyManager.GetInstance().ShopBuy(BuyManager.EN_KindType.e_ReBornPre, GameDefine.EN_UnitType.UnitDiamond, -ReBornNeedDiamond, DataReportManager.EN_ITEMSOURCE.ITEM_WEAPON);
                 }

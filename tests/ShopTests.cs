@@ -110,6 +110,10 @@ public class ShopTests
         Assert.False(video.Find("songboard").gameObject.activeSelf);
         Assert.Equal("赠 100", Field(pack, "songboard/songnum"));
         Assert.True(pack.Find("double").gameObject.activeSelf);
+        // The video entry redrawn with a priced good shows its buy text again.
+        video.GetComponent<GoodModel>().CreateGood(pack.GetComponent<GoodModel>().m_goodInfo);
+        Assert.True(video.Find("buy/text").gameObject.activeSelf);
+        Assert.False(video.Find("buy/FreeText").gameObject.activeSelf);
 
         Transform soon = Entry("ShopPanel", 4, 3);
         Assert.Equal("即将开放", Field(soon, "nosellText"));
@@ -249,6 +253,17 @@ public class ShopTests
         Assert.Null(Find("ReBornPresent(Clone)"));
         Assert.Equal(1, revived[0]);
         Assert.Equal(2, ItemManager.instance.GetItemCount(902));
+    }
+
+    [Fact]
+    public void FirstReviveTappedTwiceIsBoughtOnce()
+    {
+        Fresh(diamonds: 30);
+        PopUiManager.GetInstance().ShowPopUI(Pop.e_ReBorn);
+        Host.Execute("frames 1");
+        Host.Execute("click " + Panel + "ButtonFirstReborn");
+        Host.Execute("click " + Panel + "ButtonFirstReborn");
+        Assert.Equal(20, Diamonds);
     }
 
     [Fact]
