@@ -31,6 +31,7 @@ public class CameraAction : MonoBehaviour {
 	GameObject m_TarGameObject;
 	private Camera m_camera;
 	private Quaternion m_targetRotation;
+	private Coroutine m_rotateRoutine;
 	private Color m_color ;
     private Image m_backImage;
     private float m_curFadeAlpha = 0;
@@ -225,8 +226,11 @@ public class CameraAction : MonoBehaviour {
 		case 0:
 			break;
 		case 1:
-			StopCoroutine("RorateCamera");
-			StartCoroutine(RorateCamera(_target, _time));
+			if (m_rotateRoutine != null)
+			{
+				StopCoroutine(m_rotateRoutine);
+			}
+			m_rotateRoutine = StartCoroutine(RorateCamera(_target, _time));
 			break;
 		case 2:
 			m_camera.transform.eulerAngles = _target.eulerAngles;
@@ -235,9 +239,9 @@ public class CameraAction : MonoBehaviour {
 	}
 	private IEnumerator RorateCamera(Transform _target, float _time)
 	{
-		while(Vector3.Distance(m_camera.transform.eulerAngles, _target.eulerAngles) > 1.0f)
+		while(Quaternion.Angle(m_camera.transform.rotation, _target.rotation) > 1.0f)
 		{
-			// Same easing for rotation; ends once the Euler-angle distance is within 1.0.
+			// Same easing for rotation; ends once the angle between the two is within 1 degree.
 			m_camera.transform.rotation = Quaternion.Lerp(m_camera.transform.rotation, _target.rotation, Time.deltaTime *_time );
 			yield return null;
 		}
@@ -258,8 +262,8 @@ public class CameraAction : MonoBehaviour {
 	private IEnumerator FadeCamera(float _target)
 	{
         // Alpha steps 0.1 per frame, regardless of frame time or the fade fields, and stops once
-        // within 0.5 of the target.
-        while (Mathf.Abs(m_curFadeAlpha - _target) > 0.5f)
+        // within half a step of the target.
+        while (Mathf.Abs(m_curFadeAlpha - _target) > 0.05f)
 		{
 			// Colour is taken from GUI.color each frame; only alpha is overridden.
 			m_color = GUI.color;

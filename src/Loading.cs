@@ -33,7 +33,7 @@ public class Loading : MonoBehaviour
         }
     }
     
-    void OnDestroyed()
+    void OnDestroy()
     {
         Resources.UnloadUnusedAssets();
         System.GC.Collect();

@@ -64,7 +64,10 @@ public class BattleGuideTests
         CameraManager manager = CameraManager.GetInstance();
         manager.CreateCamera(1);
         manager.CreateCamera(2);
-        Assert.Single(Object.FindObjectsOfType<CameraAction>());
+        CameraAction action = Object.FindObjectsOfType<CameraAction>().Single();
+        action.CameraFadeIn();
+        EngineLoop.Frames(12);
+        Assert.Equal(1f, action.GetComponentInChildren<Image>().color.a, 3);
 
         Camera given = new GameObject("BattleCam").AddComponent<Camera>();
         manager.CreateCamera(2, given);
