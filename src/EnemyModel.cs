@@ -79,7 +79,7 @@ public class EnemyModel : MonoBehaviour
 	public float   Enemy_def_body
 	{
 		get{ 
-			// Same lazy cache as Enemy_def_head: enemy_def is multiplied by def_body once a load.
+			// Same lazy cache as Enemy_def_head: enemy_def is multiplied by def_body once per load.
 			if(enemy_def_body <= 0)
 			{
 				enemy_def_body =  enemy_def * def_body;

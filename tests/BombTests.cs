@@ -144,7 +144,7 @@ public class BombTests
         Assert.False(ground.activeSelf);
         Assert.False(b.activeSelf);
 
-        // Reused for another thrower: in his hand; landing, it leaves the ground that another bomb took since alone.
+        // Reused for another thrower: in his hand; landing, it leaves alone the ground another bomb has taken since.
         Assert.Same(b, Pool.Instantiate("bomb/firebomb", hand.transform.position, Quaternion.identity));
         FireBomb other = Pool.Instantiate("bomb/firebomb", hand.transform.position, Quaternion.identity).GetComponent<FireBomb>();
         other.initFireBomb(hand, DamageInfo.DamageType.EnemyFireGround, Item("3002"), 0.9f);
