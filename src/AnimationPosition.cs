@@ -43,7 +43,7 @@ public class AnimationPosition : MonoBehaviour
         m_weapon.DOAnchorPos3D(m_weaponStart, m_time);
     }
 
-    public void RestButtomAnim()
+    public void ResetButtomAnim()
     {
         m_buttom.DOAnchorPos3D(m_buttomStart, m_time);
     }

@@ -5,19 +5,19 @@ using UnityEngine;
 /// </summary>
 public class BombModel : MonoBehaviour {
 
-	private GameObject m_falsh;
+	private GameObject m_flash;
 
 	private EnemyModel m_enemyModel;
 	
 	// Use this for initialization
 	void Awake () {
-		m_falsh = transform.Find("Flash").gameObject;
+		m_flash = transform.Find("Flash").gameObject;
 	}
 
 	void OnEnable()
 	{
 		// Enabling the bomb again always starts it with the flash hidden.
-		m_falsh.SetActive(false);
+		m_flash.SetActive(false);
 	}
 	
 	public void SetModel(EnemyModel model)
@@ -30,7 +30,7 @@ public class BombModel : MonoBehaviour {
 	/// </summary>
 	public void OpenFlash()
 	{
-		m_falsh.SetActive(true);
+		m_flash.SetActive(true);
 	}
 
 	/// <summary>
@@ -38,7 +38,7 @@ public class BombModel : MonoBehaviour {
 	/// </summary>
 	public void OpenExplode()
 	{
-		m_falsh.SetActive(false);
+		m_flash.SetActive(false);
 		DamageInfo.DamageType m_damageType = DamageInfo.DamageType.AllExplosion;
 		
 		ItemUseData itemData = new ItemUseData();

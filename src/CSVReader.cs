@@ -169,14 +169,14 @@ public class CSVReader
 	public int getIntById(string id, string typeName)
     {
         string value = getById(id, typeName);
-		int  reulst = -1;
+		int  result = -1;
 		try
 		{
-			 reulst = int.Parse(value); 
+			 result = int.Parse(value); 
 		}catch
 		{
 		}
-        return reulst;
+        return result;
     }
 
 

@@ -36,7 +36,7 @@ public class CameraAction : MonoBehaviour {
     private Image m_backImage;
     private float m_curFadeAlpha = 0;
 
-	public bool m_AcmeraAcionOver = false;
+	public bool m_CameraActionOver = false;
 
 	// Use this for initialization
 	void Awake () {
@@ -136,7 +136,7 @@ public class CameraAction : MonoBehaviour {
 	void Disablecamera()
 	{
 		m_camera.enabled = false;
-		m_AcmeraAcionOver = true;
+		m_CameraActionOver = true;
 	}
 
 	public void PlayAction()
@@ -156,12 +156,12 @@ public class CameraAction : MonoBehaviour {
 		if(m_disenableTime>0)
 		{
 			//播放该摄像机后，在一定时间后将摄像机取消
-			m_AcmeraAcionOver = false;
+			m_CameraActionOver = false;
             TimerUtil.In(m_disenableTime, Disablecamera);
 		}
         else
         {
-            m_AcmeraAcionOver = true;
+            m_CameraActionOver = true;
         }
 		m_camera.enabled = true;
 
@@ -230,14 +230,14 @@ public class CameraAction : MonoBehaviour {
 			{
 				StopCoroutine(m_rotateRoutine);
 			}
-			m_rotateRoutine = StartCoroutine(RorateCamera(_target, _time));
+			m_rotateRoutine = StartCoroutine(RotateCamera(_target, _time));
 			break;
 		case 2:
 			m_camera.transform.eulerAngles = _target.eulerAngles;
 			break;
 		}
 	}
-	private IEnumerator RorateCamera(Transform _target, float _time)
+	private IEnumerator RotateCamera(Transform _target, float _time)
 	{
 		while(Quaternion.Angle(m_camera.transform.rotation, _target.rotation) > 1.0f)
 		{

@@ -79,7 +79,7 @@ public class CameraManager
         }
         if (m_cameraAction != null)
         {
-            over = m_cameraAction.m_AcmeraAcionOver;
+            over = m_cameraAction.m_CameraActionOver;
         }
 		return over;
 	}

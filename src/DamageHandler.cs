@@ -29,20 +29,20 @@ public class DamageHandler : MonoBehaviour
     {
         vp_TargetEvent<object>.Register(this.gameObject, EventName.LASTBULLETEND, EventLastbulletEnd);
         vp_TargetEvent<DamageInfo>.Register(this.gameObject, EventName.DAMAGE, Damage);
-        vp_TargetEvent.Register(this.gameObject, EventName.RESURGENCE, RestBlood);
+        vp_TargetEvent.Register(this.gameObject, EventName.RESURGENCE, ResetBlood);
     }
     #endregion
 
     public void Start()
     {
-        RestBlood();
+        ResetBlood();
     }
 
     /// <summary>
     /// MaxHealth starts at 5 for any other layer. The Police branch also caches m_playerData, which
     /// the player damage path needs; people are hurt through their EnemyModel as enemies are.
     /// </summary>
-    private void RestBlood()
+    private void ResetBlood()
     {
         m_CurrentHealth = MaxHealth;
         if (this.gameObject.layer == Layers.Enemy || this.gameObject.layer == Layers.People)
@@ -336,6 +336,6 @@ public class DamageHandler : MonoBehaviour
     {
         vp_TargetEvent<DamageInfo>.Unregister(this.gameObject, EventName.DAMAGE, Damage);
         vp_TargetEvent<object>.Unregister(this.gameObject, EventName.LASTBULLETEND, EventLastbulletEnd);
-        vp_TargetEvent.Unregister(this.gameObject, EventName.RESURGENCE, RestBlood);
+        vp_TargetEvent.Unregister(this.gameObject, EventName.RESURGENCE, ResetBlood);
     }
 }

@@ -644,7 +644,7 @@ public class DataReportManager
         m_dic.Add("data3", reason);
     }
 
-    public void ConsumItemForUp(string itemname, int num, int reason)
+    public void ConsumeItemForUp(string itemname, int num, int reason)
     {
         m_dic.Clear();
         string eventCounter1 = "材料消耗";

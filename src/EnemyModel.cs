@@ -290,7 +290,7 @@ public class EnemyModel : MonoBehaviour
 		}
 	}
 	
-	Rigidbody[] m_rigibodys;
+	Rigidbody[] m_rigidbodies;
 	
 	Vector3 m_nextTarget;
 	public Vector3 NextTarget {
@@ -399,10 +399,10 @@ public class EnemyModel : MonoBehaviour
 		enemy_HP = 100;
 		enemy_CurrentHp = 100;
 		
-		m_rigibodys = GetComponentsInChildren<Rigidbody>();
+		m_rigidbodies = GetComponentsInChildren<Rigidbody>();
 		// The rigidbodies stay kinematic until death releases them.
-		for (int i = 0; i < m_rigibodys.Length; i++) {
-			m_rigibodys[i].isKinematic = true;
+		for (int i = 0; i < m_rigidbodies.Length; i++) {
+			m_rigidbodies[i].isKinematic = true;
 		}
 		// Fixed reward items for a normal kill (5001) and a head kill (5002), with a count of 1
 		// each.
@@ -595,14 +595,14 @@ public class EnemyModel : MonoBehaviour
 		case (int)E_ENEMY_TYPE.UAV:
 			// The UAV explosion effect is created once and reused on respawn. BasicDead unparents
 			// it, so it is parented again under the hit point here.
-			if(m_ef_expolsion==null)
+			if(m_ef_explosion==null)
 			{
-				m_ef_expolsion = Instantiate (Resources.Load ("effect/ef_m009_uav_idle"),Vector3.zero,Quaternion.identity) as GameObject;
+				m_ef_explosion = Instantiate (Resources.Load ("effect/ef_m009_uav_idle"),Vector3.zero,Quaternion.identity) as GameObject;
 			}
-			m_ef_expolsion.SetActive(false);
-			m_ef_expolsion.transform.SetParent(m_hitPoint.transform);
-			m_ef_expolsion.transform.localPosition = Vector3.zero;
-			m_ef_expolsion.transform.localScale = Vector3.one;
+			m_ef_explosion.SetActive(false);
+			m_ef_explosion.transform.SetParent(m_hitPoint.transform);
+			m_ef_explosion.transform.localPosition = Vector3.zero;
+			m_ef_explosion.transform.localScale = Vector3.one;
 			break;
 		default:
 			// Every type except UAV starts with its NavMeshAgent off.
@@ -944,18 +944,18 @@ public class EnemyModel : MonoBehaviour
 		TimerUtil.In(0.15f, DelaySendDeadGuide);
 		// The ragdoll is released so that Dead can push the body parts. Disappear makes them
 		// kinematic again after 4 s.
-		foreach(Rigidbody r in m_rigibodys)
+		foreach(Rigidbody r in m_rigidbodies)
 		{
 			r.isKinematic = false;				
 		}
 		
-		SharedVec3List allNextTarger = GlobalVariables.Instance.GetVariable("m_allNextTarget") as SharedVec3List;
-		allNextTarger.Value.Remove(NextTarget);
+		SharedVec3List allNextTarget = GlobalVariables.Instance.GetVariable("m_allNextTarget") as SharedVec3List;
+		allNextTarget.Value.Remove(NextTarget);
 		if(enemy_type == (int)E_ENEMY_TYPE.UAV)
 		{
 			Animator.gameObject.SetActive(false);
-			m_ef_expolsion.transform.parent = null;
-			m_ef_expolsion.SetActive(true);
+			m_ef_explosion.transform.parent = null;
+			m_ef_explosion.SetActive(true);
 			transform.DOPause();
 		}
 		TimerUtil.In (4, Disappear);
@@ -1038,8 +1038,8 @@ public class EnemyModel : MonoBehaviour
 	}
 	public void Disappear()
 	{
-		for (int i = 0; i < m_rigibodys.Length; i++) {
-			Rigidbody rigidbody = m_rigibodys[i];
+		for (int i = 0; i < m_rigidbodies.Length; i++) {
+			Rigidbody rigidbody = m_rigidbodies[i];
 			rigidbody.isKinematic = true;
 		}
 		// The body is parked far off-screen rather than destroyed, so SetData can bring the same
@@ -1159,7 +1159,7 @@ public class EnemyModel : MonoBehaviour
 				model.enemy_type == (int)E_ENEMY_TYPE.ZOMBIE_BOSS1;
 		return isboss;
 	}
-	GameObject m_ef_expolsion;
+	GameObject m_ef_explosion;
 	
 	public void HitEffect(Transform hit)
 	{

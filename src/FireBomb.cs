@@ -8,14 +8,14 @@ using DG.Tweening;
 public class FireBomb : MonoBehaviour
 {
     private GameObject rightHand;
-    private GameObject m_FireFround;
+    private GameObject m_FireGround;
     private Transform m_transform;
     public bool m_IsThrow;
     private ItemUseData m_itemData;
     private DamageInfo.DamageType m_damageType;
     public float m_explodeTime;
     private Transform m_fireBombbullet;
-    private bool m_IsBurnning = false;
+    private bool m_IsBurning = false;
     private float m_totaltime;
     private float m_checktime = 0;
     private Vector3 m_targetPosition = Vector3.zero;
@@ -88,7 +88,7 @@ public class FireBomb : MonoBehaviour
     public void ThrowFireBomb(Vector3 _value)
     {
         // Detached before the tweens so DOMove works in world space, not relative to the hand.
-        ResoucesLoading.Instance.RestParent(this.m_transform);
+        ResoucesLoading.Instance.ResetParent(this.m_transform);
         AudioMusicManager.PlayEffectByID("fight_grenade_fly", audio, 0, false);
         this.m_IsThrow = true;
         Sequence e1 = DOTween.Sequence();
@@ -180,14 +180,14 @@ public class FireBomb : MonoBehaviour
     {
         // A second throw before the first fire ends replaces the old ground, and its remaining
         // burn time is reset.
-        if (this.m_FireFround != null)
+        if (this.m_FireGround != null)
         {
-            ResoucesLoading.Instance.Remove(this.m_FireFround.transform);
+            ResoucesLoading.Instance.Remove(this.m_FireGround.transform);
         }
-        this.m_FireFround = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMYFIREGROUND,
+        this.m_FireGround = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMYFIREGROUND,
                                                               _position, Quaternion.Euler(0, 0, 0));
         this.m_totaltime = m_itemData.Shot_time;
-        this.m_IsBurnning = true;
+        this.m_IsBurning = true;
         this.m_fireBombbullet.gameObject.SetActive(false);
     }
 
@@ -197,7 +197,7 @@ public class FireBomb : MonoBehaviour
     /// </summary>
     private void DoContinuedHurtUpdate()
     {
-        if (m_IsBurnning)
+        if (m_IsBurning)
         {
             if (m_totaltime > 0)
             {
@@ -205,7 +205,7 @@ public class FireBomb : MonoBehaviour
                 if (m_checktime <= 0)
                 {
                     m_checktime = m_itemData.Shot_gap;
-                    vp_TargetEvent<DamageInfo.DamageType, ItemUseData>.Send(this.m_FireFround, EventName.EXPLOSION_CREATE, m_damageType, m_itemData);
+                    vp_TargetEvent<DamageInfo.DamageType, ItemUseData>.Send(this.m_FireGround, EventName.EXPLOSION_CREATE, m_damageType, m_itemData);
                 }
                 else
                 {
@@ -215,11 +215,11 @@ public class FireBomb : MonoBehaviour
             else
             {
                 m_totaltime = m_itemData.Shot_time;
-                m_IsBurnning = false;
+                m_IsBurning = false;
                 // The bomb root is removed before the ground. Both go through the pool.
                 OnDestroyByCustom();
-                ResoucesLoading.Instance.Remove(this.m_FireFround.transform);
-                this.m_FireFround = null;
+                ResoucesLoading.Instance.Remove(this.m_FireGround.transform);
+                this.m_FireGround = null;
             }
         }
     }

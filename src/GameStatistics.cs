@@ -114,7 +114,7 @@ public class GameStatistics
     /// 获取曾经的最大连杀数目
     /// </summary>
     /// <returns></returns>
-    public static int GettMaxCommboCount()
+    public static int GetMaxCommboCount()
     {
         return m_maxCommboCount;
     }

@@ -37,7 +37,7 @@ public static class GlobalData
     /// <summary>
     /// 是否是战斗失败后退出
     /// </summary>
-    public static bool m_isExitFormBattle = false;
+    public static bool m_isExitFromBattle = false;
     /// <summary>
     /// 是否从战斗直接跳转到装备界面
     /// </summary>

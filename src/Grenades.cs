@@ -19,7 +19,7 @@ public class Grenades : MonoBehaviour
     private GrenadesTail m_tail;
     private ItemUseData m_itemData;
     private DamageInfo.DamageType m_damageType;
-    private Transform m_waringground;
+    private Transform m_warningGround;
     private float lobHeight =2;
     private float lobTime =1.2f;
 
@@ -76,17 +76,17 @@ public class Grenades : MonoBehaviour
 
     }
 
-    public void ThrowGrenades(Vector3 _value, Vector3 _hight)
+    public void ThrowGrenades(Vector3 _value, Vector3 _midPoint)
     {
 
-        ResoucesLoading.Instance.RestParent(this.transform);
+        ResoucesLoading.Instance.ResetParent(this.transform);
         if (this.m_tail == null)
         {
             this.m_tail = this.transform.GetComponentsInChildren<GrenadesTail>(true)[0];
         }
         this.m_tail.Fire(true);
         AudioMusicManager.PlayEffectByID("fight_grenade_fly", audio, 0, false);
-        this.m_midPoint = _hight;
+        this.m_midPoint = _midPoint;
         // The height is reset to 2 on every throw.
         this.lobHeight = 2;
         m_IsThrow = true;
@@ -115,7 +115,7 @@ public class Grenades : MonoBehaviour
                     // The core child has landed on the target by now, so the warning appears at
                     // the impact point.
                     Vector3 warningpos = this.m_core.transform.position;
-                    m_waringground = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED,
+                    m_warningGround = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED,
                                                               warningpos, Quaternion.identity).transform;
                     m_explodeTime = 2f;
                     AudioMusicManager.Play3DEffectByID("fight_grenade_countdown", audio);
@@ -196,10 +196,10 @@ public class Grenades : MonoBehaviour
         // m_tail is set in Start or ThrowGrenades. Removal before either of those throws here.
         this.m_tail.Fire(false);
         ResoucesLoading.Instance.Remove(this.transform);
-        if (this.m_waringground)
+        if (this.m_warningGround)
         {
-            ResoucesLoading.Instance.Remove(this.m_waringground);
-            this.m_waringground = null;
+            ResoucesLoading.Instance.Remove(this.m_warningGround);
+            this.m_warningGround = null;
         }
     }
 }

@@ -14,12 +14,12 @@ public class HandAttack : MonoBehaviour
     #region 每一局开始的时候的初始化
     private void Awake()
     {
-        vp_TargetEvent<object>.Register(gameObject, EventName.HAND_ATTACK, SetDmp);
+        vp_TargetEvent<object>.Register(gameObject, EventName.HAND_ATTACK, OnHandAttack);
         this.m_Transform = transform;
     }
     #endregion
 
-    private void SetDmp(object attackSource)
+    private void OnHandAttack(object attackSource)
     {
         this.m_attackSource = attackSource;
         DoHit();
@@ -55,7 +55,7 @@ public class HandAttack : MonoBehaviour
 
     private void OnDestroy()
     {
-        vp_TargetEvent<object>.Unregister(gameObject, EventName.HAND_ATTACK, SetDmp);
+        vp_TargetEvent<object>.Unregister(gameObject, EventName.HAND_ATTACK, OnHandAttack);
     }
 
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class Loading : MonoBehaviour
 {
     float time;
-    int nowFram;
+    int nowFrame;
     //异步,等待场景加载完成
     AsyncOperation async;
     float progress;

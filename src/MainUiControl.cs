@@ -292,7 +292,7 @@ public class MainUiControl : MonoBehaviour
         {
             UIReset();
             m_animPos.ResetWeaponAnim();
-            m_animPos.RestButtomAnim();
+            m_animPos.ResetButtomAnim();
         }
         else
         {

@@ -128,8 +128,8 @@ public class MainWeaponData : MonoBehaviour
             }
 
             m_textPower.text = tempPowerValue.ToString();
-            int hightStar = wpnConfig.Instance().getIntById(tempWeaponID.ToString(), "highest_star");
-            for (int i = 0; i < hightStar; i++)
+            int highestStar = wpnConfig.Instance().getIntById(tempWeaponID.ToString(), "highest_star");
+            for (int i = 0; i < highestStar; i++)
             {
                 m_star[i].enabled = true;
             }

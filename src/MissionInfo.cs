@@ -16,7 +16,7 @@ public class MissionInfo
     /// <param name="levelNum"></param>
     /// <param name="awardType"></param>
     /// <returns></returns>
-    static public float GetMissonAward(int levelNum, int awardType)
+    static public float GetMissionAward(int levelNum, int awardType)
     {
         if (awardType == 1)
         {
@@ -125,7 +125,7 @@ public class MissionInfo
 
         if (missionType == 2)
         {
-            if (GameStatistics.GettMaxCommboCount() >= missionValue)
+            if (GameStatistics.GetMaxCommboCount() >= missionValue)
             {
                 return true;
             }

@@ -39,7 +39,7 @@ public class ModeData
     /// <summary>
     /// The stars of a chapter's five levels (chapter 1 holds levels 1-5).
     /// </summary>
-    public int GetPassLevelStart(int chapter)
+    public int GetPassLevelStars(int chapter)
     {
         int stars = 0;
         for (int i = (chapter - 1) * 5; i < chapter * 5 && i < LevelStars.Length; i++)

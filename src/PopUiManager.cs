@@ -51,7 +51,7 @@ public class PopUiManager {
     public int m_exeLv ;//玩家上一次执行升级的等级
 
     //true：代表老手组合中第一个是  突击大佬   false:代表是第二个 狙击大佬
-    public bool m_isAssadult ;
+    public bool m_isAssault ;
 
     //老手组合的额外失败数 当玩家失败两次或以上再度出现
     public int m_extFailNum ;
@@ -86,7 +86,7 @@ public class PopUiManager {
         // because the constructor reads it.
         m_exeLv = PlayerDataManager.GetInstance().P_playerData.m_level;
  
-        m_isAssadult = true;
+        m_isAssault = true;
         // Loads the fail count from the save as the baseline. IsFailTwice counts new failures
         // against this value.
         m_extFailNum = (int)SaveManager.loadFailNum();
@@ -628,7 +628,7 @@ public class PopUiManager {
         // nothing opens.
         if (IsShowAssault() && IsShowAWP())
         {
-            if (m_isAssadult)
+            if (m_isAssault)
             {
                 CreatePopUI("common/PresentModel",BuyManager.EN_KindType.e_TJPre);
             }
@@ -636,7 +636,7 @@ public class PopUiManager {
             {
                 CreatePopUI("common/PresentModel",BuyManager.EN_KindType.e_JJPre);
             }
-            m_isAssadult = !m_isAssadult;
+            m_isAssault = !m_isAssault;
         }
         else
         {

@@ -162,7 +162,7 @@ public class ReBornManager : MonoBehaviour
                 break;
             case 77:
                 m_isBuyIng = true;
-                GameSdkUnity.Instance.showVideoAds("rebron", rebronVideoCalllback);
+                GameSdkUnity.Instance.showVideoAds("rebron", rebornVideoCallback);
                 break;
             default:
                 break;
@@ -189,7 +189,7 @@ public class ReBornManager : MonoBehaviour
     /// Video reward: the revive is granted for a price of 0 and reported as the cheap-revive pay
     /// way.
     /// </summary>
-    private void rebronVideoCalllback()
+    private void rebornVideoCallback()
     {
         BuyManager.GetInstance().m_payWay = DataReportManager.EN_PAY_WAY.POP_UP_CHEAPREBORN;
         DataReportManager.instance.DataEyeForView(BuyManager.EN_KindType.e_CheapReborn, 16);

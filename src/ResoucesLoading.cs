@@ -71,14 +71,14 @@ public class ResoucesLoading
         }
         if (!free.Contains(go))
         {
-            RestParent(item);
+            ResetParent(item);
             go.SetActive(false);
             free.Add(go);
         }
     }
 
     /// <summary>Puts an object back at the top of the scene, keeping its place in the world.</summary>
-    public void RestParent(Transform item)
+    public void ResetParent(Transform item)
     {
         item.SetParent(null);
     }

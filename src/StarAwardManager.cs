@@ -19,7 +19,7 @@ public class StarAwardManager : MonoBehaviour
 		get;
 		set;
 	}
-	int ChaPter {
+	int Chapter {
 		get;
 		set;
 	}
@@ -50,12 +50,12 @@ public class StarAwardManager : MonoBehaviour
 	/// </summary>
 	public void SetChapter (int chapter)
 	{
-		ChaPter = chapter;
+		Chapter = chapter;
 		int index = (int)GlobalData.CurModeType;
 		ModeData modeData = SaveManager.Instance.ModeGroup [index];
-		StarCount = modeData.GetPassLevelStart (ChaPter);
+		StarCount = modeData.GetPassLevelStars (Chapter);
 
-		int flag = SaveManager.Instance.GetChapterDimandFlag (ChaPter);//0 是不能领取 1是可领取 2是已领取
+		int flag = SaveManager.Instance.GetChapterDimandFlag (Chapter);//0 是不能领取 1是可领取 2是已领取
 		if (!m_awardImg.gameObject.activeSelf) {
 			m_awardImg.gameObject.SetActive (true);
 		}
@@ -75,7 +75,7 @@ public class StarAwardManager : MonoBehaviour
 				m_awardImg.gameObject.SetActive (false);
 				modifyFlag = 0;
 			}
-			SaveManager.Instance.SetChapterDimandFlag (ChaPter, modifyFlag);
+			SaveManager.Instance.SetChapterDimandFlag (Chapter, modifyFlag);
 		} else if (flag == 1) {
 			m_awardImg.sprite = m_sprites [0];
 			m_awardImg.SetNativeSize ();
@@ -92,7 +92,7 @@ public class StarAwardManager : MonoBehaviour
 		m_starAwardPg = this.transform.parent.Find ("StarAwardPg");
 		m_starpg = m_starAwardPg.FindChild ("StarAwardPg").GetComponent<StarAwardPg> ();
 		m_starAwardPg.gameObject.SetActive (true);
-		m_starpg.CurChapter = ChaPter;
+		m_starpg.CurChapter = Chapter;
 		// The claim page calls this after a claim so the box shows as opened without another
 		// SetChapter call.
 		m_starpg.OnGetDiamondCall = OnUpdateUI;

@@ -19,7 +19,7 @@ public class ZombieBomb : MonoBehaviour
     private Transform m_transform;
     private ItemUseData m_itemData;
     private DamageInfo.DamageType m_damageType;
-    private bool m_IsBurnning = false;
+    private bool m_IsBurning = false;
     private float m_totaltime;
     private float m_checktime = 0;
     private Callback m_CallBack;
@@ -65,7 +65,7 @@ public class ZombieBomb : MonoBehaviour
     private void DoExplosion()
     {
         m_totaltime = m_itemData.Shot_time;
-        m_IsBurnning = true;
+        m_IsBurning = true;
         vp_TargetEvent<DamageInfo.DamageType, ItemUseData>.Send(this.m_transform.gameObject, EventName.EXPLOSION_CREATE, m_damageType, m_itemData);
         // The upper bound of the integer Random.Range is exclusive, so audioRan is 1 or 2.
         int audioRan = UnityEngine.Random.Range(1,3);
@@ -88,7 +88,7 @@ public class ZombieBomb : MonoBehaviour
     /// </summary>
     void DoContinuedHurtUpdate()
     {
-        if (m_IsBurnning)
+        if (m_IsBurning)
         {
             if (m_totaltime > 0)
             {
@@ -106,7 +106,7 @@ public class ZombieBomb : MonoBehaviour
             else
             {
                 m_totaltime = m_itemData.Shot_time;
-                m_IsBurnning = false;
+                m_IsBurning = false;
                 OnDestroyByCustom();
             }
         }

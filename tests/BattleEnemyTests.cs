@@ -266,7 +266,7 @@ public class BattleEnemyTests
         NewBattle();
         Assert.Equal(new[] { "消灭所有敌人", "爆头3个敌人", "血量50%以上通关" },
             new[] { MissionInfo.GetMissionInfo(1, 1), MissionInfo.GetMissionInfo(1, 2), MissionInfo.GetMissionInfo(1, 3) });
-        Assert.Equal(new[] { 500f, 100f, 0f }, new[] { MissionInfo.GetMissonAward(1, 1), MissionInfo.GetMissonAward(1, 2), MissionInfo.GetMissonAward(1, 3) });
+        Assert.Equal(new[] { 500f, 100f, 0f }, new[] { MissionInfo.GetMissionAward(1, 1), MissionInfo.GetMissionAward(1, 2), MissionInfo.GetMissionAward(1, 3) });
         Assert.False(MissionInfo.isFinishMission(1, 0));
         GameStatistics.SetKillAllEnemy();
         GameStatistics.addHitHeadCount(2, 1);

@@ -102,8 +102,8 @@ public class MenuStartTests
         EngineLoop.Reset();
         m = SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Adventure];
         Assert.Equal(new[] { 2, 1, 0 }, SaveManager.Instance.loadLevelStatus()[0..3]);
-        Assert.Equal(3, m.GetPassLevelStart(1));
-        Assert.Equal(2, m.GetPassLevelStart(2));
+        Assert.Equal(3, m.GetPassLevelStars(1));
+        Assert.Equal(2, m.GetPassLevelStars(2));
         Assert.Equal(2, SaveManager.Instance.GetMaxLevel());
         Assert.Equal(0, SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Infinite].LevelStates[1]);
     }
