@@ -193,33 +193,32 @@ public class CameraAction : MonoBehaviour {
         FovToTarget(m_TargetFOV, m_ChangeType, m_ChangeTime);
     }
 
-	public void MoveToTarget(Vector3 _target, int _type, float _time = 0)
+	public void MoveToTarget(Vector3 _target, int _type, float _speed = 0)
 	{
 		switch(_type)
 		{
 		case 0:
 			break;
 		case 1:
-			// The time argument acts as a speed factor in the coroutine, not a duration.
-			StartCoroutine(MoveCamera(_target, _time));
+			StartCoroutine(MoveCamera(_target, _speed));
 			break;
 		case 2:
 			m_camera.transform.position = _target;
 			break;
 		}
 	}
-	private IEnumerator MoveCamera(Vector3 _targetPosition, float _time)
+	private IEnumerator MoveCamera(Vector3 _targetPosition, float _speed)
 	{
 		while(Vector3.Distance(_targetPosition, m_camera.transform.position) > 0.05f)
 		{
-			// Eases in by covering deltaTime * _time of the remaining gap each frame, e.g. 0.016 *
+			// Eases in by covering deltaTime * _speed of the remaining gap each frame, e.g. 0.016 *
 			// 5 = 8%, and stops within 0.05 units.
-			m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, _targetPosition, Time.deltaTime * _time);
+			m_camera.transform.position = Vector3.Lerp(m_camera.transform.position, _targetPosition, Time.deltaTime * _speed);
 			yield return null;
 		}
 	}
 	
-	public void RotateToTarget(Transform _target, int _type, float _time = 0)
+	public void RotateToTarget(Transform _target, int _type, float _speed = 0)
 	{
 		switch(_type)
 		{
@@ -230,19 +229,19 @@ public class CameraAction : MonoBehaviour {
 			{
 				StopCoroutine(m_rotateRoutine);
 			}
-			m_rotateRoutine = StartCoroutine(RotateCamera(_target, _time));
+			m_rotateRoutine = StartCoroutine(RotateCamera(_target, _speed));
 			break;
 		case 2:
 			m_camera.transform.eulerAngles = _target.eulerAngles;
 			break;
 		}
 	}
-	private IEnumerator RotateCamera(Transform _target, float _time)
+	private IEnumerator RotateCamera(Transform _target, float _speed)
 	{
 		while(Quaternion.Angle(m_camera.transform.rotation, _target.rotation) > 1.0f)
 		{
 			// Same easing for rotation; ends once the angle between the two is within 1 degree.
-			m_camera.transform.rotation = Quaternion.Lerp(m_camera.transform.rotation, _target.rotation, Time.deltaTime *_time );
+			m_camera.transform.rotation = Quaternion.Lerp(m_camera.transform.rotation, _target.rotation, Time.deltaTime *_speed );
 			yield return null;
 		}
 	}
@@ -277,7 +276,7 @@ public class CameraAction : MonoBehaviour {
 	private void FovToTarget(float _TargetFOV, int _ChangeType, float _ChangeTime = 0)
 	{
 		float Min, Max;
-		float tmp = 1;
+		float speed = 1;
 		if(_TargetFOV>m_camera.fieldOfView)
 		{
 			Max = _TargetFOV;
@@ -287,17 +286,17 @@ public class CameraAction : MonoBehaviour {
 		{
 			Max = m_camera.fieldOfView;
 			Min = _TargetFOV;
-			tmp = -1;
+			speed = -1;
 		}
 		
 		// Signed rate per second, e.g. 60 to 40 in 2 seconds gives -10.
-		tmp *= (Max - Min)/_ChangeTime;
+		speed *= (Max - Min)/_ChangeTime;
 		switch(_ChangeType)
 		{
 		case 0:
 			break;
 		case 1:
-			StartCoroutine(CameraMoveFov(_TargetFOV, tmp, _ChangeTime, Min, Max,0));
+			StartCoroutine(CameraMoveFov(_TargetFOV, speed, _ChangeTime, Min, Max,0));
 			break;
 		case 2:
 			m_camera.fieldOfView = _TargetFOV;
@@ -318,10 +317,10 @@ public class CameraAction : MonoBehaviour {
 				yield return null;
 			}
 		}
-		float tim = _time;
-		while(tim > 0)
+		float timeLeft = _time;
+		while(timeLeft > 0)
 		{
-			tim -= Time.deltaTime;
+			timeLeft -= Time.deltaTime;
 			fov += _speed * Time.deltaTime;
 			// Keeps fov between the start and target values whatever the step.
 			fov = Mathf.Clamp(fov, _down, _up);

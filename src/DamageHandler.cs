@@ -54,7 +54,7 @@ public class DamageHandler : MonoBehaviour
         else if (this.gameObject.layer == Layers.Police)
         {
             m_playerData = vp_GlobalEventReturn<PlayerData>.Send(EventName.GETPLAYERDATA);
-            MaxHealth = m_playerData.HeroData1.hero_cur_HP;
+            MaxHealth = m_playerData.HeroData.hero_cur_HP;
             m_CurrentHealth = MaxHealth;
         }
     }
@@ -143,11 +143,11 @@ public class DamageHandler : MonoBehaviour
             m_enemyModel.Enemy_CurrentHp = UnityEngine.Mathf.Max(m_enemyModel.Enemy_CurrentHp - damage.DamageF, 0);
             m_enemyModel.Enemy_CurrentHp = m_enemyModel.Enemy_CurrentHp;
             m_CurrentHealth = m_enemyModel.Enemy_CurrentHp;
-            MessageStu messages = new MessageStu();
-            messages.beAttacked = m_enemyModel.gameObject;
-            messages.iscrit = attackStu.Iscrit;
-            messages.hitPos = hitpos;
-            messages.damage = damage;
+            MessageStu message = new MessageStu();
+            message.beAttacked = m_enemyModel.gameObject;
+            message.iscrit = attackStu.Iscrit;
+            message.hitPos = hitpos;
+            message.damage = damage;
             if (m_CurrentHealth <= 0)
             {
                 //战车死亡的时候应该关闭掉火烧效果
@@ -167,19 +167,19 @@ public class DamageHandler : MonoBehaviour
                 {
                     //最后一颗子弹击中目标的时候子弹应该被先隐藏掉
                     damage.AttackItem.renderer.enabled = false;
-                    vp_GlobalEvent<object>.Send(EventName.BULLETTARGET, messages);
+                    vp_GlobalEvent<object>.Send(EventName.BULLETTARGET, message);
                     vp_GlobalEvent.Send(EventName.LASTBULLET);
                     vp_GlobalEvent.Send(EventName.FIREUP);
                     vp_GlobalEvent<GameObject>.Send(EventName.ENEMYTARGET, this.gameObject);
                 }
                 else
                 {
-                    DelaySend(messages);
+                    DelaySend(message);
                 }
             }
             else
             {
-                DelaySend(messages);
+                DelaySend(message);
             }
 
         }
@@ -195,15 +195,15 @@ public class DamageHandler : MonoBehaviour
         float def = GetDef(damage);
         BattleUtil.Instance.GetAttackStu(damage, attackStu);
         //对方防御应于伤害抵消
-        float m_damage = UnityEngine.Mathf.Max(attackStu.attack - def, 1) * attackStu.attackWeight * attackStu.critDamage;
+        float amount = UnityEngine.Mathf.Max(attackStu.attack - def, 1) * attackStu.attackWeight * attackStu.critDamage;
         if (damage.Type == DamageInfo.DamageType.PlayerBullet ||
             damage.Type == DamageInfo.DamageType.EnemyBullet || damage.Type == DamageInfo.DamageType.PartnerBullet)
         {
             // Adds 0, 1 or 2, because the int upper bound is exclusive. This applies to bullets
             // only.
-            m_damage += Random.Range(0, 3);
+            amount += Random.Range(0, 3);
         }
-        damage.DamageF = m_damage;
+        damage.DamageF = amount;
     }
 
     /// <summary>
@@ -245,15 +245,15 @@ public class DamageHandler : MonoBehaviour
         {
             // Player defence is the part's factor times the total defence. Enemy defence below is
             // used as is.
-            def =m_playerData.HeroData1.hero_cur_def_head*m_playerData.HeroData1.hero_total_def;
+            def =m_playerData.HeroData.hero_cur_def_head*m_playerData.HeroData.hero_total_def;
         }
         else if(damage.Hit.hit.GetComponent<BodyPoint>())
         {
-            def =m_playerData.HeroData1.hero_cur_def_body* m_playerData.HeroData1.hero_total_def;
+            def =m_playerData.HeroData.hero_cur_def_body* m_playerData.HeroData.hero_total_def;
         }
         else
         {
-            def =m_playerData.HeroData1.hero_cur_def_limbs* m_playerData.HeroData1.hero_total_def;
+            def =m_playerData.HeroData.hero_cur_def_limbs* m_playerData.HeroData.hero_total_def;
         }
         return def;
     }
@@ -295,23 +295,23 @@ public class DamageHandler : MonoBehaviour
 
     //=================================================================
 
-    private void EventLastbulletEnd(object ms)
+    private void EventLastbulletEnd(object message)
     {
-        if (ms != null)
+        if (message != null)
         {
-            DelaySend(ms);
+            DelaySend(message);
         }
     }
 
-    private void DelaySend(object mso)
+    private void DelaySend(object messageObject)
     {
         // The unboxing cast throws if the object is anything but MessageStu.
-        MessageStu message = (MessageStu)mso;
-        DamageInfo da = message.damage;
-        if (da.Type == DamageInfo.DamageType.PlayerBullet || da.Type == DamageInfo.DamageType.PartnerBullet)
+        MessageStu message = (MessageStu)messageObject;
+        DamageInfo damageInfo = message.damage;
+        if (damageInfo.Type == DamageInfo.DamageType.PlayerBullet || damageInfo.Type == DamageInfo.DamageType.PartnerBullet)
         {
-            Transform atkItem = da.AttackItem;
-            vp_TargetEvent<DamageInfo>.Send(atkItem, EventName.SHOW_BULLETEFFECT, da);
+            Transform atkItem = damageInfo.AttackItem;
+            vp_TargetEvent<DamageInfo>.Send(atkItem, EventName.SHOW_BULLETEFFECT, damageInfo);
         }
         int iscrit = message.iscrit;
         float damage = message.damage.DamageF;
@@ -319,7 +319,7 @@ public class DamageHandler : MonoBehaviour
         vp_TargetEvent<int, float, Vector3>.Send(this.m_enemyModel.gameObject, EventName.PLAYERHITENEMY, iscrit, damage, hitpos);
         if (m_CurrentHealth <= 0)
         {
-            Die(iscrit, da);
+            Die(iscrit, damageInfo);
         }
     }
 

@@ -395,19 +395,19 @@ public class DataReportManager
         {
             GetItemByUseVirtu(m_itemBuy[reason], 1, num);
         }
-        string item = string.Empty;
-        // In the shown code, the "_levelName" suffix is added only while the next scene name
+        string levelSuffix = string.Empty;
+        // The "_levelName" suffix is added only while the next scene name
         // contains the battle scene prefix, so spending in menus has no level tag.
         if (GlobalData.m_nextScene != null && GlobalData.m_nextScene.IndexOf(GlobalData.PRE_BATTLESCENE_NAME) > -1)
         {
-            item = "_" + GlobalData.GetCurrentSelectLevelName();
+            levelSuffix = "_" + GlobalData.GetCurrentSelectLevelName();
 
         }
         m_dic.Clear();
         string eventCounter1 = "虚拟币消耗";
         m_dic.Add("data1", m_moneyType[mtype]);
         m_dic.Add("data2", num + string.Empty);
-        m_dic.Add("data3", m_itemBuy[reason] + item);
+        m_dic.Add("data3", m_itemBuy[reason] + levelSuffix);
     }
     /// <summary>
     /// Here reason is an EN_ITEMSOURCE index, unlike Lost, which takes an EN_ITEMBUY index.
@@ -479,12 +479,12 @@ public class DataReportManager
     /// <param name="left">剩余钻石数</param>
     public void useDiamond(BuyManager.EN_KindType kindid, long use, long left)
     {
-        // re[0] is the EN_ITEMBUY index used as the spend reason; re[1], the item type, is ignored
+        // idType[0] is the EN_ITEMBUY index used as the spend reason; idType[1], the item type, is ignored
         // here.
-        int[] re = GetIdType(kindid);
+        int[] idType = GetIdType(kindid);
         // The 1 is the diamond slot in m_moneyType, which sends this through the diamond branch in
         // Lost.
-        Lost(1, re[0], use, left);
+        Lost(1, idType[0], use, left);
     }
     /// <summary>
     /// 获得钻石
@@ -658,7 +658,7 @@ public class DataReportManager
                         int num,
                         double money,
                         int moneyType,
-                        int r
+                        int reason
                         )
     {
         // moneyType 2 is a real-money purchase and 1 is diamonds, following the unit DataEyeForPay
@@ -681,7 +681,7 @@ public class DataReportManager
             m_dic.Clear();
             eventCounter1 = "计费点转换";
             m_dic.Add("data1", m_itemBuy[itemId]);
-            m_dic.Add("data2", m_itemSource[r]);
+            m_dic.Add("data2", m_itemSource[reason]);
             m_dic.Add("data3", "成功");
         }
         else if (moneyType == 1)
@@ -776,14 +776,14 @@ public class DataReportManager
             // 100 with a 0.8 discount logs 80, and 99 × 0.8 = 79.2 logs 79.
             price = (int)(price * VipManage.GetInstance().GetDiamondDiscount());
         }
-        int[] re = GetIdType(kindId);
+        int[] idType = GetIdType(kindId);
         if (pay == 0)
         {
-            buyItem(re[0], re[1], 1, price, unit, reason);
+            buyItem(idType[0], idType[1], 1, price, unit, reason);
         }
         else
         {
-            ViewItem(re[0], re[1], 1, price, unit, reason, pay);
+            ViewItem(idType[0], idType[1], 1, price, unit, reason, pay);
         }
     }
 
@@ -793,7 +793,7 @@ public class DataReportManager
     /// </summary>
     private int[] GetIdType(BuyManager.EN_KindType kindId)
     {
-        int[] re = new int[2];
+        int[] idType = new int[2];
         //道具
         EN_ITEMBUY item = EN_ITEMBUY.ITEM_UNKNOW;
         EN_ITEMTYPE type = EN_ITEMTYPE.ITEM_UNKNOW;
@@ -1013,9 +1013,9 @@ public class DataReportManager
                 type = EN_ITEMTYPE.ITEM_UNKNOW;
                 break;
         }
-        re[0] = (int)item;
-        re[1] = (int)type;
-        return re;
+        idType[0] = (int)item;
+        idType[1] = (int)type;
+        return idType;
     }
 
     /// <summary>

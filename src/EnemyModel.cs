@@ -357,12 +357,12 @@ public class EnemyModel : MonoBehaviour
 	{
 		// Colliders on the Enemy layer, inactive ones included, are mapped back to this root
 		// object, so hits on child parts resolve to it.
-		var collider = GetComponentsInChildren<Collider>(true) ;
-		foreach(var collider2 in collider)
+		var colliders = GetComponentsInChildren<Collider>(true) ;
+		foreach(var collider in colliders)
 		{
-			if(collider2.gameObject.layer==Layers.Enemy)
+			if(collider.gameObject.layer==Layers.Enemy)
 			{
-				ColliderCache.Instance.Add(collider2.gameObject, this.gameObject);
+				ColliderCache.Instance.Add(collider.gameObject, this.gameObject);
 			}
 		}
 		m_Audio = GetComponent<AudioSource>();
@@ -378,13 +378,13 @@ public class EnemyModel : MonoBehaviour
 			// The muzzle effect gives the laser and flash owners, and the RPG gun is created
 			// hidden. These exist only when there is a RightHand, yet CreateWeapon and CreateAlert
 			// use them.
-			var fireBall = Instantiate(Resources.Load ("effect/ef_gunfire"),m_rhand.transform.position,m_rhand.transform.rotation) as GameObject;
-			fireBall.transform.SetParent(m_rhand.transform);
-			fireBall.transform.localPosition = new Vector3(0,-0.679f,0.09f);
-			fireBall.transform.localRotation = Quaternion.Euler(new Vector3(90,0,0));
-			fireBall.transform.localScale = Vector3.one;
-			m_laserOwner = fireBall.GetComponentInChildren<LaserOwer>();
-			m_MuzzleFlashOwer = fireBall.GetComponentInChildren<MuzzleFlashOwer>();
+			var gunFire = Instantiate(Resources.Load ("effect/ef_gunfire"),m_rhand.transform.position,m_rhand.transform.rotation) as GameObject;
+			gunFire.transform.SetParent(m_rhand.transform);
+			gunFire.transform.localPosition = new Vector3(0,-0.679f,0.09f);
+			gunFire.transform.localRotation = Quaternion.Euler(new Vector3(90,0,0));
+			gunFire.transform.localScale = Vector3.one;
+			m_laserOwner = gunFire.GetComponentInChildren<LaserOwer>();
+			m_MuzzleFlashOwer = gunFire.GetComponentInChildren<MuzzleFlashOwer>();
 			m_shooter = GetComponentInChildren<Shooter>();
 			var rpggun = Instantiate(Resources.Load ("items/RPG_Gun"),m_rhand.transform.position,m_rhand.transform.rotation) as GameObject;
 			rpggun.transform.SetParent(m_rhand.transform);
@@ -415,19 +415,19 @@ public class EnemyModel : MonoBehaviour
 		
 		vp_TargetEvent<Transform>.Register(gameObject, EventName.ENEMY_HIT_EFFECT, HitEffect);
 	}	
-	GameObject m_shrapnelGunPrefab;
+	GameObject m_shrapnelGunObject;
 	public void initShrapnelGun()
 	{
-		if(m_shrapnelGunPrefab==null)
+		if(m_shrapnelGunObject==null)
 		{
-			m_shrapnelGunPrefab = new GameObject();
-			m_shrapnelGunPrefab.AddComponent<ShrapnelGun>();
+			m_shrapnelGunObject = new GameObject();
+			m_shrapnelGunObject.AddComponent<ShrapnelGun>();
 		}
 		// Can be called again: the ShrapnelGun object is made once, then parented again, hidden
 		// and initialised.
-		m_shrapnelGunPrefab.transform.SetParent(m_rhand.transform);
-		m_shrapnelGunPrefab.SetActive(false);
-		m_shrapnelGun = m_shrapnelGunPrefab.GetComponent<ShrapnelGun>();
+		m_shrapnelGunObject.transform.SetParent(m_rhand.transform);
+		m_shrapnelGunObject.SetActive(false);
+		m_shrapnelGun = m_shrapnelGunObject.GetComponent<ShrapnelGun>();
 		m_shrapnelGun.Init();
 	}
 	void OnDestroy()
@@ -482,13 +482,13 @@ public class EnemyModel : MonoBehaviour
 			m_delayActive = value;
 		}
 	}
-	Transform m_namep;
+	Transform m_namePlate;
 	void Start()
 	{
-		GameObject mm = Instantiate (Resources.Load ("actor/common/EnemyPlate"), gameObject.transform.position, gameObject.transform.rotation) as GameObject;
-		m_namep = mm.transform;
-		m_namep.SetParent (this.transform);
-		vp_TargetEvent<EnemyModel>.Send (m_namep, EventName.ENEMY_NAME_CREATE, this, vp_TargetEventOptions.DontRequireReceiver);
+		GameObject plate = Instantiate (Resources.Load ("actor/common/EnemyPlate"), gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+		m_namePlate = plate.transform;
+		m_namePlate.SetParent (this.transform);
+		vp_TargetEvent<EnemyModel>.Send (m_namePlate, EventName.ENEMY_NAME_CREATE, this, vp_TargetEventOptions.DontRequireReceiver);
 	}
 	public void EscapeSucess()
 	{
@@ -546,12 +546,12 @@ public class EnemyModel : MonoBehaviour
 	/// <summary>
 	/// 怪物有效果
 	/// </summary>
-	void ActiveEffect(bool a)
+	void ActiveEffect(bool active)
 	{	
-		var ie = transform.GetComponentsInChildren<InviccibleEffect>(false);
-		foreach(var e in ie)
+		var effects = transform.GetComponentsInChildren<InviccibleEffect>(false);
+		foreach(var effect in effects)
 		{
-			e.gameObject.SetActive(a);
+			effect.gameObject.SetActive(active);
 		}
 	}
 	public enum E_ENEMY_STATE
@@ -609,10 +609,10 @@ public class EnemyModel : MonoBehaviour
 			m_navMeshAgent.enabled = false;
 			break;
 		}
-		if(m_namep)
+		if(m_namePlate)
 		{
-			m_namep.gameObject.SetActive(true);
-			vp_TargetEvent<EnemyModel>.Send (m_namep, EventName.ENEMY_NAME_CREATE, this, vp_TargetEventOptions.DontRequireReceiver);
+			m_namePlate.gameObject.SetActive(true);
+			vp_TargetEvent<EnemyModel>.Send (m_namePlate, EventName.ENEMY_NAME_CREATE, this, vp_TargetEventOptions.DontRequireReceiver);
 		}
 		if(m_shooter)
 		{
@@ -965,9 +965,9 @@ public class EnemyModel : MonoBehaviour
 	
 	public void Dead(int iscrit, DamageInfo damage)
 	{
-		if(m_namep != null)
+		if(m_namePlate != null)
 		{
-			m_namep.gameObject.SetActive(false);
+			m_namePlate.gameObject.SetActive(false);
 		}
 		ActiveEffect(false);
 		// A bomb zombie skips the ragdoll, the rewards and the kill events here. It only switches

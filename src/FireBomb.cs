@@ -91,10 +91,10 @@ public class FireBomb : MonoBehaviour
         ResoucesLoading.Instance.ResetParent(this.m_transform);
         AudioMusicManager.PlayEffectByID("fight_grenade_fly", audio, 0, false);
         this.m_IsThrow = true;
-        Sequence e1 = DOTween.Sequence();
+        Sequence lobSequence = DOTween.Sequence();
         // The child rises lobHeight during the first half of lobTime and falls back during the
         // second half. The net offset is zero, so at the end it sits on the root at _value.
-        e1.Append(this.m_fireBombbullet.DOBlendableMoveBy(new Vector3(0, this.lobHeight, 0), this.lobTime / 2).SetEase(Ease.OutSine))
+        lobSequence.Append(this.m_fireBombbullet.DOBlendableMoveBy(new Vector3(0, this.lobHeight, 0), this.lobTime / 2).SetEase(Ease.OutSine))
             .Append(this.m_fireBombbullet.DOBlendableMoveBy(new Vector3(0, -this.lobHeight, 0), this.lobTime / 2).SetEase(Ease.InSine)).OnComplete(CleanUp);
         this.transform.DOMove(_value, this.lobTime).SetEase(Ease.Linear);
         this.m_targetPosition = _value;

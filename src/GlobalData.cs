@@ -209,8 +209,8 @@ public static class GlobalData
     /// </summary>
     public static string GetLevel(int level)
     {
-        ObscuredTypes.ObscuredInt l = level;
-        ObscuredTypes.ObscuredInt r = getLevelPage(level);
+        ObscuredTypes.ObscuredInt levelInMode = level;
+        ObscuredTypes.ObscuredInt page = getLevelPage(level);
         string str;
         if (isLevelSimple(level))
         {
@@ -219,17 +219,17 @@ public static class GlobalData
         else
         {
             str = "困难"; 
-            l = level - SaveManager.Instance.m_maxLevelCount / 2;
+            levelInMode = level - SaveManager.Instance.m_maxLevelCount / 2;
         }
 
         // A remainder of 0 means the last slot of its group of five, so it shows as 5.
-        int left = (int)l % 5;
+        int left = (int)levelInMode % 5;
         if (left == 0)
         {
             left = 5;
         }
         
-        return str+r+"-"+left;
+        return str+page+"-"+left;
     }
 
     /// <summary>

@@ -91,8 +91,8 @@ public class Grenades : MonoBehaviour
         this.lobHeight = 2;
         m_IsThrow = true;
         
-        Sequence e1 = DOTween.Sequence();
-        e1.Append(this.m_core.DOBlendableMoveBy(new Vector3(0, this.lobHeight, 0), this.lobTime / 2).SetEase(Ease.OutSine))
+        Sequence lobSequence = DOTween.Sequence();
+        lobSequence.Append(this.m_core.DOBlendableMoveBy(new Vector3(0, this.lobHeight, 0), this.lobTime / 2).SetEase(Ease.OutSine))
             .Append(this.m_core.DOBlendableMoveBy(new Vector3(0, -this.lobHeight, 0), this.lobTime / 2).SetEase(Ease.InSine)).OnComplete(CleanUp);
         this.transform.DOMove(_value, this.lobTime).SetEase(Ease.Linear);
 

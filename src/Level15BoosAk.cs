@@ -9,7 +9,7 @@ public class Level15BoosAk : MonoBehaviour
     bool m_ak;
     GameObject m_guid;
     Text m_text;
-    Button m_bu;
+    Button m_button;
     void Awake()
     {
 
@@ -17,8 +17,8 @@ public class Level15BoosAk : MonoBehaviour
         m_guid = Instantiate(Resources.Load("common/TipCanvas")) as GameObject;
         m_guid.SetActive(false);
         m_text = m_guid.transform.Find("TipButton/systemBoard/boardText").GetComponent<Text>();
-        m_bu = m_guid.transform.Find("TipButton").GetComponent<Button>();
-        m_bu.onClick.AddListener(SendGun);
+        m_button = m_guid.transform.Find("TipButton").GetComponent<Button>();
+        m_button.onClick.AddListener(SendGun);
         vp_GlobalEvent.Register(EventName.SENDPOP, SendPop);
     }
     void OnDestroy()
@@ -52,7 +52,7 @@ public class Level15BoosAk : MonoBehaviour
         // can only be used once.
         PauseGameManager.Instance().ResumeGame();
         vp_GlobalEvent<int>.Send(EventName.SENDGUIDEAWARD, 2);
-        m_bu.onClick.RemoveListener(SendGun);
+        m_button.onClick.RemoveListener(SendGun);
         Destroy(m_guid);
     }
 }

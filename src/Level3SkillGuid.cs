@@ -7,8 +7,8 @@ public class Level3SkillGuid : MonoBehaviour
     GameObject m_guid;
     Transform m_guidsys;
     Text m_text;
-    Transform m_oldp;
-    Transform m_b;
+    Transform m_oldParent;
+    Transform m_button;
     void Awake()
     {
         m_guid = Instantiate(Resources.Load("battleui/GuideCanvas")) as GameObject;
@@ -28,15 +28,15 @@ public class Level3SkillGuid : MonoBehaviour
     /// Pauses the game and moves the named control button onto the guide canvas so it shows above
     /// the overlay; the old parent is kept so it can be put back.
     /// </summary>
-    void GuidSkill(string s)
+    void GuidSkill(string buttonName)
     {
-        GameObject jsk = GameObject.Find("joyStickControl");
-        Transform k = jsk.transform.Find(s);
-        k.gameObject.SetActive(true);
-        m_b = k;
+        GameObject joyStick = GameObject.Find("joyStickControl");
+        Transform button = joyStick.transform.Find(buttonName);
+        button.gameObject.SetActive(true);
+        m_button = button;
         PauseGameManager.Instance().PauseGame();
-        m_oldp = k.parent;
-        k.SetParent(m_guidsys, false);
+        m_oldParent = button.parent;
+        button.SetParent(m_guidsys, false);
         m_text.text = Localization.Get("体验下全屏轰炸吧！");
         m_guid.SetActive(true);
     }
@@ -45,7 +45,7 @@ public class Level3SkillGuid : MonoBehaviour
     {
         // The button has to be returned to its old parent before the guide canvas is destroyed, or
         // it would be destroyed along with it.
-        m_b.SetParent(m_oldp, false);
+        m_button.SetParent(m_oldParent, false);
         PauseGameManager.Instance().ResumeGame();
         Destroy(m_guid);
     }

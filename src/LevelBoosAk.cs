@@ -48,10 +48,10 @@ public class LevelBoosAk : MonoBehaviour
 
             m_inspecial = true;
             m_model.State = EnemyModel.E_ENEMY_STATE.Invincible;
-            SharedFloatDic ss = m_model.BehaviorTree.GetVariable("m_skillCdTime") as SharedFloatDic;
+            SharedFloatDic skillCdTime = m_model.BehaviorTree.GetVariable("m_skillCdTime") as SharedFloatDic;
             // Resetting the skill's cooldown start to now and forcing the current skill id makes
             // the behavior tree cast skill 1304 next.
-            ss.Value["1304"] = Time.time;
+            skillCdTime.Value["1304"] = Time.time;
             m_model.BehaviorTree.SetVariableValue("m_curSkillId", "1304");
             m_model.BehaviorTree.SetVariableValue("m_guidspecial", 1);
             vp_GlobalEvent.Send(EventName.PLAYER_DOWN_ACTION);

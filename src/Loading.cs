@@ -41,11 +41,11 @@ public class Loading : MonoBehaviour
 
     IEnumerator loadScene()
     {
-        Text _tips = GameObject.Find("TextTip").GetComponent<Text>();
+        Text tipText = GameObject.Find("TextTip").GetComponent<Text>();
 
         // Range with ints excludes the upper bound, so with n tips the index is 0 to n-1.
-        int _rId = UnityEngine.Random.Range(0, tips.Instance().num());
-        _tips.text = tips.Instance().get(_rId, "tips_word");
+        int tipIndex = UnityEngine.Random.Range(0, tips.Instance().num());
+        tipText.text = tips.Instance().get(tipIndex, "tips_word");
         //异步调用，需要时间，将在新场景一直等待
         async = Application.LoadLevelAsync(GlobalData.m_nextScene);
         yield return async;

@@ -56,7 +56,7 @@ public class MainUiControl : MonoBehaviour
     /// <summary>
     /// Static, so the accumulated time carries over when this menu is destroyed and built again.
     /// </summary>
-    public static float m_beginTime = 0;
+    public static float m_elapsedTime = 0;
     
     // 当前时间
     private float m_timeValue = 0;
@@ -333,9 +333,9 @@ public class MainUiControl : MonoBehaviour
         CheckWeapon();
         if (UDActMgr.Instance.m_openActList != null && UDActMgr.Instance.m_openActList.Count > 0)
         {
-            for (int tmpI = 0; tmpI < UDActMgr.Instance.m_openActList.Count; tmpI++)
+            for (int i = 0; i < UDActMgr.Instance.m_openActList.Count; i++)
             {
-                if (UDActMgr.CheckActTask(UDActMgr.Instance.m_openActList[tmpI].m_mode, UDActMgr.Instance.m_openActList[tmpI]))
+                if (UDActMgr.CheckActTask(UDActMgr.Instance.m_openActList[i].m_mode, UDActMgr.Instance.m_openActList[i]))
                 {
 
                 }
@@ -453,12 +453,12 @@ public class MainUiControl : MonoBehaviour
     public void ShowPresent(int preId)
     {
         AudioMusicManager.PlayEffectByID("UI_button");
-        int temp = 0;
+        int unboughtIndex = 0;
         for (int i = 0; i < 4; i++)
         {
             if (!haveArr[i])
             {
-                if (temp == preId)
+                if (unboughtIndex == preId)
                 {
                     switch (i)
                     {
@@ -476,7 +476,7 @@ public class MainUiControl : MonoBehaviour
                 }
                 else
                 {
-                    temp++;
+                    unboughtIndex++;
                 }
 
             }
@@ -497,9 +497,9 @@ public class MainUiControl : MonoBehaviour
         m_onlineTipGo.SetActive(false);
 
         m_timeValue = 0;
-        for (int paraI = 0; paraI < SaveManager.Instance.OnlineStates.Length; paraI++)
+        for (int i = 0; i < SaveManager.Instance.OnlineStates.Length; i++)
         {
-            if ((int)SaveManager.Instance.OnlineStates[paraI] == (int)SaveManager.OnlineState.CanGet)
+            if ((int)SaveManager.Instance.OnlineStates[i] == (int)SaveManager.OnlineState.CanGet)
             {
                 m_onlineTipGo.SetActive(true);
                 m_onlineTimeText.text = Localization.Get("可领取");
@@ -520,10 +520,10 @@ public class MainUiControl : MonoBehaviour
     /// </summary>
     public void UpdateTime()
     {
-        m_beginTime += Time.deltaTime;
-        if (m_beginTime > m_intervalTime)
+        m_elapsedTime += Time.deltaTime;
+        if (m_elapsedTime > m_intervalTime)
         {
-            m_beginTime = 0;
+            m_elapsedTime = 0;
 
             if (!m_onlineTipGo.activeSelf)
             {

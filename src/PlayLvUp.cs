@@ -68,12 +68,12 @@ public class PlayLvUp : MonoBehaviour
 		AudioMusicManager.PlayEffectByID ("UI_levelup_hero");
 		// The popup level is read before it is overwritten below. Example: m_exeLv is 4 and the
 		// player is level 6, so the popup shows 4 to 6 and m_exeLv becomes 6.
-		int exeLv = (int)PlayerDataManager.GetInstance ().P_playerData.m_level;
-		int baseLv = PopUiManager.GetInstance ().m_exeLv;
+		int aftLv = (int)PlayerDataManager.GetInstance ().P_playerData.m_level;
+		int befLv = PopUiManager.GetInstance ().m_exeLv;
 		PopUiManager.GetInstance ().m_exeLv = (int)PlayerDataManager.GetInstance ().P_playerData.m_level;//更新等级 
-		m_bmBefLv.text = baseLv.ToString ();
-		m_bmAftLv.text = exeLv.ToString ();
-		HeroData aftData = PlayerDataManager.GetInstance ().GetHeroDataByLevel (exeLv);
+		m_bmBefLv.text = befLv.ToString ();
+		m_bmAftLv.text = aftLv.ToString ();
+		HeroData aftData = PlayerDataManager.GetInstance ().GetHeroDataByLevel (aftLv);
 		m_hpAft.text = ((int)aftData.hero_total_HP).ToString ();
 		m_defenseAft.text = ((int)aftData.hero_total_def).ToString ();
 		m_moveAft.text = ((float)aftData.hero_total_speed).ToString ();
@@ -82,7 +82,7 @@ public class PlayLvUp : MonoBehaviour
 		m_EnergyAft.text = ((float)aftData.hero_Energy_max + (int)EnergyMgr.Instance.m_myData.m_recoverLimitBase).ToString ();
 		EnergyMgr.Instance.UpdateEnergyLimitUp (((int)aftData.hero_Energy_max));
 
-		HeroData befData = PlayerDataManager.GetInstance ().GetHeroDataByLevel (baseLv);
+		HeroData befData = PlayerDataManager.GetInstance ().GetHeroDataByLevel (befLv);
 		m_hpBef.text = ((int)befData.hero_total_HP).ToString ();
 		m_defenseBef.text = ((int)befData.hero_total_def).ToString ();
 		m_moveBef.text = ((float)befData.hero_total_speed).ToString ();

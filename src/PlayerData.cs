@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerData : MonoBehaviour
 {
-    public HeroData HeroData1;
+    public HeroData HeroData;
     public float Hero_CurHP;
     public WeaponData WeaponData;
     private bool m_noReborn;
@@ -15,7 +15,7 @@ public class PlayerData : MonoBehaviour
     void Awake()
     {
         PlayerDataManager manager = PlayerDataManager.GetInstance();
-        HeroData1 = manager.GetHeroDataByLevel((int)manager.P_playerData.m_level);
+        HeroData = manager.GetHeroDataByLevel((int)manager.P_playerData.m_level);
         // A weapon id may be packed as id*1000+level.
         int weaponId = manager.GetFirstWeaponIDs();
         WeaponData = new WeaponData();
@@ -42,7 +42,7 @@ public class PlayerData : MonoBehaviour
 
     void Revive()
     {
-        Hero_CurHP = HeroData1.hero_cur_HP;
+        Hero_CurHP = HeroData.hero_cur_HP;
     }
 
     void Resurgence()

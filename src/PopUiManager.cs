@@ -587,14 +587,14 @@ public class PopUiManager {
     /// <returns></returns>
     private bool IsFailTwice()
     {
-        bool bl = false;
+        bool failedTwice = false;
         int failNum = (int)SaveManager.loadFailNum();
         if(failNum - m_extFailNum >=2)
         {
             m_extFailNum = (int)SaveManager.loadFailNum();
-            bl = true;
+            failedTwice = true;
         }
-        return bl;
+        return failedTwice;
     }
 
 

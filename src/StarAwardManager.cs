@@ -8,7 +8,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class StarAwardManager : MonoBehaviour
 {
 	Image m_awardImg;
-	Text m_starCount;
+	Text m_starCountText;
 	Transform m_starAwardPg;
 	StarAwardPg m_starpg;
 	Transform m_awardTrans;
@@ -26,7 +26,7 @@ public class StarAwardManager : MonoBehaviour
 	void Awake ()
 	{
 		m_awardImg = transform.Find ("AwardImage").GetComponent<Image> ();
-		m_starCount = transform.Find ("StarCount").GetComponent<Text> ();
+		m_starCountText = transform.Find ("StarCount").GetComponent<Text> ();
 		m_boxEffect = transform.Find ("Box/ef_baoxiang_texiao");
 		vp_GlobalEvent<int>.Register (EventName.CURCHAPTER, SetChapter);
 	}
@@ -84,7 +84,7 @@ public class StarAwardManager : MonoBehaviour
 			m_awardImg.SetNativeSize ();
 			m_boxEffect.gameObject.SetActive (false);
 		}
-		m_starCount.text = string.Format ("{0}/{1}", StarCount, 15);
+		m_starCountText.text = string.Format ("{0}/{1}", StarCount, 15);
 	}
 
 	public void BoxBtnClick ()

@@ -38,15 +38,15 @@ public static class Tools {
 	/// </summary>
 	public static void setFitBGScale(Transform bg)
 	{
-		float newWidth = Screen.width / m_width;
-		float newHeight = Screen.height / m_height;
-		if(newWidth  > newHeight)
+		float scaleX = Screen.width / m_width;
+		float scaleY = Screen.height / m_height;
+		if(scaleX  > scaleY)
 		{		//纵向拉伸
-			bg.localScale = new Vector3(newWidth,newWidth,newWidth);
+			bg.localScale = new Vector3(scaleX,scaleX,scaleX);
 		}
 		else
 		{		//横向拉伸
-			bg.localScale = new Vector3(newHeight,newHeight,newHeight);
+			bg.localScale = new Vector3(scaleY,scaleY,scaleY);
 		}
 	}
 }

@@ -17,7 +17,7 @@ public class MainMenuTests
         foreach (var (key, value) in save) PlayerPrefs.SetInt(key, value);
         GlobalData.m_firstLogin = false;
         GlobalData.m_isNewPlayer = false;
-        MainUiControl.m_beginTime = 0;
+        MainUiControl.m_elapsedTime = 0;
         GlobalData.levelNum = 0;
     }
 

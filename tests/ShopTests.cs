@@ -69,11 +69,11 @@ public class ShopTests
     {
         Fresh(gold: 100);
         Host.Execute("open ui/ShopPanel");
-        string awpBuy = "click ShopPanel/Goods/scoll3/content/GoodModel(Clone)/buy";
-        Host.Execute(awpBuy); // the AWP needs its gold first
+        string firstWeaponBuy = "click ShopPanel/Goods/scoll3/content/GoodModel(Clone)/buy";
+        Host.Execute(firstWeaponBuy); // the AWP needs its gold first
         Assert.Equal("请通过新手引导获得", Txt("DialogBoard(Clone)/CurUi/PanelBg/shopSuccess/buySuccessText"));
         PlayerPrefs.SetInt("Gold", 30000);
-        Host.Execute(awpBuy);
+        Host.Execute(firstWeaponBuy);
         Assert.Equal(10000, Gold);
         Assert.False(WeaponDataManager.instance.IsNoHaveGunById(1103));
         Assert.NotNull(Find("SuccessBuyBoard(Clone)"));
@@ -83,7 +83,7 @@ public class ShopTests
         Assert.False(awp.Find("buy").GetComponent<Button>().interactable);
 
         // 黄金AK47 (800 diamonds) with none: the diamond pack for up to 1875 opens, nothing is taken.
-        Host.Execute(awpBuy);
+        Host.Execute(firstWeaponBuy);
         Assert.Equal("diamond3", Picture());
         Assert.False(BuyManager.GetInstance().IsHavedByKindId(Kind.e_YellowAK46));
         ClosePack();
