@@ -25,25 +25,25 @@ public static class Host
         line = line.Trim();
         if (line.Length == 0 || line[0] == '#') return;
         Console.WriteLine("> " + line);
-        string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string rest = a.Length > 1 ? line.Substring(a[0].Length).Trim() : "";
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string rest = words.Length > 1 ? line.Substring(words[0].Length).Trim() : "";
         try
         {
-            GameObject g = a[0] == "click" || a[0] == "drag" || a[0] == "add" || a[0] == "hit" || a[0] == "show" && a.Length > 1 ? Obj(a[1]) : null;
-            switch (a[0])
+            GameObject g = words[0] == "click" || words[0] == "drag" || words[0] == "add" || words[0] == "hit" || words[0] == "show" && words.Length > 1 ? Obj(words[1]) : null;
+            switch (words[0])
             {
-                case "frames": EngineLoop.Frames(int.Parse(a[1]), a.Length > 2 ? float.Parse(a[2], Inv) : 1f / 30); break;
+                case "frames": EngineLoop.Frames(int.Parse(words[1]), words.Length > 2 ? float.Parse(words[2], Inv) : 1f / 30); break;
                 case "load": Application.LoadLevel(rest); break;
                 case "open": if (!Resources.Open(rest)) Console.WriteLine("no view " + rest); break;
                 case "click": if (g != null) Click(g); break;
-                case "drag": if (g != null) Drag(g, float.Parse(a[2], Inv), float.Parse(a[3], Inv)); break;
-                case "call": Call(a[1], a[2], a.Skip(3).ToArray()); break;
-                case "send": Send(a[1], a.Skip(2).ToArray()); break;
-                case "add": if (g != null) { if (Class(a[2]) is Type t) g.AddComponent(t); else Console.WriteLine("no class " + a[2]); } break;
-                case "hit": if (g != null) Hit(g, a[2], float.Parse(a[3], Inv)); break;
-                case "throw": Throw(a[1], a[2], (Vector3)Arg(a[3], typeof(Vector3))); break;
+                case "drag": if (g != null) Drag(g, float.Parse(words[2], Inv), float.Parse(words[3], Inv)); break;
+                case "call": Call(words[1], words[2], words.Skip(3).ToArray()); break;
+                case "send": Send(words[1], words.Skip(2).ToArray()); break;
+                case "add": if (g != null) { if (Class(words[2]) is Type t) g.AddComponent(t); else Console.WriteLine("no class " + words[2]); } break;
+                case "hit": if (g != null) Hit(g, words[2], float.Parse(words[3], Inv)); break;
+                case "throw": Throw(words[1], words[2], (Vector3)Arg(words[3], typeof(Vector3))); break;
                 case "show":
-                    if (a.Length == 1) { Console.WriteLine("scene " + Application.loadedLevelName); foreach (GameObject r in EngineLoop.roots) Show(r, 1); }
+                    if (words.Length == 1) { Console.WriteLine("scene " + Application.loadedLevelName); foreach (GameObject r in EngineLoop.roots) Show(r, 1); }
                     else if (g != null) Show(g, 0);
                     break;
                 case "save": case "prefs":
@@ -51,7 +51,7 @@ public static class Host
                     Console.WriteLine(d.Length == 0 ? "(nothing saved)" : string.Join(Environment.NewLine, d));
                     break;
                 case "quit": quit = true; break;
-                default: Console.WriteLine("unknown command " + a[0]); break;
+                default: Console.WriteLine("unknown command " + words[0]); break;
             }
         }
         catch (Exception x) { Console.WriteLine("[Host] " + x.GetType().Name + ": " + x.Message); }
@@ -76,7 +76,7 @@ public static class Host
     static Type Class(string name) => new[] { typeof(GlobalData), typeof(GameObject) }.SelectMany(x => x.Assembly.GetTypes()).FirstOrDefault(x => x.Name == name);
 
     // The object a class's Instance (property, field or method) or GetInstance() gives.
-    static object Single(Type t) => t.GetProperty("Instance")?.GetValue(null) ?? t.GetField("Instance")?.GetValue(null)
+    static object InstanceOf(Type t) => t.GetProperty("Instance")?.GetValue(null) ?? t.GetField("Instance")?.GetValue(null)
         ?? (t.GetMethod("Instance", Type.EmptyTypes) ?? t.GetMethod("GetInstance", Type.EmptyTypes))?.Invoke(null, null);
 
     // An argument as its parameter takes it: x,y,z for a Vector3, an object's name for a GameObject, Transform or component
@@ -135,7 +135,7 @@ public static class Host
         if (onObj && target == null) { Console.WriteLine("no " + p[0] + " on " + g.name); return; }
         MethodInfo m = (t ?? target.GetType()).GetMethods().OrderBy(x => x.GetParameters().Length).FirstOrDefault(x => x.Name == p[1] && Fits(x, args.Length));
         if (m == null) { Console.WriteLine("no method " + p[0] + "." + p[1] + " taking " + args.Length + " arguments"); return; }
-        if (t != null && !m.IsStatic) target = Single(t);
+        if (t != null && !m.IsStatic) target = InstanceOf(t);
         object r = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, Args(m.GetParameters(), args), null);
         if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (r ?? "null"));
     }

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Component> live = new List<Component>();
         internal static readonly List<Call> invokes = new List<Call>();
-        internal static readonly List<Coroutine> cos = new List<Coroutine>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(Object o, float t)> doomed = new List<(Object, float)>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static string nextLevel;
@@ -28,7 +28,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in roots.ToArray()) Kill(g);
-            roots.Clear(); live.Clear(); invokes.Clear(); cos.Clear(); doomed.Clear(); loads.Clear();
+            roots.Clear(); live.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear(); loads.Clear();
             nextLevel = null;
             fixedTime = 0;
             Resources.Clear();
@@ -111,7 +111,7 @@ namespace UnityEngine
             catch (Exception x) { Debug.LogException(x); }
         }
 
-        static bool Running(Component c) => !c.destroyed && c.On && c.go.activeInHierarchy;
+        static bool Running(Component c) => !c.destroyed && c.SelfEnabled && c.go.activeInHierarchy;
 
         static void Starts()
         {
@@ -137,7 +137,7 @@ namespace UnityEngine
                 live.Add(c);
                 Send(c, M(c).Awake);
             }
-            if (c.On && !c.on && Running(c)) { c.on = true; Send(c, M(c).OnEnable); }
+            if (c.SelfEnabled && !c.enableSent && Running(c)) { c.enableSent = true; Send(c, M(c).OnEnable); }
         }
 
         static void Wake(GameObject g)
@@ -150,7 +150,7 @@ namespace UnityEngine
         static void Sleep(Component c)
         {
             if (c is MonoBehaviour mb) mb.Stop(x => true);
-            if (c.on) { c.on = false; Send(c, M(c).OnDisable); }
+            if (c.enableSent) { c.enableSent = false; Send(c, M(c).OnDisable); }
         }
 
         static void Sleep(GameObject g, bool top)
@@ -171,7 +171,7 @@ namespace UnityEngine
         {
             if (!b.go.scene || !b.awoken || !b.go.activeInHierarchy) return;
             if (b.m_enabled) Wake(b);
-            else if (b.on) { b.on = false; Send(b, M(b).OnDisable); }
+            else if (b.enableSent) { b.enableSent = false; Send(b, M(b).OnDisable); }
         }
 
         internal static void Kill(Object o)
@@ -305,7 +305,7 @@ namespace UnityEngine
             }
             var co = new Coroutine { mb = mb, name = name };
             co.stack.Push(e);
-            cos.Add(co);
+            coroutines.Add(co);
             Step(co);
             return co;
         }
@@ -332,7 +332,7 @@ namespace UnityEngine
         // Phase 0: after Update; 1: after FixedUpdate; 2: at the end of the frame.
         static void RunCos(int phase)
         {
-            foreach (Coroutine co in cos.ToArray())
+            foreach (Coroutine co in coroutines.ToArray())
             {
                 bool later = Time.frameCount > co.frame;
                 bool ready = co.wait switch
@@ -346,7 +346,7 @@ namespace UnityEngine
                 };
                 if (ready && !co.done) Step(co);
             }
-            cos.RemoveAll(c => c.done);
+            coroutines.RemoveAll(c => c.done);
         }
     }
 

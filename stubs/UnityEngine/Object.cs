@@ -151,9 +151,9 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
-        internal bool awoken, started, on;
+        internal bool awoken, started, enableSent;
         internal EngineLoop.Msgs msgs;
-        internal virtual bool On => true;
+        internal virtual bool SelfEnabled => true;
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
@@ -172,7 +172,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool m_enabled = true;
-        internal override bool On => m_enabled;
+        internal override bool SelfEnabled => m_enabled;
         public bool enabled
         {
             get => m_enabled;
@@ -204,6 +204,6 @@ namespace UnityEngine
         // By name, only the coroutines started by that name stop, as in Unity.
         public void StopCoroutine(string methodName) => Stop(c => c.name == methodName);
         public void StopCoroutine(Coroutine routine) => Stop(c => c == routine);
-        internal void Stop(Predicate<Coroutine> p) { foreach (Coroutine c in EngineLoop.cos) if (c.mb == this && p(c)) c.done = true; }
+        internal void Stop(Predicate<Coroutine> p) { foreach (Coroutine c in EngineLoop.coroutines) if (c.mb == this && p(c)) c.done = true; }
     }
 }

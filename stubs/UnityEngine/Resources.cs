@@ -144,7 +144,7 @@ namespace UnityEngine
             int dot = lhs.LastIndexOf('.');
             if (dot < 0)
             {
-                if (lhs == "tag") g.tag = Str(value); else if (lhs == "layer") g.layer = int.Parse(value); else throw new Exception("no " + lhs);
+                if (lhs == "tag") g.tag = Unquote(value); else if (lhs == "layer") g.layer = int.Parse(value); else throw new Exception("no " + lhs);
                 return;
             }
             string comp = lhs.Substring(0, dot), member = lhs.Substring(dot + 1);
@@ -152,8 +152,8 @@ namespace UnityEngine
             MemberInfo m = null;
             for (Type t = c.GetType(); m == null && t != null; t = t.BaseType)
             {
-                const BindingFlags F = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                m = (MemberInfo)t.GetField(member, F) ?? t.GetProperty(member, F);
+                const BindingFlags DeclaredMembers = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                m = (MemberInfo)t.GetField(member, DeclaredMembers) ?? t.GetProperty(member, DeclaredMembers);
             }
             var fi = m as FieldInfo;
             var pi = m as PropertyInfo ?? (fi == null ? throw new Exception("no member " + member + " in " + comp) : null);
@@ -189,7 +189,7 @@ namespace UnityEngine
         // A value read by the type of the field it goes to.
         internal static object Parse(Type t, string v, List<GameObject> roots)
         {
-            if (t == typeof(string)) return Str(v);
+            if (t == typeof(string)) return Unquote(v);
             if (v == "null") return null;
             if (t.IsEnum) return Enum.Parse(t, v);
             if (t.IsPrimitive) return Convert.ChangeType(v, t, Inv);
@@ -226,7 +226,7 @@ namespace UnityEngine
             return t == typeof(GameObject) || t == typeof(Object) ? g : t.IsInstanceOfType(g.transform) ? g.transform : g.GetComponent(t);
         }
 
-        internal static string Str(string v) => v.Length > 1 && v[0] == '"' && v[v.Length - 1] == '"' ? v.Substring(1, v.Length - 2) : v;
+        internal static string Unquote(string v) => v.Length > 1 && v[0] == '"' && v[v.Length - 1] == '"' ? v.Substring(1, v.Length - 2) : v;
 
         // Splits at sep outside quotes.
         static List<string> Split(string v, char sep)
