@@ -687,8 +687,8 @@ public class EnemyModel : MonoBehaviour
 		// The table damage range is scaled by item_power. For example, a range of 10..20 with
 		// power 1.5 becomes 15..30. LoadDataById must run before these two lines, or the scaling
 		// would be overwritten.
-		m_itemData.Item_damage_lower = (ObscuredFloat)(m_itemData.Item_damage_lower * item_power);
-		m_itemData.Item_damage_upper = (ObscuredFloat)(m_itemData.Item_damage_upper * item_power);
+		m_itemData.Item_damage_lower = m_itemData.Item_damage_lower * item_power;
+		m_itemData.Item_damage_upper = m_itemData.Item_damage_upper * item_power;
 	}
 	void SetEnemyBehavior()
 	{
@@ -1027,7 +1027,7 @@ public class EnemyModel : MonoBehaviour
 					dis.y = 4f * upwardRatio;
 				}else
 				{
-					dis = norm * (float)(5) * forwardRatio;
+					dis = norm * 5f * forwardRatio;
 					dis.y = 2f * upwardRatio;
 				}
 				rigidbody.AddForce (dis, ForceMode.Impulse);

@@ -29,7 +29,7 @@ public class ExplosionDamage : MonoBehaviour
         {
             mask |= Layers.Mask.Players;
         }
-        float damage = Random.Range((float)data.Item_damage_lower, (float)data.Item_damage_upper);
+        float damage = Random.Range(data.Item_damage_lower, data.Item_damage_upper);
         BattleUtil.AttackOneScope(new DamageInfo(this, type, transform, damage), data.Item_range, mask, 0);
     }
 }

@@ -111,7 +111,7 @@ public static class GlobalData
     /// </summary>
     public static ObscuredTypes.ObscuredFloat GetExpCount(ObscuredTypes.ObscuredFloat exp)
     {
-        return (ObscuredTypes.ObscuredFloat)Mathf.Floor(exp * m_expRatio);
+        return Mathf.Floor(exp * m_expRatio);
     }
 
     //是否禁用特效

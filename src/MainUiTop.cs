@@ -56,7 +56,7 @@ public class MainUiTop : MonoBehaviour
         m_textLvl.text = PlayerDataManager.GetInstance().GetPlayerLevel().ToString();
         // The current exp is cast to int before the float divide, so the fill is a fraction of the
         // max, for example 30/120 gives 0.25; a max of zero would give Infinity or NaN.
-        m_barExp.fillAmount = (int)PlayerDataManager.GetInstance().m_playerData.hero_cur_EXP / (float)PlayerDataManager.GetInstance().m_playerData.hero_MaxEXP;
+        m_barExp.fillAmount = (int)PlayerDataManager.GetInstance().m_playerData.hero_cur_EXP / PlayerDataManager.GetInstance().m_playerData.hero_MaxEXP;
 
     }
 

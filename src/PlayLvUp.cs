@@ -68,25 +68,25 @@ public class PlayLvUp : MonoBehaviour
 		AudioMusicManager.PlayEffectByID ("UI_levelup_hero");
 		// The popup level is read before it is overwritten below. Example: m_exeLv is 4 and the
 		// player is level 6, so the popup shows 4 to 6 and m_exeLv becomes 6.
-		int aftLv = (int)PlayerDataManager.GetInstance ().P_playerData.m_level;
+		int aftLv = PlayerDataManager.GetInstance ().P_playerData.m_level;
 		int befLv = PopUiManager.GetInstance ().m_exeLv;
-		PopUiManager.GetInstance ().m_exeLv = (int)PlayerDataManager.GetInstance ().P_playerData.m_level;//更新等级 
+		PopUiManager.GetInstance ().m_exeLv = PlayerDataManager.GetInstance ().P_playerData.m_level;//更新等级 
 		m_bmBefLv.text = befLv.ToString ();
 		m_bmAftLv.text = aftLv.ToString ();
 		HeroData aftData = PlayerDataManager.GetInstance ().GetHeroDataByLevel (aftLv);
 		m_hpAft.text = ((int)aftData.hero_total_HP).ToString ();
 		m_defenseAft.text = ((int)aftData.hero_total_def).ToString ();
-		m_moveAft.text = ((float)aftData.hero_total_speed).ToString ();
+		m_moveAft.text = aftData.hero_total_speed.ToString ();
 		// The energy shown is the level's hero_Energy_max plus the shared base recovery limit. The
 		// same sum is used for the before value.
-		m_EnergyAft.text = ((float)aftData.hero_Energy_max + (int)EnergyMgr.Instance.m_myData.m_recoverLimitBase).ToString ();
+		m_EnergyAft.text = (aftData.hero_Energy_max + EnergyMgr.Instance.m_myData.m_recoverLimitBase).ToString ();
 		EnergyMgr.Instance.UpdateEnergyLimitUp (((int)aftData.hero_Energy_max));
 
 		HeroData befData = PlayerDataManager.GetInstance ().GetHeroDataByLevel (befLv);
 		m_hpBef.text = ((int)befData.hero_total_HP).ToString ();
 		m_defenseBef.text = ((int)befData.hero_total_def).ToString ();
-		m_moveBef.text = ((float)befData.hero_total_speed).ToString ();
-		m_EnergyBef.text = ((float)befData.hero_Energy_max + (int)EnergyMgr.Instance.m_myData.m_recoverLimitBase).ToString ();
+		m_moveBef.text = befData.hero_total_speed.ToString ();
+		m_EnergyBef.text = (befData.hero_Energy_max + EnergyMgr.Instance.m_myData.m_recoverLimitBase).ToString ();
 		m_lvupEffect.GetComponent<ParticleSystem> ().Play ();
 	}
 

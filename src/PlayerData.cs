@@ -15,7 +15,7 @@ public class PlayerData : MonoBehaviour
     void Awake()
     {
         PlayerDataManager manager = PlayerDataManager.GetInstance();
-        HeroData = manager.GetHeroDataByLevel((int)manager.P_playerData.m_level);
+        HeroData = manager.GetHeroDataByLevel(manager.P_playerData.m_level);
         // A weapon id may be packed as id*1000+level.
         int weaponId = manager.GetFirstWeaponIDs();
         WeaponData = new WeaponData();

@@ -89,7 +89,7 @@ public class PopUiManager {
         m_isAssault = true;
         // Loads the fail count from the save as the baseline. IsFailTwice counts new failures
         // against this value.
-        m_extFailNum = (int)SaveManager.loadFailNum();
+        m_extFailNum = SaveManager.loadFailNum();
         m_isReborn = false;
         m_isAntitank = false;
         m_isRocket = false;
@@ -588,10 +588,10 @@ public class PopUiManager {
     private bool IsFailTwice()
     {
         bool failedTwice = false;
-        int failNum = (int)SaveManager.loadFailNum();
+        int failNum = SaveManager.loadFailNum();
         if(failNum - m_extFailNum >=2)
         {
-            m_extFailNum = (int)SaveManager.loadFailNum();
+            m_extFailNum = SaveManager.loadFailNum();
             failedTwice = true;
         }
         return failedTwice;
