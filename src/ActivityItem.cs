@@ -63,8 +63,7 @@ public class ActivityItem : MonoBehaviour {
             go.transform.localEulerAngles = Vector3.zero;
             go.transform.localScale = Vector3.one;
 
-            AwardItem temp = go.GetComponent<AwardItem>();
-            temp.UpdateUI(m_awards[i]);
+            go.GetComponent<AwardItem>().UpdateUI(m_awards[i]);
         }
     }
 

@@ -92,8 +92,7 @@ public class CSVReader
                 Dictionary<string, string> entry = new Dictionary<string, string>();  
 				// Short rows simply leave out their trailing keys, and extra cells are dropped.
 				for(int j = 0; j < keys.Length && j < values.Length; j++) {  
-					string value = values[j];
-                    entry[keys[j]] = value;  
+                    entry[keys[j]] = values[j];  
 				}     
                 m_dataList.Add(entry);
 			}
@@ -127,15 +126,13 @@ public class CSVReader
 
 	public int getInt(int dataIdx,string typeName)
     {
-        string value = get(dataIdx, typeName);
         // Throws on a missing or non-numeric cell, unlike getIntById.
-        return int.Parse(value);
+        return int.Parse(get(dataIdx, typeName));
     }
 
     public float getFloat(int dataIdx, string typeName)
     {
-        string value = get(dataIdx, typeName);
-        return float.Parse(value);
+        return float.Parse(get(dataIdx, typeName));
     }
 
     /// <summary>
@@ -215,8 +212,7 @@ public class CSVReader
 		// Cells without exactly three parts give Vector3.zero. Parts that are not numbers throw.
 		if(valueArr.Length == 3)
 		{
-			Vector3 result = new Vector3(float.Parse(valueArr[0]),float.Parse(valueArr[1]),float.Parse(valueArr[2]));
-			return result;
+			return new Vector3(float.Parse(valueArr[0]),float.Parse(valueArr[1]),float.Parse(valueArr[2]));
 		}
 		return Vector3.zero;
     }

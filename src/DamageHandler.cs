@@ -66,8 +66,7 @@ public class DamageHandler : MonoBehaviour
     public virtual void Damage(DamageInfo damage)
     {
 
-        Transform atk = damage.Hit.hit.gameObject.transform;
-        int layer = atk.gameObject.layer;
+        int layer = damage.Hit.hit.gameObject.layer;
         if (layer == Layers.Police)
         {
             //玩家释放技能的时候或者上帝模式的时候玩家不受攻击
@@ -310,8 +309,7 @@ public class DamageHandler : MonoBehaviour
         DamageInfo damageInfo = message.damage;
         if (damageInfo.Type == DamageInfo.DamageType.PlayerBullet || damageInfo.Type == DamageInfo.DamageType.PartnerBullet)
         {
-            Transform atkItem = damageInfo.AttackItem;
-            vp_TargetEvent<DamageInfo>.Send(atkItem, EventName.SHOW_BULLETEFFECT, damageInfo);
+            vp_TargetEvent<DamageInfo>.Send(damageInfo.AttackItem, EventName.SHOW_BULLETEFFECT, damageInfo);
         }
         int iscrit = message.iscrit;
         float damage = message.damage.DamageF;

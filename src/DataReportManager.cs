@@ -612,8 +612,7 @@ public class DataReportManager
     public void GetItemForGame(int itemId, int itemType, int num, int reason)
     {
         // itemType is accepted but not recorded; only the item, count and reason are logged.
-        string act = m_itemSource[reason];
-        GetItemForGame(itemId, itemType, num, act);
+        GetItemForGame(itemId, itemType, num, m_itemSource[reason]);
     }
 
     public void ConsumeItemForGame(int itemId, int itemType, int num, string reason)

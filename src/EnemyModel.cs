@@ -692,8 +692,7 @@ public class EnemyModel : MonoBehaviour
 	}
 	void SetEnemyBehavior()
 	{
-		BehaviorTree bt = GetComponent<BehaviorTree>();
-		bt.ExternalBehavior = NS_AI.AIBehaviorTreeCache.Instance.Get(enemy_type);
+		GetComponent<BehaviorTree>().ExternalBehavior = NS_AI.AIBehaviorTreeCache.Instance.Get(enemy_type);
 	}
 	void  CreateHandAttack()
 	{
@@ -861,8 +860,7 @@ public class EnemyModel : MonoBehaviour
 	/// <param name="key">Key.</param>
 	public float GetAiFloatValue(string key)
 	{
-		float 	data = enemyAI.Instance().getFloatById(enemyAI_ID, key);
-		return data;
+		return enemyAI.Instance().getFloatById(enemyAI_ID, key);
 	}
 	
 	/// <summary>
@@ -872,8 +870,7 @@ public class EnemyModel : MonoBehaviour
 	/// <param name="key">Key.</param>
 	public string GetAiStrValue(string key)
 	{
-		string 	data = enemyAI.Instance().getById(enemyAI_ID, key);
-		return data;
+		return enemyAI.Instance().getById(enemyAI_ID, key);
 	}
 	
 	/// <summary>
@@ -882,8 +879,7 @@ public class EnemyModel : MonoBehaviour
 	/// <returns>The item value.</returns>
 	public int GetItemValue()
 	{
-		int ID = enemy.Instance().getIntById(enemy_ID, "item_ID");
-		return ID;
+		return enemy.Instance().getIntById(enemy_ID, "item_ID");
 	}
 	
     /// <summary>
@@ -1015,8 +1011,7 @@ public class EnemyModel : MonoBehaviour
 						
 				}
 				Vector3 dis = Vector3.zero;
-				Vector3 ab = damage.Hit.hit_pos - Camera.main.transform.position;
-				Vector3 norm = ab.normalized;
+				Vector3 norm = (damage.Hit.hit_pos - Camera.main.transform.position).normalized;
 				if(iscrit == 1)
 				{
 					dis = norm * 6f * forwardRatio;
@@ -1039,8 +1034,7 @@ public class EnemyModel : MonoBehaviour
 	public void Disappear()
 	{
 		for (int i = 0; i < m_rigidbodies.Length; i++) {
-			Rigidbody rigidbody = m_rigidbodies[i];
-			rigidbody.isKinematic = true;
+			m_rigidbodies[i].isKinematic = true;
 		}
 		// The body is parked far off-screen rather than destroyed, so SetData can bring the same
 		// object back.
@@ -1152,12 +1146,10 @@ public class EnemyModel : MonoBehaviour
 	/// <returns><c>true</c> if this instance is boss; otherwise, <c>false</c>.</returns>
 	public bool IsBoss()
 	{
-		EnemyModel model = this;
-		bool isboss = model.enemy_type == (int)E_ENEMY_TYPE.BOSSSHOOTER || 
-			model.enemy_type == (int)E_ENEMY_TYPE.COWBOY || 
-				model.enemy_type == (int)E_ENEMY_TYPE.KINGSHIELD||
-				model.enemy_type == (int)E_ENEMY_TYPE.ZOMBIE_BOSS1;
-		return isboss;
+		return enemy_type == (int)E_ENEMY_TYPE.BOSSSHOOTER || 
+			enemy_type == (int)E_ENEMY_TYPE.COWBOY || 
+				enemy_type == (int)E_ENEMY_TYPE.KINGSHIELD||
+				enemy_type == (int)E_ENEMY_TYPE.ZOMBIE_BOSS1;
 	}
 	GameObject m_ef_explosion;
 	

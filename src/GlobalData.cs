@@ -185,8 +185,7 @@ public static class GlobalData
     public static string GetMaxLevelName()
     {
         ObscuredTypes.ObscuredInt maxLevel = SaveManager.Instance.GetMaxLevel();
-        string str = "关卡_" + maxLevel;
-        return str;
+        return "关卡_" + maxLevel;
     }
 
     public static string GetCurrentSelectLevelName()
@@ -258,9 +257,7 @@ public static class GlobalData
             left = SaveManager.Instance.m_maxLevelCount / 2;
         }
 
-        int page = (left - 1) / 5 + 1;
-        
-        return page;
+        return (left - 1) / 5 + 1;
     }
 
     /// <summary>

@@ -85,8 +85,7 @@ public class GoodModel : MonoBehaviour
         // Star children are named z_star1..z_star6, and objectList index i holds star i+1.
         for (int i = 1; i <= m_starmax; i++)
         {
-            GameObject go = transform.Find("starPanel/z_star" + i.ToString()).gameObject;
-            objectList.Add(go);
+            objectList.Add(transform.Find("starPanel/z_star" + i.ToString()).gameObject);
         }
     }
 

@@ -114,9 +114,8 @@ public class Grenades : MonoBehaviour
                 {
                     // The core child has landed on the target by now, so the warning appears at
                     // the impact point.
-                    Vector3 warningpos = this.m_core.transform.position;
                     m_warningGround = ResoucesLoading.Instance.Instantiate(ResoucesLoading.GRENADE_WARNING_RED,
-                                                              warningpos, Quaternion.identity).transform;
+                                                              this.m_core.transform.position, Quaternion.identity).transform;
                     m_explodeTime = 2f;
                     AudioMusicManager.Play3DEffectByID("fight_grenade_countdown", audio);
                     break;

@@ -33,8 +33,7 @@ public class IconManager
         if (id == 1234)
             return GetSpriteByImgName("luckBag");
 
-        string str = items.Instance().getById(id.ToString(), "items_pic");
-        return GetSpriteByImgName(str);
+        return GetSpriteByImgName(items.Instance().getById(id.ToString(), "items_pic"));
     }
 
     /// <summary>

@@ -157,8 +157,7 @@ public class MainUiControl : MonoBehaviour
         // PanelInfo has to be found while it is still active, because GameObject.Find never
         // returns inactive objects; only then is it hidden.
         m_panelInfo.SetActive(false);
-        GameObject tempUIPlayer = gameObject.transform.Find("PanelInfo/UIPlayerController").gameObject;
-        m_UIPlayerButton = tempUIPlayer.GetComponent<Button>();
+        m_UIPlayerButton = gameObject.transform.Find("PanelInfo/UIPlayerController").GetComponent<Button>();
         m_UIPlayerButton.interactable = false;
 
         DetailButtonObject = gameObject.transform.Find("PlayerDetailButton").gameObject;

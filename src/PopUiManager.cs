@@ -330,8 +330,7 @@ public class PopUiManager {
         {
             
             // Resources.Load returns null for an unknown path, and instantiating null throws.
-            GameObject board = Object.Instantiate(Resources.Load(popName)) as GameObject;
-            return board;
+            return Object.Instantiate(Resources.Load(popName)) as GameObject;
         }
     }
 
@@ -676,8 +675,7 @@ public class PopUiManager {
     /// <returns></returns>
     private bool IsNewDay()
     {
-        bool isNew = SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_showVip) == 0 ? true : false;
-        return isNew;
+        return SaveManager.Instance.loadDailyDataByType(GameDefine.DailyDataType.e_showVip) == 0;
     }
 
     /// <summary>

@@ -51,9 +51,7 @@ public class StarAwardManager : MonoBehaviour
 	public void SetChapter (int chapter)
 	{
 		Chapter = chapter;
-		int index = (int)GlobalData.CurModeType;
-		ModeData modeData = SaveManager.Instance.ModeGroup [index];
-		StarCount = modeData.GetPassLevelStars (Chapter);
+		StarCount = SaveManager.Instance.ModeGroup [(int)GlobalData.CurModeType].GetPassLevelStars (Chapter);
 
 		int flag = SaveManager.Instance.GetChapterDimandFlag (Chapter);//0 是不能领取 1是可领取 2是已领取
 		if (!m_awardImg.gameObject.activeSelf) {
