@@ -109,12 +109,12 @@ public class ActivityItem : MonoBehaviour {
     {
         for (int i = 0; i < m_awards.Length; i++)
         {
-            AddObjectManager.Instance.AddObjectByObjectInfo(m_awards[i],11);
+            AddObjectManager.Instance.AddObjectByObjectInfo(m_awards[i],(int)DataReportManager.EN_ITEMSOURCE.ITEM_ACTIVITY);
         }
 
-        // State 3 is saved before the UI refresh reads it back, which moves this entry out of the
+        // GetOver is saved before the UI refresh reads it back, which moves this entry out of the
         // claimable state.
-        SaveManager.Instance.SetOnlineStates(m_id, 3);
+        SaveManager.Instance.SetOnlineStates(m_id, (int)SaveManager.OnlineState.GetOver);
         UpdateUI((int)SaveManager.Instance.OnlineStates[m_id], m_id);
         
         AudioMusicManager.PlayEffectByID("UI_button");

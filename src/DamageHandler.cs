@@ -162,7 +162,7 @@ public class DamageHandler : MonoBehaviour
                 if (vp_GlobalEventReturn<bool>.Send(EventName.ISLASTENMEY) ||
                     (GameModeManager.GameMode == GameModeManager.EN_GameMode.Boss && vp_GlobalEventReturn<int, int>.Send(EventName.ENEMY_TYPE_COUNT, 9) == 0) ||
                     (GlobalData.CurModeType != EN_MODETYPE.E_Infinite && GameModeManager.GameMode == GameModeManager.EN_GameMode.SurvivalArena &&
-                    (m_enemyModel.enemy_type == 14 || m_enemyModel.enemy_type == 15 || m_enemyModel.enemy_type == 13)))
+                    (m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.COWBOY || m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.BOSSSHOOTER || m_enemyModel.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.KINGSHIELD)))
                 {
                     //最后一颗子弹击中目标的时候子弹应该被先隐藏掉
                     damage.AttackItem.renderer.enabled = false;

@@ -382,8 +382,7 @@ public class DataReportManager
     /// <param name="left">原剩余</param>
     public void useGold(int reason, double use, long left)
     {
-        // The 3 is the gold slot in m_moneyType, which matches EN_MONEYTYPE.MONEY_GOLD.
-        Lost(3, reason, use, left);
+        Lost((int)EN_MONEYTYPE.MONEY_GOLD, reason, use, left);
     }
     /// <summary>
     /// mtype is a money slot (1 diamond, 3 gold) and reason is an EN_ITEMBUY index, not an
@@ -391,7 +390,7 @@ public class DataReportManager
     /// </summary>
     private void Lost(int mtype, int reason, double num, long left)
     {
-        if (mtype == 1)
+        if (mtype == (int)EN_MONEYTYPE.MONEY_DIAMOND)
         {
             GetItemByUseVirtu(m_itemBuy[reason], 1, num);
         }
@@ -414,7 +413,7 @@ public class DataReportManager
     /// </summary>
     private void Gain(int mtype, int reason, long num, long left)
     {
-        if (mtype == 1)
+        if (mtype == (int)EN_MONEYTYPE.MONEY_DIAMOND)
         {
         }
         m_dic.Clear();
@@ -469,7 +468,7 @@ public class DataReportManager
     /// <param name="left">剩余金币数</param>
     public void getGoldNew(int reason, long num, long left)
     {
-        Gain(3, reason, num, left);
+        Gain((int)EN_MONEYTYPE.MONEY_GOLD, reason, num, left);
     }
     /// <summary>
     /// 使用钻石
@@ -482,9 +481,8 @@ public class DataReportManager
         // idType[0] is the EN_ITEMBUY index used as the spend reason; idType[1], the item type, is ignored
         // here.
         int[] idType = GetIdType(kindid);
-        // The 1 is the diamond slot in m_moneyType, which sends this through the diamond branch in
-        // Lost.
-        Lost(1, idType[0], use, left);
+        // The diamond slot sends this through the diamond branch in Lost.
+        Lost((int)EN_MONEYTYPE.MONEY_DIAMOND, idType[0], use, left);
     }
     /// <summary>
     /// 获得钻石
@@ -494,8 +492,7 @@ public class DataReportManager
     /// <param name="left">剩余</param>
     public void getDiamondNew(int reason, long num, long left)
     {
-        // The 1 is the diamond slot in m_moneyType.
-        Gain(1, reason, num, left);
+        Gain((int)EN_MONEYTYPE.MONEY_DIAMOND, reason, num, left);
     }
     /// <summary>
     /// 使用体力
@@ -662,7 +659,7 @@ public class DataReportManager
     {
         // moneyType 2 is a real-money purchase and 1 is diamonds, following the unit DataEyeForPay
         // derives.
-        if (moneyType == 2)
+        if (moneyType == (int)EN_MONEYTYPE.MONEY_RMB)
         {
             m_dic.Clear();
             string eventCounter1 = "计费点购买";
@@ -683,7 +680,7 @@ public class DataReportManager
             m_dic.Add("data2", m_itemSource[reason]);
             m_dic.Add("data3", "成功");
         }
-        else if (moneyType == 1)
+        else if (moneyType == (int)EN_MONEYTYPE.MONEY_DIAMOND)
         {
             GetItemByUseVirtu(m_itemBuy[itemId], num, money);
         }
@@ -702,7 +699,7 @@ public class DataReportManager
                         int reason,
                         int pay)
     {
-        if (moneyType == 2)
+        if (moneyType == (int)EN_MONEYTYPE.MONEY_RMB)
         {
             m_dic.Clear();
             string eventCounter1 = "计费点转换";
@@ -765,9 +762,9 @@ public class DataReportManager
     private void DataEyeForPay(BuyManager.EN_KindType kindId, int pay, int reason)
     {
         BuyManager.KindsInfo info = BuyManager.GetInstance().GetKindsById(kindId);
-        // RMB goods map to money slot 2; every other unit maps to slot 1 (diamond), including
+        // RMB goods map to the RMB slot; every other unit maps to the diamond slot, including
         // anything not priced in RMB or diamonds.
-        int unit = info.goodUnit == GameDefine.EN_UnitType.UnitRMB ? 2 : 1;
+        int unit = info.goodUnit == GameDefine.EN_UnitType.UnitRMB ? (int)EN_MONEYTYPE.MONEY_RMB : (int)EN_MONEYTYPE.MONEY_DIAMOND;
         double price = info.goodPrice;
         if (VipManage.GetInstance().GetIsBuyVip() && info.goodUnit == GameDefine.EN_UnitType.UnitDiamond)
         {

@@ -185,7 +185,7 @@ public class FireBomb : MonoBehaviour
             ResoucesLoading.Instance.Remove(this.m_FireGround.transform);
         }
         this.m_FireGround = ResoucesLoading.Instance.Instantiate(ResoucesLoading.ENEMYFIREGROUND,
-                                                              _position, Quaternion.Euler(0, 0, 0));
+                                                              _position, Quaternion.identity);
         this.m_totaltime = m_itemData.Shot_time;
         this.m_IsBurning = true;
         this.m_fireBombbullet.gameObject.SetActive(false);

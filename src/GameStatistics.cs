@@ -145,23 +145,23 @@ public class GameStatistics
         // The enemy type numbers here differ from the mission type numbers used by
         // GetHitHeadCount; for example, enemy type 4 feeds mission type 5. Other enemy types only
         // add to the overall headshot total.
-        if (enemyType == 2)
+        if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.CURE)
         {
             m_addHPHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 3)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.SNIPE)
         {
             m_snipeHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 4)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.GRENADE)
         {
             m_grenadeHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 6)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.RPG)
         {
             m_rpgHitHeadCount += hitEnemyCount;
         }
-        else if (enemyType == 5)
+        else if (enemyType == (int)EnemyModel.E_ENEMY_TYPE.MACHI)
         {
             m_MACHI_HitHeadCount += hitEnemyCount;
         }

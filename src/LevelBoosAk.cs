@@ -43,7 +43,7 @@ public class LevelBoosAk : MonoBehaviour
         // A one-time scripted skill fires in level 1 for enemy type 13 below about 10% HP, and
         // only when no guide is running.
         if (m_special == false && m_model.Loaded && GuideManager.Instance().isGuide() == false && m_model.Enemy_CurrentHp > 0 && m_model.Enemy_CurrentHp < m_model.enemy_HP * 0.099999994f
-            && m_inspecial == false && GlobalData.levelNum == 1 && m_model.enemy_type == 13)
+            && m_inspecial == false && GlobalData.levelNum == 1 && m_model.enemy_type == (int)EnemyModel.E_ENEMY_TYPE.KINGSHIELD)
         {
 
             m_inspecial = true;

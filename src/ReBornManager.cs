@@ -131,7 +131,7 @@ public class ReBornManager : MonoBehaviour
         {
             case 0:
                 BuyManager.GetInstance().m_payWay = DataReportManager.EN_PAY_WAY.POPUP_RESURGENCE;
-                DataReportManager.instance.DataEyeForClose(BuyManager.EN_KindType.e_ReBornPre, 16);
+                DataReportManager.instance.DataEyeForClose(BuyManager.EN_KindType.e_ReBornPre, (int)DataReportManager.EN_ITEMSOURCE.ITEM_FIGHT);
                 PlayerDataManager.GetInstance().BattleOver();
                 RemoveSelf();
                 AfterReborn();
@@ -145,7 +145,7 @@ public class ReBornManager : MonoBehaviour
                 if (PlayerDataManager.GetInstance().DiamondsChange(-ReBornNeedDiamond))
                 {
                     BuyManager.GetInstance().m_payWay = DataReportManager.EN_PAY_WAY.POPUP_RESURGENCE;
-                    DataReportManager.instance.DataEyeForView(BuyManager.EN_KindType.e_ReBornPre, 16);
+                    DataReportManager.instance.DataEyeForView(BuyManager.EN_KindType.e_ReBornPre, (int)DataReportManager.EN_ITEMSOURCE.ITEM_FIGHT);
                     PlayerDataManager.GetInstance().m_IsGameOver = false;
                     m_button.enabled = false;
                     m_firstButton.enabled = false;
@@ -192,7 +192,7 @@ public class ReBornManager : MonoBehaviour
     private void rebornVideoCallback()
     {
         BuyManager.GetInstance().m_payWay = DataReportManager.EN_PAY_WAY.POP_UP_CHEAPREBORN;
-        DataReportManager.instance.DataEyeForView(BuyManager.EN_KindType.e_CheapReborn, 16);
+        DataReportManager.instance.DataEyeForView(BuyManager.EN_KindType.e_CheapReborn, (int)DataReportManager.EN_ITEMSOURCE.ITEM_FIGHT);
         PlayerDataManager.GetInstance().m_IsGameOver = false;
         m_button.enabled = false;
         BattleUIManager.Instance.HideEventMask(true, BattleUIManager.HideMaskType.E_commom);

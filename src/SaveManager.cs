@@ -81,7 +81,7 @@ public class SaveManager : MonoBehaviour
             OnlineState[] states = new OnlineState[m_onlineCondition.Length];
             for (int i = 0; i < states.Length; i++)
             {
-                states[i] = (OnlineState)PlayerPrefs.GetInt("OnlineState" + i, i == 0 ? 1 : 0);
+                states[i] = (OnlineState)PlayerPrefs.GetInt("OnlineState" + i, i == 0 ? (int)OnlineState.Interval : (int)OnlineState.UnBegin);
             }
             return states;
         }

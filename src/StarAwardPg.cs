@@ -70,7 +70,7 @@ public class StarAwardPg : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Works only when m_flag is 2. It grants CurDiamand diamonds with source code 17, saves the
+	/// Works only when m_flag is 2. It grants CurDiamand diamonds with source ITEM_STARS, saves the
 	/// chapter as claimed, and plays an effect for 1 second.
 	/// </summary>
 	public void GetDiamond ()
@@ -82,7 +82,7 @@ public class StarAwardPg : MonoBehaviour
 			info.objectNum = CurDiamand;
 
 			DataReportManager.instance.STARS_TEMP = CurChapter;
-			AddObjectManager.Instance.AddObjectByObjectInfo (info, 17);
+			AddObjectManager.Instance.AddObjectByObjectInfo (info, (int)DataReportManager.EN_ITEMSOURCE.ITEM_STARS);
 			SaveManager.Instance.SetChapterDimandFlag (CurChapter, m_flag);
 			Object box = Resources.Load<GameObject> ("effect/uief_goumaichenggong");
 			GameObject boxOpen = Instantiate (box) as GameObject;

@@ -86,9 +86,9 @@ public class TextPopEffect : MonoBehaviour, IPointerClickHandler
 
             // Finishing the popup marks the first level as done with 3 stars and unlocks the
             // second level before saving and returning.
-            SaveManager.Instance.ModeGroup[0].LevelStates[0] = 2;
-            SaveManager.Instance.ModeGroup[0].LevelStars[0] = 3;
-            SaveManager.Instance.ModeGroup[0].LevelStates[1] = 1;
+            SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Adventure].LevelStates[0] = 2;
+            SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Adventure].LevelStars[0] = 3;
+            SaveManager.Instance.ModeGroup[(int)EN_MODETYPE.E_Adventure].LevelStates[1] = 1;
             SaveManager.Instance.SaveModeData();
             transform.GetComponent<RsetScene>().DirectorReturn();
         });

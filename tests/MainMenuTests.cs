@@ -238,7 +238,7 @@ public class MainMenuTests
         Assert.Equal("未开始", Text(list + "Item2/TimeText"));
         Host.Execute("click MenuMain/" + list + "Item0/UnGetButton");
         Assert.Equal(600, PlayerPrefs.GetInt("Gold"));
-        Assert.Equal(3, PlayerPrefs.GetInt("OnlineState0"));
+        Assert.Equal((int)SaveManager.OnlineState.GetOver, PlayerPrefs.GetInt("OnlineState0"));
         Assert.True(M(list + "Item0/GetButton").activeSelf);
         Assert.False(M(list + "Item0/UnGetButton").activeSelf);
         Assert.Equal("领取成功", GameObject.Find("DialogBoard(Clone)/CurUi/PanelBg/shopSuccess/buySuccessText").GetComponent<Text>().text);
@@ -259,7 +259,7 @@ public class MainMenuTests
         float left = 300 - SaveManager.Instance.OnlineTime;
         Assert.InRange(left % 60, 59.5f, 59.7f);
         Assert.Equal("01:59", Text("MainMenu/PanelPresent/OnlineTimeButton/Time/Text"));
-        for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("OnlineState" + i, 3);
+        for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("OnlineState" + i, (int)SaveManager.OnlineState.GetOver);
         Host.Execute("frames 30");
         Assert.False(M("MainMenu/PanelPresent/OnlineTimeButton/Time").activeSelf);
         Assert.False(M("MainMenu/PanelPresent/OnlineTimeButton/TipImg").activeSelf);
