@@ -252,7 +252,7 @@ public class GameStatistics
     /// 增加使用手雷数目
     /// </summary>
     /// <returns></returns>
-    public static void addGreanadeCount(int grenadeCount)
+    public static void addGrenadeCount(int grenadeCount)
     {
         m_grenadeCount += grenadeCount;
         // Grenade and healing-item use are also reported to the activity statistics, but rocket
@@ -263,7 +263,7 @@ public class GameStatistics
     /// 获取使用手雷的数目
     /// </summary>
     /// <returns></returns>
-    public static int GetGreanadeCount()
+    public static int GetGrenadeCount()
     {
         return m_grenadeCount;
     }

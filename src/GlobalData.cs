@@ -59,7 +59,7 @@ public static class GlobalData
     /// <summary>
     /// 总共战斗失败计算
     /// </summary>
-    public static int m_totalBattleFaile = 0;
+    public static int m_totalBattleFail = 0;
 
     public static bool m_firstLogin = true;
 

@@ -58,7 +58,7 @@ public class LevelLockManager
     {
         // GameObject.Find only finds active objects by name, so the button must already exist in
         // the battle scene.
-        GameObject.Find("ReloadSpecialBullet").GetComponent<SpecialBulletButtonPress>().SetIsVisiable(isShow);
+        GameObject.Find("ReloadSpecialBullet").GetComponent<SpecialBulletButtonPress>().SetIsVisible(isShow);
     }
 
     public void setMedikitButton(bool isShow)

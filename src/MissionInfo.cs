@@ -168,7 +168,7 @@ public class MissionInfo
 
         if (missionType == 10)
         {
-            if (GameStatistics.GetGreanadeCount() >= missionValue)
+            if (GameStatistics.GetGrenadeCount() >= missionValue)
             {
                 return true;
             }

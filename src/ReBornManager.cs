@@ -115,7 +115,7 @@ public class ReBornManager : MonoBehaviour
         }
         else
         {
-            GlobalData.m_totalBattleFaile++;
+            GlobalData.m_totalBattleFail++;
             vp_GlobalEvent.Send(EventName.POPFAILBOARD);
 
         }

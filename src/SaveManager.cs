@@ -180,12 +180,12 @@ public class SaveManager : MonoBehaviour
     /// <summary>
     /// 0 not claimable, 1 claimable, 2 claimed.
     /// </summary>
-    public int GetChapterDimandFlag(int chapter)
+    public int GetChapterDiamondFlag(int chapter)
     {
         return PlayerPrefs.GetInt("ChapterDiamond" + chapter, 0);
     }
 
-    public void SetChapterDimandFlag(int chapter, int flag)
+    public void SetChapterDiamondFlag(int chapter, int flag)
     {
         PlayerPrefs.SetInt("ChapterDiamond" + chapter, flag);
     }

@@ -53,7 +53,7 @@ public class StarAwardManager : MonoBehaviour
 		Chapter = chapter;
 		StarCount = SaveManager.Instance.ModeGroup [(int)GlobalData.CurModeType].GetPassLevelStars (Chapter);
 
-		int flag = SaveManager.Instance.GetChapterDimandFlag (Chapter);//0 是不能领取 1是可领取 2是已领取
+		int flag = SaveManager.Instance.GetChapterDiamondFlag (Chapter);//0 是不能领取 1是可领取 2是已领取
 		if (!m_awardImg.gameObject.activeSelf) {
 			m_awardImg.gameObject.SetActive (true);
 		}
@@ -73,7 +73,7 @@ public class StarAwardManager : MonoBehaviour
 				m_awardImg.gameObject.SetActive (false);
 				modifyFlag = 0;
 			}
-			SaveManager.Instance.SetChapterDimandFlag (Chapter, modifyFlag);
+			SaveManager.Instance.SetChapterDiamondFlag (Chapter, modifyFlag);
 		} else if (flag == 1) {
 			m_awardImg.sprite = m_sprites [0];
 			m_awardImg.SetNativeSize ();

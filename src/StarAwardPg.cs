@@ -13,7 +13,7 @@ public class StarAwardPg : MonoBehaviour
 	public OnGetDiamond OnGetDiamondCall;
 	private Transform[] m_starBtns = new Transform[3];
 	int m_curChapter;
-	Text m_diamand;
+	Text m_diamond;
 	int m_flag;
 
 	/// <summary>
@@ -30,7 +30,7 @@ public class StarAwardPg : MonoBehaviour
 		}
 	}
 
-	public int CurDiamand {
+	public int CurDiamond {
 		get;
 		set;
 	}
@@ -40,19 +40,19 @@ public class StarAwardPg : MonoBehaviour
 		m_starBtns [0] = transform.Find ("BtnStatus/NotAchieveBtn");
 		m_starBtns [1] = transform.Find ("BtnStatus/BeReceive");
 		m_starBtns [2] = transform.Find ("BtnStatus/AlReadyReceive");
-		m_diamand = transform.Find ("Diamond/count").GetComponent<Text> ();
+		m_diamond = transform.Find ("Diamond/count").GetComponent<Text> ();
 	}
 
 	void ShowDiamondCount ()
 	{
-		CurDiamand = level_title.Instance ().getIntById (CurChapter.ToString (), "reward_number1");
-		m_diamand.text = string.Format ("{0}{1}", "X", CurDiamand);
+		CurDiamond = level_title.Instance ().getIntById (CurChapter.ToString (), "reward_number1");
+		m_diamond.text = string.Format ("{0}{1}", "X", CurDiamond);
 		ShowBtns ();
 	}
 
 	void ShowBtns ()
 	{
-		int flag = SaveManager.Instance.GetChapterDimandFlag (CurChapter);
+		int flag = SaveManager.Instance.GetChapterDiamondFlag (CurChapter);
 		// m_flag is set only here and never reset. After one claimable chapter has been seen,
 		// GetDiamond keeps accepting clicks while this component lives.
 		if (flag == 1) {
@@ -70,7 +70,7 @@ public class StarAwardPg : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Works only when m_flag is 2. It grants CurDiamand diamonds with source ITEM_STARS, saves the
+	/// Works only when m_flag is 2. It grants CurDiamond diamonds with source ITEM_STARS, saves the
 	/// chapter as claimed, and plays an effect for 1 second.
 	/// </summary>
 	public void GetDiamond ()
@@ -79,11 +79,11 @@ public class StarAwardPg : MonoBehaviour
 			GameDefine.ObjectInfo info = new GameDefine.ObjectInfo ();
 			info.objectType = GameDefine.EN_ObjectType.ObjectDiamond;
 			info.objectId = CurChapter;
-			info.objectNum = CurDiamand;
+			info.objectNum = CurDiamond;
 
 			DataReportManager.instance.STARS_TEMP = CurChapter;
 			AddObjectManager.Instance.AddObjectByObjectInfo (info, (int)DataReportManager.EN_ITEMSOURCE.ITEM_STARS);
-			SaveManager.Instance.SetChapterDimandFlag (CurChapter, m_flag);
+			SaveManager.Instance.SetChapterDiamondFlag (CurChapter, m_flag);
 			Object box = Resources.Load<GameObject> ("effect/uief_goumaichenggong");
 			GameObject boxOpen = Instantiate (box) as GameObject;
 			boxOpen.name = "eff";

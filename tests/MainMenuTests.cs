@@ -282,7 +282,7 @@ public class MainMenuTests
         Assert.Equal("X50", Text("StarAward/StarAwardPg/StarAwardPg/Diamond/count"));
         Host.Execute("click BeReceive");
         Assert.Equal(50, PlayerDataManager.GetInstance().Diamonds);
-        Assert.Equal(2, SaveManager.Instance.GetChapterDimandFlag(1));
+        Assert.Equal(2, SaveManager.Instance.GetChapterDiamondFlag(1));
         Assert.Equal("box_open", Sprite("StarAward/StarBox/AwardImage"));
         Assert.False(M("StarAward/StarBox/Box/ef_baoxiang_texiao").activeSelf);
         Host.Execute("click MenuMain/StarAward/StarAwardPg/StarAwardPg/CloseButton");
@@ -305,12 +305,12 @@ public class MainMenuTests
         Host.Execute("send CURCHAPTER 1");
         Assert.Equal("14/15", Text("StarAward/StarBox/StarCount"));
         Assert.False(M("StarAward/StarBox/AwardImage").activeSelf);
-        Assert.Equal(0, SaveManager.Instance.GetChapterDimandFlag(1));
+        Assert.Equal(0, SaveManager.Instance.GetChapterDiamondFlag(1));
         Host.Execute("click StarBox");
         Assert.True(M("StarAward/StarAwardPg/StarAwardPg/BtnStatus/NotAchieveBtn").activeSelf);
         Assert.False(M("StarAward/StarAwardPg/StarAwardPg/BtnStatus/BeReceive").activeSelf);
         Host.Execute("send CURCHAPTER 2");
         Assert.True(M("StarAward/StarBox/AwardImage").activeSelf);
-        Assert.Equal(1, SaveManager.Instance.GetChapterDimandFlag(2));
+        Assert.Equal(1, SaveManager.Instance.GetChapterDiamondFlag(2));
     }
 }
