@@ -57,10 +57,7 @@ public class FireBomb : MonoBehaviour
         }
         this.lobTime = flytime;
         this.m_damageType = damageType;
-        if (this.rightHand != _rightHand)
-        {
-            this.rightHand = _rightHand;
-        }
+        this.rightHand = _rightHand;
         this.m_itemData = data;
         OnHand();
         return true;

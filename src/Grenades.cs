@@ -53,10 +53,7 @@ public class Grenades : MonoBehaviour
         m_midPoint = new Vector3(0, 3, 0);
         this.m_transform = this.transform;
         this.m_IsThrow = false;
-        if (this.rightHand != _rightHand)
-        {
-            this.rightHand = _rightHand;
-        }
+        this.rightHand = _rightHand;
         this.m_itemData = data;
         OnHand();
         return true;
